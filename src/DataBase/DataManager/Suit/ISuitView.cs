@@ -1,0 +1,7 @@
+namespace DataBase.DataManager.Suit
+{
+    public interface ISuitView
+    {
+        ClothModel GetClothModelByBodyName(string bodyName);
+    }
+}

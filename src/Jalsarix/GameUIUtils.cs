@@ -1,0 +1,370 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Jalsarix
+{
+	/// <summary>
+	/// Static helpers over UICenterMasterManager. Also keeps an in-memory record of which windows
+	/// have been opened, and a queue that shows windows one at a time.
+	/// </summary>
+	public class GameUIUtils
+	{
+		private static Dictionary<global::WindowID, bool> firstOpenWindowDic;
+
+		private static Queue<global::WindowID> viewQueue;
+
+		private static Queue<ShowWindowData> windowDataQueue;
+
+		private static global::WindowID currentQueueViewID;
+
+		private static float screenRatio = -1f;
+
+		private static global::WindowID _curSpecialDealWindowID;
+
+		private static void InitFirstOpenWindowData()
+		{
+			if (GameUIUtils.firstOpenWindowDic == null)
+			{
+				GameUIUtils.firstOpenWindowDic = new Dictionary<global::WindowID, bool>();
+				// Marks ids 0 to 59 as not yet opened. Ids outside that range get an entry on
+				// their first open.
+				for (int i = 0; i < 60; i++)
+				{
+					GameUIUtils.firstOpenWindowDic[(global::WindowID)i] = false;
+				}
+			}
+		}
+
+		public static Dictionary<string, GameObject> CollectAllGameObjects(GameObject rootGameObject)
+		{
+			Dictionary<string, GameObject> dictionary = new Dictionary<string, GameObject>();
+			GameUIUtils.CollectAllGameObject(dictionary, rootGameObject);
+			return dictionary;
+		}
+
+		/// <summary>
+		/// Depth-first walk keyed by name. When two objects share a name, the one visited last
+		/// wins.
+		/// </summary>
+		public static void CollectAllGameObject(Dictionary<string, GameObject> objectMap, GameObject gameObject)
+		{
+			if (objectMap.ContainsKey(gameObject.name))
+			{
+				objectMap[gameObject.name] = gameObject;
+			}
+			else
+			{
+				objectMap.Add(gameObject.name, gameObject);
+			}
+			for (int i = 0; i < gameObject.transform.childCount; i++)
+			{
+				GameUIUtils.CollectAllGameObject(objectMap, gameObject.transform.GetChild(i).gameObject);
+			}
+		}
+
+		/// <summary>
+		/// The first-open flag is read before notification 57 is sent, so listeners get true only
+		/// on the first show in this run.
+		/// </summary>
+		public static void OnShowWindow(global::WindowID windowID, ShowWindowData showWindowData = null)
+		{
+			if (!GameUIUtils.CheckShowWindow(windowID))
+			{
+				return;
+			}
+			// The id must have an entry in windowPrefabPath. Close and hide check for it, but this
+			// lookup does not.
+			string path = UIResourceDefine.windowPrefabPath[(int)windowID];
+			GameObject uiWindowPrefab = GameUIUtils.LoadPrefab(path);
+			UICenterMasterManager.Instance.ShowWindow(windowID, uiWindowPrefab, showWindowData);
+			NotificationManager.Instance.SendNotification(56u, new object[]
+			{
+				windowID
+			});
+			bool flag = false;
+			GameUIUtils.OnOpenWindow(windowID, out flag);
+			NotificationManager.Instance.SendNotification(57u, new object[]
+			{
+				windowID,
+				flag
+			});
+		}
+
+		/// <summary>
+		/// Refuses the offline view while the guide view is showing. Every other id passes.
+		/// </summary>
+		private static bool CheckShowWindow(global::WindowID windowID)
+		{
+			return windowID != global::WindowID.WindowID_OfflineView || !GameUIUtils.IsShowWindow(global::WindowID.WindowID_GuideView);
+		}
+
+		/// <summary>
+		/// Always marks the window as opened, so isFirstOpen is true only once per id for as long
+		/// as the static record lives.
+		/// </summary>
+		private static void OnOpenWindow(global::WindowID windowID, out bool isFirstOpen)
+		{
+			if (GameUIUtils.firstOpenWindowDic == null)
+			{
+				GameUIUtils.InitFirstOpenWindowData();
+			}
+			isFirstOpen = false;
+			if (!GameUIUtils.firstOpenWindowDic.ContainsKey(windowID) || !GameUIUtils.firstOpenWindowDic[windowID])
+			{
+				isFirstOpen = true;
+			}
+			GameUIUtils.firstOpenWindowDic[windowID] = true;
+		}
+
+		public static bool HasOpenedWindow(global::WindowID windowID)
+		{
+			return GameUIUtils.firstOpenWindowDic != null && GameUIUtils.firstOpenWindowDic.ContainsKey(windowID) && GameUIUtils.firstOpenWindowDic[windowID];
+		}
+
+		public static void OnCloseAllWindows()
+		{
+			UICenterMasterManager.Instance.ClearAllWindow();
+		}
+
+		/// <summary>
+		/// Sends notification 66 before advancing the queue, so listeners see the close before the
+		/// next queued window opens.
+		/// </summary>
+		public static void OnCloseWindow(global::WindowID windowID, bool showCloseAnim = true)
+		{
+			if (!UIResourceDefine.windowPrefabPath.ContainsKey((int)windowID))
+			{
+				Debugger.LogError("不存在此WindowID : " + windowID);
+				return;
+			}
+			if (showCloseAnim)
+			{
+				UICenterMasterManager.Instance.CloseWindow(windowID);
+			}
+			else
+			{
+				UICenterMasterManager.Instance.CloseWindow(windowID, showCloseAnim);
+			}
+			NotificationManager.Instance.SendNotification(66u, new object[]
+			{
+				windowID
+			});
+			GameUIUtils.CheckViewQueue(windowID);
+		}
+
+		public static void OnHideWindow(global::WindowID windowID)
+		{
+			if (!UIResourceDefine.windowPrefabPath.ContainsKey((int)windowID))
+			{
+				Debugger.LogError("不存在此WindowID : " + windowID);
+				return;
+			}
+			UICenterMasterManager.Instance.HideWindow(windowID, null);
+		}
+
+		public static void AdjustItemPanelSortOder(GameObject item)
+		{
+			UICenterMasterManager.Instance.AdjustItemPanelSortOder(item);
+		}
+
+		public static void AdjustItemPanelSortOder(GameObject item, int sortOder)
+		{
+			UICenterMasterManager.Instance.AdjustItemPanelSortOder(item, sortOder);
+		}
+
+		public static void AdjustItemPanelDepth(GameObject item, int depth)
+		{
+			UICenterMasterManager.Instance.AdjustItemPanelDepth(item, depth);
+		}
+
+		public static int GetItemPanelMaxSortOder(GameObject item, bool includeInactive = false)
+		{
+			return UICenterMasterManager.Instance.GetItemPanelMaxSortOder(item, includeInactive);
+		}
+
+		public static int GetItemPanelMaxDepth(GameObject item, bool includeInactive = false)
+		{
+			return UICenterMasterManager.Instance.GetItemPanelMaxDepth(item, includeInactive);
+		}
+
+		public static bool IsShowWindow(global::WindowID windowID)
+		{
+			return UICenterMasterManager.Instance.IsWindowShow(windowID);
+		}
+
+		public static bool IsTopPopupWindow(global::WindowID windowID)
+		{
+			return UICenterMasterManager.Instance.IsTopPopupWindow(windowID);
+		}
+
+		public static bool IsHasPopUpWindow()
+		{
+			return UICenterMasterManager.Instance.IsHasPopUpWindow();
+		}
+
+		/// <summary>
+		/// Returns null when the window has no instance yet.
+		/// </summary>
+		public static Dictionary<string, GameObject> GetWindowAllObjects(global::WindowID windowID)
+		{
+			UIWindowBase gameWindow = UICenterMasterManager.Instance.GetGameWindow(windowID);
+			if (gameWindow == null)
+			{
+				return null;
+			}
+			return GameUIUtils.CollectAllGameObjects(gameWindow.gameObject);
+		}
+
+		/// <summary>
+		/// The name is relative to "Prefabs/" inside Resources. A missing prefab is logged and null
+		/// is returned.
+		/// </summary>
+		public static GameObject LoadPrefab(string prefabName)
+		{
+			string text = "Prefabs/" + prefabName;
+			GameObject gameObject = Resources.Load<GameObject>(text);
+			if (gameObject == null)
+			{
+				Debugger.LogError(prefabName + " this prefab doesn't exit");
+			}
+			return gameObject;
+		}
+
+		/// <summary>
+		/// Counts every child of the popup root, whether active or not.
+		/// </summary>
+		public static bool HasPopupWindow()
+		{
+			return UICenterMasterManager.Instance.UIPopUpWindowRoot.childCount > 0;
+		}
+
+		/// <summary>
+		/// Shows queued windows one at a time, keeping the two queues aligned index by index. A
+		/// duplicate id keeps its place and only its data is replaced.
+		/// </summary>
+		public static void OnShowWindowToQueue(global::WindowID windowID, ShowWindowData showWindowData = null)
+		{
+			if (GameUIUtils.viewQueue == null || GameUIUtils.windowDataQueue == null)
+			{
+				GameUIUtils.viewQueue = new Queue<global::WindowID>();
+				GameUIUtils.windowDataQueue = new Queue<ShowWindowData>();
+			}
+			if (GameUIUtils.viewQueue.Contains(windowID))
+			{
+				global::WindowID[] array = GameUIUtils.viewQueue.ToArray();
+				ShowWindowData[] array2 = GameUIUtils.windowDataQueue.ToArray();
+				int num = -1;
+				for (int i = 0; i < array.Length; i++)
+				{
+					if (array[i] == windowID)
+					{
+						num = i;
+						break;
+					}
+				}
+				if (num != -1 && num >= 0 && num < array2.Length)
+				{
+					array2[num] = showWindowData;
+					GameUIUtils.windowDataQueue.Clear();
+					for (int j = 0; j < array2.Length; j++)
+					{
+						GameUIUtils.windowDataQueue.Enqueue(array2[j]);
+					}
+				}
+			}
+			else
+			{
+				GameUIUtils.viewQueue.Enqueue(windowID);
+				GameUIUtils.windowDataQueue.Enqueue(showWindowData);
+			}
+			// Shows at once only when no queued window is current. Otherwise the window waits for
+			// CheckViewQueue.
+			if (GameUIUtils.currentQueueViewID == global::WindowID.WindowID_Invaild)
+			{
+				GameUIUtils.OnShowWindow(windowID, showWindowData);
+				GameUIUtils.currentQueueViewID = windowID;
+			}
+		}
+
+		/// <summary>
+		/// Runs on every close, but acts only when the closed id is the current queued window. It
+		/// dequeues that window and shows the next, or resets the current id once the queue is
+		/// empty.
+		/// </summary>
+		private static void CheckViewQueue(global::WindowID windowID)
+		{
+			if (GameUIUtils.viewQueue == null || GameUIUtils.windowDataQueue == null)
+			{
+				return;
+			}
+			if (GameUIUtils.viewQueue.Count == 0 || GameUIUtils.windowDataQueue.Count == 0)
+			{
+				return;
+			}
+			if (windowID == GameUIUtils.currentQueueViewID)
+			{
+				GameUIUtils.viewQueue.Dequeue();
+				GameUIUtils.windowDataQueue.Dequeue();
+				if (GameUIUtils.viewQueue.Count == 0 || GameUIUtils.windowDataQueue.Count == 0)
+				{
+					GameUIUtils.viewQueue.Clear();
+					GameUIUtils.windowDataQueue.Clear();
+					GameUIUtils.currentQueueViewID = global::WindowID.WindowID_Invaild;
+				}
+				else
+				{
+					global::WindowID windowID2 = GameUIUtils.viewQueue.Peek();
+					GameUIUtils.OnShowWindow(windowID2, GameUIUtils.windowDataQueue.Peek());
+					GameUIUtils.currentQueueViewID = windowID2;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Computed once and cached. Example: config 1920x1080 gives 1.778 and a 2340x1080 device
+		/// gives 2.167, so the ratio is about 1.219.
+		/// </summary>
+		public static float GetScreenRatio()
+		{
+			if (GameUIUtils.screenRatio < 0f)
+			{
+				ScreenModel screenModel = Resources.Load<ScreenModel>("Config/AndroidScreenConfig");
+				float num = (float)screenModel.ScreenHeight * 1f / (float)screenModel.ScreenWidth;
+				float num2 = (float)Screen.height * 1f / (float)Screen.width;
+				GameUIUtils.screenRatio = num2 / num;
+			}
+			return GameUIUtils.screenRatio;
+		}
+
+		/// <summary>
+		/// Chosen on first call and cached, so later changes to UseOldSpecialOfferStyle are not
+		/// picked up.
+		/// </summary>
+		public static global::WindowID GetSpecialDealWindowID()
+		{
+			if (GameUIUtils._curSpecialDealWindowID != global::WindowID.WindowID_Invaild)
+			{
+				return GameUIUtils._curSpecialDealWindowID;
+			}
+			if (global::Singleton<SwitchersManager>.Instance.UseOldSpecialOfferStyle)
+			{
+				GameUIUtils._curSpecialDealWindowID = global::WindowID.WindowID_SpecialDealViewOld;
+			}
+			else
+			{
+				GameUIUtils._curSpecialDealWindowID = global::WindowID.WindowID_SpecialDealView;
+			}
+			return GameUIUtils._curSpecialDealWindowID;
+		}
+
+		/// <summary>
+		/// Creates a new instance under UIRoot on every call.
+		/// </summary>
+		public static UnavailableView ShowUnavailableView()
+		{
+			UnavailableView prefab = Resources.Load<UnavailableView>("Prefabs/Items/UnavailableView");
+			return UnityEngine.Object.Instantiate<UnavailableView>(prefab, UICenterMasterManager.Instance.UIRoot);
+		}
+	}
+}

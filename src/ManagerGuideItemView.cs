@@ -1,0 +1,58 @@
+using System.Collections;
+using Jalsarix;
+using UnityEngine;
+
+public class ManagerGuideItemView : PinItemViewBase
+{
+	[SerializeField]
+	private GameObject _hireButton;
+
+	[SerializeField]
+	private TweenTransform _moveTween;
+
+	private const int MANAGERID = 1;
+
+	protected override void OnItemDestroy()
+	{
+	}
+
+	protected override void OnItemStart()
+	{
+	}
+
+	public void InitView()
+	{
+		UIEventListener.Get(_hireButton).onClick = OnClickItem;
+	}
+
+	private void OnClickItem(GameObject go)
+	{
+		Singleton<SoundManager>.Instance.playShopClip();
+		NotificationManager.Instance.SendNotification(151u);
+		if (null != _moveTween)
+		{
+			_moveTween.Play(true);
+			// DelayDisable finishes the hire after a 0.6 second wait, which gives the move tween
+			// time to play. Without a tween assigned, only the sound and the first notification
+			// happen.
+			StartCoroutine(DelayDisable());
+		}
+	}
+
+	private IEnumerator DelayDisable()
+	{
+		yield return new WaitForSeconds(0.6f);
+		base.gameObject.SetActive(false);
+		NotificationManager.Instance.SendNotification(9u, 1.ToString());
+		NotificationManager.Instance.SendNotification(152u);
+		Singleton<InstanceManager>.Instance.DirectorManager.AddManagerRecord(1);
+	}
+
+	public void SetTweenTarget(Transform target)
+	{
+		if (_moveTween != null)
+		{
+			_moveTween.to = target;
+		}
+	}
+}

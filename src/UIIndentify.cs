@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class UIIndentify : MonoBehaviour {
+
+    public UIIndentifyEnumNGUI indentify = UIIndentifyEnumNGUI.Null;
+    public UIEventEnumNGUI uiEvent;
+}

@@ -1,0 +1,4 @@
+public interface VersionUpdateCommand
+{
+	void OnVersionUpdate();
+}
