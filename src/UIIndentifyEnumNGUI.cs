@@ -190,4 +190,32 @@ public enum UIIndentifyEnumNGUI {
     RecyclePackage,
     ConfirmBuyRecyclePackage,
     CancelBuyRecyclePackage,
+	/// <summary>
+	/// The component names follow the menu ids; their values differ from the UGUI enum.
+	/// </summary>
+	Transform,
+	GameObject,
+	UILabel,
+	UISprite,
+	UIGrid,
+	UIWidget,
+	UI2DSpriteAnimation,
+	UIAnchor,
+	UIAtlas,
+	UICamera,
+	UIColorPicker,
+	UICustomSpriteAnimation,
+	UIFont,
+	UIInput,
+	UIInputOnGUI,
+	UILocalize,
+	UIOrthoCamera,
+	UIPanel,
+	UIRoot,
+	UISpriteAnimation,
+	UIStretch,
+	UITextList,
+	UITexture,
+	UITooltip,
+	UIViewport
 }

@@ -27,7 +27,6 @@ namespace Jalsarix.Network
     /// </code>
     /// </example>
     /// </summary>
-    public delegate void GiftDeviceFetchResult(bool success);
     public class GiftDeviceCommonInfoFetcher
     {
         private static IDeviceCommonInfo commonInfo;

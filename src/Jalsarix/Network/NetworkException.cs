@@ -2,38 +2,6 @@ using UnityEngine;
 namespace Jalsarix.Network
 {
 	/// <summary>
-	/// Error state of Network Request.
-	/// </summary>
-	[System.Serializable]
-	public enum ErrorState
-	{
-		/// <summary>
-		/// Param error.
-		/// </summary>
-		ParamError,
-
-		/// <summary>
-		/// Server error.
-		/// </summary>
-		ServerError,
-
-		/// <summary>
-		/// Response is bad.
-		/// </summary>
-		BadResponse,
-
-		/// <summary>
-		/// Request failed for timeout,check your network.
-		/// </summary>
-		Timeout,
-
-		/// <summary>
-		/// The URI is wrong.
-		/// </summary>
-		URLError
-	}
-
-	/// <summary>
 	///  Contain the code of and the error message of your request
 	/// </summary>
 	public struct NetworkError

@@ -1,0 +1,94 @@
+// The start's part of Unity: registers the scenes, runs frames, lists the screen and delivers clicks.
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace Player
+{
+	public static class GameHost
+	{
+		public const string LoadingScene = "LoadingScene";
+		public const string MainScene = "MainScene";
+
+		/// <summary>Registers the scenes and loads the loading scene, saving under saveFolder.</summary>
+		public static void Start(string saveFolder)
+		{
+			EngineLoop.Reset();
+			Application.persistentDataPath = saveFolder;
+			SceneManager.RegisterScene(LoadingScene, () => Prefabs.Spawn("InitView", typeof(InitView)));
+			SceneManager.RegisterScene(MainScene, () => Prefabs.Spawn("GameManager", typeof(GameManager)));
+			SceneManager.LoadScene(LoadingScene);
+			EngineLoop.Frame(0f);
+		}
+
+		public static void Step(float deltaTime) => EngineLoop.Frame(deltaTime);
+
+		/// <summary>Quits as Unity does: OnApplicationQuit on every script, then PlayerPrefs are saved.</summary>
+		public static void Quit()
+		{
+			foreach (MonoBehaviour mb in UnityEngine.Object.FindObjectsOfType<MonoBehaviour>())
+				mb.SendMessage("OnApplicationQuit", null, SendMessageOptions.DontRequireReceiver);
+			PlayerPrefs.Save();
+		}
+
+		/// <summary>The object at a path under the UI root, or under the scene's roots.</summary>
+		public static GameObject Find(string path)
+		{
+			foreach (GameObject root in EngineLoop.RootObjects)
+			{
+				if (root.name == path)
+					return root;
+				Transform t = path.StartsWith(root.name + "/") ? root.transform.Find(path.Substring(root.name.Length + 1)) : root.transform.Find(path);
+				if (t != null)
+					return t.gameObject;
+			}
+			return null;
+		}
+
+		public static bool Click(string path)
+		{
+			GameObject go = Find(path);
+			if (go == null || !go.activeInHierarchy)
+				return false;
+			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			return true;
+		}
+
+		/// <summary>The active objects with their label texts, sprites and whether they take a click.</summary>
+		public static string Screen()
+		{
+			StringBuilder sb = new StringBuilder();
+			foreach (GameObject root in EngineLoop.RootObjects)
+				List(root, "", sb);
+			return sb.ToString();
+		}
+
+		private static void List(GameObject go, string path, StringBuilder sb)
+		{
+			if (!go.activeInHierarchy)
+				return;
+			path = path.Length == 0 ? go.name : path + "/" + go.name;
+			StringBuilder line = new StringBuilder();
+			UILabel label = go.GetComponent<UILabel>();
+			if (label != null && label.text.Length > 0)
+				line.Append(" label=\"").Append(label.text.Replace("\n", "\\n")).Append('"');
+			UISprite sprite = go.GetComponent<UISprite>();
+			if (sprite != null)
+				line.Append(" sprite=").Append(sprite.spriteName).Append(sprite.fillAmount < 1f ? $" fill={sprite.fillAmount:0.00}" : "");
+			if (go.GetComponents<MonoBehaviour>().Any(mb => EngineLoopHelpers.TakesClick(mb)))
+				line.Append(" [click]");
+			if (line.Length > 0 || go.transform.parent == null)
+				sb.Append(path).Append(line).Append('\n');
+			foreach (Transform child in go.transform)
+				List(child.gameObject, path, sb);
+		}
+	}
+
+	internal static class EngineLoopHelpers
+	{
+		public static bool TakesClick(MonoBehaviour mb) =>
+			mb.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null;
+	}
+}

@@ -1,0 +1,68 @@
+// The start: runs the game in real time and reads typed commands (screen, click <path>, wait <seconds>, quit).
+using System;
+using System.Collections.Concurrent;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+
+namespace Player
+{
+	public static class Program
+	{
+		private const float FrameTime = 1f / 60f;
+
+		public static int Main(string[] args)
+		{
+			string save = args.Length > 0 ? args[0] : Path.Combine(Environment.CurrentDirectory, "save");
+			UnityEngine.Debug.Verbose = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
+			BlockingCollection<string> commands = new BlockingCollection<string>();
+			Thread reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null)
+					commands.Add(line);
+				commands.Add("quit");
+			}) { IsBackground = true };
+			GameHost.Start(save);
+			reader.Start();
+			Stopwatch clock = Stopwatch.StartNew();
+			double last = 0;
+			double waitUntil = 0;
+			while (true)
+			{
+				double now = clock.Elapsed.TotalSeconds;
+				GameHost.Step((float)Math.Min(now - last, 0.1));
+				last = now;
+				if (now >= waitUntil && commands.TryTake(out string command))
+				{
+					string[] parts = command.Trim().Split(' ', 2);
+					string arg = parts.Length > 1 ? parts[1].Trim() : "";
+					switch (parts[0])
+					{
+						case "":
+							break;
+						case "screen":
+							Console.Write(GameHost.Screen());
+							Console.WriteLine("--");
+							break;
+						case "click":
+							Console.WriteLine(GameHost.Click(arg) ? "clicked " + arg : "no active object at " + arg);
+							break;
+						case "wait":
+							waitUntil = now + double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
+							break;
+						case "quit":
+							GameHost.Quit();
+							Console.WriteLine("saved to " + UnityEngine.Application.persistentDataPath);
+							return 0;
+						default:
+							Console.WriteLine("commands: screen | click <path> | wait <seconds> | quit");
+							break;
+					}
+					Console.Out.Flush();
+				}
+				Thread.Sleep(Math.Max(0, (int)((last + FrameTime - clock.Elapsed.TotalSeconds) * 1000)));
+			}
+		}
+	}
+}

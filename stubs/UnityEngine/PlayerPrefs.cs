@@ -1,0 +1,61 @@
+// Stand-in for UnityEngine.PlayerPrefs: key/value pairs kept in PlayerPrefs.json in the save folder
+// (Application.persistentDataPath), written by Save.
+using System.Collections.Generic;
+using System.IO;
+using System.Text.Json;
+
+namespace UnityEngine
+{
+	public static class PlayerPrefs
+	{
+		private static Dictionary<string, JsonElement> s_values;
+
+		private static string FilePath => Path.Combine(Application.persistentDataPath, "PlayerPrefs.json");
+
+		private static Dictionary<string, JsonElement> Values
+		{
+			get
+			{
+				if (s_values == null)
+				{
+					s_values = File.Exists(FilePath)
+						? JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(File.ReadAllText(FilePath))
+						: new Dictionary<string, JsonElement>();
+				}
+				return s_values;
+			}
+		}
+
+		/// <summary>Drops what is in memory; the next read comes from the save folder.</summary>
+		internal static void Reload() => s_values = null;
+
+		private static void Set<T>(string key, T value) => Values[key] = JsonSerializer.SerializeToElement(value);
+
+		public static void SetInt(string key, int value) => Set(key, value);
+
+		public static void SetFloat(string key, float value) => Set(key, value);
+
+		public static void SetString(string key, string value) => Set(key, value ?? "");
+
+		public static int GetInt(string key, int defaultValue = 0) =>
+			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number && e.TryGetInt32(out int v) ? v : defaultValue;
+
+		public static float GetFloat(string key, float defaultValue = 0f) =>
+			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.Number ? e.GetSingle() : defaultValue;
+
+		public static string GetString(string key, string defaultValue = "") =>
+			Values.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
+
+		public static bool HasKey(string key) => Values.ContainsKey(key);
+
+		public static void DeleteKey(string key) => Values.Remove(key);
+
+		public static void DeleteAll() => Values.Clear();
+
+		public static void Save()
+		{
+			Directory.CreateDirectory(Application.persistentDataPath);
+			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values, new JsonSerializerOptions { WriteIndented = true }));
+		}
+	}
+}

@@ -1,0 +1,71 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using Player;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+	/// <summary>Starts the game as the player does, in a save folder of its own, and steps fixed frames.</summary>
+	public sealed class TestGame
+	{
+		public const float Delta = 1f / 60f;
+
+		public string SaveFolder { get; }
+
+		public TestGame(string saveFolder = null)
+		{
+			SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+			Debug.Verbose = false;
+			ClearSingletons();
+			GameHost.Start(SaveFolder);
+		}
+
+		/// <summary>Steps frames until the condition holds; fails after the given seconds of game time.</summary>
+		public void StepUntil(Func<bool> condition, float seconds = 30f, Action eachFrame = null)
+		{
+			for (float t = 0f; t < seconds; t += Delta)
+			{
+				if (condition())
+					return;
+				GameHost.Step(Delta);
+				eachFrame?.Invoke();
+			}
+			Assert.True(condition(), "condition not reached in " + seconds + " s");
+		}
+
+		public void Wait(float seconds)
+		{
+			for (float t = 0f; t < seconds; t += Delta)
+				GameHost.Step(Delta);
+		}
+
+		/// <summary>Quits (saving) and starts again on the same save folder.</summary>
+		public TestGame Restart()
+		{
+			GameHost.Quit();
+			return new TestGame(SaveFolder);
+		}
+
+		public static bool SceneIs(string name) => UnityEngine.SceneManagement.SceneManager.GetActiveScene().name == name;
+
+		/// <summary>A new process has no singletons yet; a test in the same process gets the same.</summary>
+		private static void ClearSingletons()
+		{
+			Assembly game = typeof(InitView).Assembly;
+			foreach (Type t in game.GetTypes().Where(t => t.IsClass && !t.IsGenericTypeDefinition))
+			{
+				foreach (Type generic in new[] { typeof(Jalsarix.Singleton<>), typeof(Jalsarix.MonoSingleton<>) })
+				{
+					Type closed;
+					try { closed = generic.MakeGenericType(t); } catch (ArgumentException) { continue; }
+					closed.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
+				}
+			}
+		}
+	}
+}
