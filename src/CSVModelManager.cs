@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+
+/// <summary>
+/// Loads the game's CSV tables from Resources into typed models, one list a table. Each column is
+/// written to the model's public field or property of the same name; a column with no such member
+/// is skipped, and a member with no column keeps its default.
+/// </summary>
+public class CSVModelManager
+{
+	public List<ProductDataConfig> ProductDataConfigs { get; private set; }
+
+	public List<ProductViewConfig> ProductViewConfigs { get; private set; }
+
+	public List<ProductAchieveBonus> ProductAchieveBonuses { get; private set; }
+
+	public List<MapLevelModel> MapLevelModels { get; private set; }
+
+	public CSVModelManager()
+	{
+		ProductDataConfigs = LoadModels<ProductDataConfig>("CSV/product_config");
+		ProductViewConfigs = LoadModels<ProductViewConfig>("CSV/product_view_config");
+		ProductAchieveBonuses = LoadModels<ProductAchieveBonus>("CSV/product_achieve_bonus");
+		MapLevelModels = LoadModels<MapLevelModel>("CSV/map_level");
+	}
+
+	/// <summary>
+	/// The milestones of one product ("99": the all-products ones) in table order, which is rising
+	/// need_number.
+	/// </summary>
+	public List<ProductAchieveBonus> GetProductAchieveBonusesById(string id)
+	{
+		return ProductAchieveBonuses.FindAll(bonus => bonus.id == id);
+	}
+
+	/// <summary>
+	/// With next, the first milestone still ahead of number, or the last one when all are reached.
+	/// Without it, the last milestone reached, or one of need_number 0 when none is.
+	/// </summary>
+	public ProductAchieveBonus GetAchieveBonus(string id, int number, bool next)
+	{
+		List<ProductAchieveBonus> bonuses = GetProductAchieveBonusesById(id);
+		if (next)
+		{
+			return bonuses.Find(bonus => bonus.need_number > number) ?? bonuses[bonuses.Count - 1];
+		}
+		return bonuses.FindLast(bonus => bonus.need_number <= number) ?? new ProductAchieveBonus();
+	}
+
+	public List<MapLevelModel> GetMapLevelListByMapId(int mapId)
+	{
+		return MapLevelModels.FindAll(model => model.map_id == mapId);
+	}
+
+	private List<T> LoadModels<T>(string path) where T : new()
+	{
+		CSVTable table = new CSVLoader().LoadCSV(path);
+		List<T> models = new List<T>();
+		foreach (CSVRecord record in table.Records)
+		{
+			T model = new T();
+			foreach (string header in table.Headers)
+			{
+				FieldInfo field = typeof(T).GetField(header);
+				PropertyInfo property = typeof(T).GetProperty(header);
+				if (field != null)
+				{
+					field.SetValue(model, ParseValue(record.GetField(header), field.FieldType));
+				}
+				else if (property != null)
+				{
+					property.SetValue(model, ParseValue(record.GetField(header), property.PropertyType));
+				}
+			}
+			models.Add(model);
+		}
+		return models;
+	}
+
+	private static object ParseValue(string value, Type type)
+	{
+		if (type == typeof(BigNumber))
+		{
+			return new BigNumber().SetNumber(double.Parse(value, CultureInfo.InvariantCulture));
+		}
+		return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+	}
+}
