@@ -10,28 +10,28 @@ namespace Jalsarix
 	/// </summary>
 	public class GameUIUtils
 	{
-		private static Dictionary<global::WindowID, bool> firstOpenWindowDic;
+		private static Dictionary<WindowID, bool> firstOpenWindowDic;
 
-		private static Queue<global::WindowID> viewQueue;
+		private static Queue<WindowID> viewQueue;
 
 		private static Queue<ShowWindowData> windowDataQueue;
 
-		private static global::WindowID currentQueueViewID;
+		private static WindowID currentQueueViewID;
 
 		private static float screenRatio = -1f;
 
-		private static global::WindowID _curSpecialDealWindowID;
+		private static WindowID _curSpecialDealWindowID;
 
 		private static void InitFirstOpenWindowData()
 		{
 			if (GameUIUtils.firstOpenWindowDic == null)
 			{
-				GameUIUtils.firstOpenWindowDic = new Dictionary<global::WindowID, bool>();
+				GameUIUtils.firstOpenWindowDic = new Dictionary<WindowID, bool>();
 				// Marks ids 0 to 59 as not yet opened. Ids outside that range get an entry on
 				// their first open.
 				for (int i = 0; i < 60; i++)
 				{
-					GameUIUtils.firstOpenWindowDic[(global::WindowID)i] = false;
+					GameUIUtils.firstOpenWindowDic[(WindowID)i] = false;
 				}
 			}
 		}
@@ -67,7 +67,7 @@ namespace Jalsarix
 		/// The first-open flag is read before notification 57 is sent, so listeners get true only
 		/// on the first show in this run.
 		/// </summary>
-		public static void OnShowWindow(global::WindowID windowID, ShowWindowData showWindowData = null)
+		public static void OnShowWindow(WindowID windowID, ShowWindowData showWindowData = null)
 		{
 			if (!GameUIUtils.CheckShowWindow(windowID))
 			{
@@ -94,16 +94,16 @@ namespace Jalsarix
 		/// <summary>
 		/// Refuses the offline view while the guide view is showing. Every other id passes.
 		/// </summary>
-		private static bool CheckShowWindow(global::WindowID windowID)
+		private static bool CheckShowWindow(WindowID windowID)
 		{
-			return windowID != global::WindowID.WindowID_OfflineView || !GameUIUtils.IsShowWindow(global::WindowID.WindowID_GuideView);
+			return windowID != WindowID.WindowID_OfflineView || !GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView);
 		}
 
 		/// <summary>
 		/// Always marks the window as opened, so isFirstOpen is true only once per id for as long
 		/// as the static record lives.
 		/// </summary>
-		private static void OnOpenWindow(global::WindowID windowID, out bool isFirstOpen)
+		private static void OnOpenWindow(WindowID windowID, out bool isFirstOpen)
 		{
 			if (GameUIUtils.firstOpenWindowDic == null)
 			{
@@ -117,7 +117,7 @@ namespace Jalsarix
 			GameUIUtils.firstOpenWindowDic[windowID] = true;
 		}
 
-		public static bool HasOpenedWindow(global::WindowID windowID)
+		public static bool HasOpenedWindow(WindowID windowID)
 		{
 			return GameUIUtils.firstOpenWindowDic != null && GameUIUtils.firstOpenWindowDic.ContainsKey(windowID) && GameUIUtils.firstOpenWindowDic[windowID];
 		}
@@ -131,7 +131,7 @@ namespace Jalsarix
 		/// Sends notification 66 before advancing the queue, so listeners see the close before the
 		/// next queued window opens.
 		/// </summary>
-		public static void OnCloseWindow(global::WindowID windowID, bool showCloseAnim = true)
+		public static void OnCloseWindow(WindowID windowID, bool showCloseAnim = true)
 		{
 			if (!UIResourceDefine.windowPrefabPath.ContainsKey((int)windowID))
 			{
@@ -153,7 +153,7 @@ namespace Jalsarix
 			GameUIUtils.CheckViewQueue(windowID);
 		}
 
-		public static void OnHideWindow(global::WindowID windowID)
+		public static void OnHideWindow(WindowID windowID)
 		{
 			if (!UIResourceDefine.windowPrefabPath.ContainsKey((int)windowID))
 			{
@@ -188,12 +188,12 @@ namespace Jalsarix
 			return UICenterMasterManager.Instance.GetItemPanelMaxDepth(item, includeInactive);
 		}
 
-		public static bool IsShowWindow(global::WindowID windowID)
+		public static bool IsShowWindow(WindowID windowID)
 		{
 			return UICenterMasterManager.Instance.IsWindowShow(windowID);
 		}
 
-		public static bool IsTopPopupWindow(global::WindowID windowID)
+		public static bool IsTopPopupWindow(WindowID windowID)
 		{
 			return UICenterMasterManager.Instance.IsTopPopupWindow(windowID);
 		}
@@ -206,7 +206,7 @@ namespace Jalsarix
 		/// <summary>
 		/// Returns null when the window has no instance yet.
 		/// </summary>
-		public static Dictionary<string, GameObject> GetWindowAllObjects(global::WindowID windowID)
+		public static Dictionary<string, GameObject> GetWindowAllObjects(WindowID windowID)
 		{
 			UIWindowBase gameWindow = UICenterMasterManager.Instance.GetGameWindow(windowID);
 			if (gameWindow == null)
@@ -243,16 +243,16 @@ namespace Jalsarix
 		/// Shows queued windows one at a time, keeping the two queues aligned index by index. A
 		/// duplicate id keeps its place and only its data is replaced.
 		/// </summary>
-		public static void OnShowWindowToQueue(global::WindowID windowID, ShowWindowData showWindowData = null)
+		public static void OnShowWindowToQueue(WindowID windowID, ShowWindowData showWindowData = null)
 		{
 			if (GameUIUtils.viewQueue == null || GameUIUtils.windowDataQueue == null)
 			{
-				GameUIUtils.viewQueue = new Queue<global::WindowID>();
+				GameUIUtils.viewQueue = new Queue<WindowID>();
 				GameUIUtils.windowDataQueue = new Queue<ShowWindowData>();
 			}
 			if (GameUIUtils.viewQueue.Contains(windowID))
 			{
-				global::WindowID[] array = GameUIUtils.viewQueue.ToArray();
+				WindowID[] array = GameUIUtils.viewQueue.ToArray();
 				ShowWindowData[] array2 = GameUIUtils.windowDataQueue.ToArray();
 				int num = -1;
 				for (int i = 0; i < array.Length; i++)
@@ -280,7 +280,7 @@ namespace Jalsarix
 			}
 			// Shows at once only when no queued window is current. Otherwise the window waits for
 			// CheckViewQueue.
-			if (GameUIUtils.currentQueueViewID == global::WindowID.WindowID_Invaild)
+			if (GameUIUtils.currentQueueViewID == WindowID.WindowID_Invaild)
 			{
 				GameUIUtils.OnShowWindow(windowID, showWindowData);
 				GameUIUtils.currentQueueViewID = windowID;
@@ -292,7 +292,7 @@ namespace Jalsarix
 		/// dequeues that window and shows the next, or resets the current id once the queue is
 		/// empty.
 		/// </summary>
-		private static void CheckViewQueue(global::WindowID windowID)
+		private static void CheckViewQueue(WindowID windowID)
 		{
 			if (GameUIUtils.viewQueue == null || GameUIUtils.windowDataQueue == null)
 			{
@@ -310,11 +310,11 @@ namespace Jalsarix
 				{
 					GameUIUtils.viewQueue.Clear();
 					GameUIUtils.windowDataQueue.Clear();
-					GameUIUtils.currentQueueViewID = global::WindowID.WindowID_Invaild;
+					GameUIUtils.currentQueueViewID = WindowID.WindowID_Invaild;
 				}
 				else
 				{
-					global::WindowID windowID2 = GameUIUtils.viewQueue.Peek();
+					WindowID windowID2 = GameUIUtils.viewQueue.Peek();
 					GameUIUtils.OnShowWindow(windowID2, GameUIUtils.windowDataQueue.Peek());
 					GameUIUtils.currentQueueViewID = windowID2;
 				}
@@ -341,19 +341,19 @@ namespace Jalsarix
 		/// Chosen on first call and cached, so later changes to UseOldSpecialOfferStyle are not
 		/// picked up.
 		/// </summary>
-		public static global::WindowID GetSpecialDealWindowID()
+		public static WindowID GetSpecialDealWindowID()
 		{
-			if (GameUIUtils._curSpecialDealWindowID != global::WindowID.WindowID_Invaild)
+			if (GameUIUtils._curSpecialDealWindowID != WindowID.WindowID_Invaild)
 			{
 				return GameUIUtils._curSpecialDealWindowID;
 			}
 			if (global::Singleton<SwitchersManager>.Instance.UseOldSpecialOfferStyle)
 			{
-				GameUIUtils._curSpecialDealWindowID = global::WindowID.WindowID_SpecialDealViewOld;
+				GameUIUtils._curSpecialDealWindowID = WindowID.WindowID_SpecialDealViewOld;
 			}
 			else
 			{
-				GameUIUtils._curSpecialDealWindowID = global::WindowID.WindowID_SpecialDealView;
+				GameUIUtils._curSpecialDealWindowID = WindowID.WindowID_SpecialDealView;
 			}
 			return GameUIUtils._curSpecialDealWindowID;
 		}

@@ -9,6 +9,6 @@ namespace Jalsarix
 	{
 		public UIWindowBase hideTargetWindow;
 
-		public List<global::WindowID> backShowTargets;
+		public List<WindowID> backShowTargets;
 	}
 }
