@@ -30,6 +30,7 @@ namespace UnityEngine
 		public static float Max(float a, float b) => a > b ? a : b;
 		public static int Max(int a, int b) => a > b ? a : b;
 		public static float Max(params float[] values) { float m = values[0]; foreach (float v in values) m = Math.Max(m, v); return m; }
+		public static int Max(params int[] values) { int m = values[0]; foreach (int v in values) m = Math.Max(m, v); return m; }
 		public static float Clamp(float value, float min, float max) => value < min ? min : (value > max ? max : value);
 		public static int Clamp(int value, int min, int max) => value < min ? min : (value > max ? max : value);
 		public static float Clamp01(float value) => Clamp(value, 0f, 1f);
