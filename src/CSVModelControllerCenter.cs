@@ -57,10 +57,9 @@ using UnityEngine;
             {
                 for (int i = 0; i < _csvModelCtrls.Length; i++)
                 {
-                    if (_csvModelCtrls != null)
+                    if (_csvModelCtrls[i] != null)
                     {
-                        // Slots that never got a controller are null, and Reset calls into every
-                        // slot.
+                        // Slots that never got a controller are null and are skipped.
                         _csvModelCtrls[i].ResetController();
                     }
                 }

@@ -18,12 +18,36 @@ public class CSVModelManager
 
 	public List<MapLevelModel> MapLevelModels { get; private set; }
 
+	public List<GildModel> GildModels { get; private set; }
+
+	public List<ManagerViewModel> ManagerViewModels { get; private set; }
+
+	public List<UpgradeModel> UpgradeModels { get; private set; }
+
+	public List<GiftBoxConfig> GiftBoxConfigs { get; private set; }
+
+	public List<Suit_configcsvModel> SuitConfigs { get; private set; }
+
+	public List<ClothModel> ClothModels { get; private set; }
+
+	public List<Logic.Group.GroupCategoryModel> GroupCategoryModels { get; private set; }
+
+	public List<Logic.Group.GroupBottomPropConfig> GroupBottomPropConfigs { get; private set; }
+
 	public CSVModelManager()
 	{
 		ProductDataConfigs = LoadModels<ProductDataConfig>("CSV/product_config");
 		ProductViewConfigs = LoadModels<ProductViewConfig>("CSV/product_view_config");
 		ProductAchieveBonuses = LoadModels<ProductAchieveBonus>("CSV/product_achieve_bonus");
 		MapLevelModels = LoadModels<MapLevelModel>("CSV/map_level");
+		GildModels = LoadModels<GildModel>("CSV/gild_config");
+		ManagerViewModels = LoadModels<ManagerViewModel>("CSV/manager_config");
+		UpgradeModels = LoadModels<UpgradeModel>("CSV/upgrade_config");
+		GiftBoxConfigs = LoadModels<GiftBoxConfig>("CSV/gift_box_config");
+		SuitConfigs = LoadModels<Suit_configcsvModel>("CSV/suit_config");
+		ClothModels = LoadModels<ClothModel>("CSV/cloth_config");
+		GroupCategoryModels = LoadModels<Logic.Group.GroupCategoryModel>("CSV/group_category");
+		GroupBottomPropConfigs = LoadModels<Logic.Group.GroupBottomPropConfig>("CSV/group_bottom_props");
 	}
 
 	/// <summary>

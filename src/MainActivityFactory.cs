@@ -535,9 +535,7 @@ public class MainTopStars : PinItemViewBase
         switch (notification.name)
         {
             case NotificationDefine.HAS_UNPLAY_TASKCELEBRATE:
-                // Length >= 0 holds for any array, so only the null check filters here. The else
-                // branch still reads param[0].
-                if (notification.param != null && notification.param.Length >= 0)
+                if (notification.param != null && notification.param.Length > 0)
                 {
                     if (delayShowLevelUpAnim)
                     {

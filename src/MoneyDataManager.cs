@@ -144,9 +144,8 @@ public class MoneyDataManager
 	// 减少玩家钱币
 	public void MinusUserMoney(BigNumber minusMoney)
 	{
-		// The balance must be strictly larger than the cost, so spending the exact balance is
-		// refused.
-		if (!currentUserMoney.IsBiggerThan(minusMoney))
+		// Spending the exact balance is allowed, as the callers' >= checks expect.
+		if (minusMoney.IsBiggerThan(currentUserMoney))
 		{
 			Debugger.LogError("当前总钱数不够，请检查");
 			return;

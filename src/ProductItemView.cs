@@ -886,9 +886,8 @@ public class ProductItemView : PinItemViewBase
 		int needCost = (int)Singleton<InstanceManager>.Instance.CSVModelManager.GetAchieveBonus (data.SaveData.id, data.SaveData.total_number, true).need_number;
 		// Fills the milestone bar by how far total_number has moved from one threshold to the
 		// next. For example, thresholds of 25 and 50 with 30 owned give (30-25)/(50-25) = 0.2.
-		// When both thresholds are equal the divisor is zero; in float division that gives
-		// Infinity or NaN, not an exception.
-		_BreakProgressSprite.fillAmount =(float)(data.SaveData.total_number - currentCost) / (float)(needCost - currentCost);
+		// Past the last milestone both thresholds are the last one, and the bar stays full.
+		_BreakProgressSprite.fillAmount = needCost == currentCost ? 1f : (float)(data.SaveData.total_number - currentCost) / (float)(needCost - currentCost);
 	}
 
 	private void OnClickBuyButton(GameObject go)

@@ -25,7 +25,7 @@ public class TaskRewardView : PinWindowBase
     private List<RewardModel> mRewardNumModel;
 
     private int index;
-    public static void ShowTaskRewardView(TaskRewardNumModel[] rewardModel)
+    public static void ShowTaskRewardView(params TaskRewardNumModel[] rewardModel)
     {
         // When the popup is already open, the new rewards are appended to its queue through event
         // 119 instead of opening a second window.

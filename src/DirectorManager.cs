@@ -1,0 +1,109 @@
+using System.Collections.Generic;
+using Jalsarix;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// The managers (directors) of the current map. A manager is hired once: a business manager makes
+/// its business run by itself (ProductSaveModel.isAuto), the all-upgrade manager turns on
+/// LevelDataManager.AllUpgradeEnable, and AddManagerRecord keeps the hires made elsewhere (the
+/// guide). The hires and the managers already seen as buyable are saved per map.
+/// </summary>
+public class DirectorManager
+{
+	private const string RECORD_KEY = "ManagerRecords";
+	private const string WATCHED_KEY = "ManagerWatchedIds";
+
+	private const int TYPE_BUSINESS = 1;
+	private const int TYPE_ALL_UPGRADE = 4;
+	private const int PRIZE_CASH = 1;
+
+	private List<int> managerRecords;
+	private List<int> watchedIds;
+
+	public DirectorManager()
+	{
+		managerRecords = LoadIds(RECORD_KEY);
+		watchedIds = LoadIds(WATCHED_KEY);
+	}
+
+	/// <summary>
+	/// The managers not hired yet, in table order, with IsAfford and IsPropertyUnlocked worked out
+	/// for now.
+	/// </summary>
+	public List<ManagerViewModel> ManagerModelList
+	{
+		get
+		{
+			List<ManagerViewModel> list = new List<ManagerViewModel>();
+			foreach (ManagerViewModel model in Singleton<InstanceManager>.Instance.CSVModelManager.ManagerViewModels)
+			{
+				if (IsHired(model))
+				{
+					continue;
+				}
+				BigNumber owned = model.PrizeType == PRIZE_CASH
+					? Singleton<InstanceManager>.Instance.MoneyManager.currentUserMoney
+					: Singleton<InstanceManager>.Instance.AngelManager.TotalClaimedAngel;
+				model.IsAfford = owned >= model.Price;
+				model.IsPropertyUnlocked = model.Type != TYPE_BUSINESS
+					|| !Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(model.BusinessId).SaveData.locked;
+				list.Add(model);
+			}
+			return list;
+		}
+	}
+
+	public void AddManagerRecord(int id)
+	{
+		AddId(managerRecords, RECORD_KEY, id);
+	}
+
+	public void AddHasWatchedId(int id)
+	{
+		AddId(watchedIds, WATCHED_KEY, id);
+	}
+
+	/// <summary>
+	/// An angel claim that resets the map lets go of every manager.
+	/// </summary>
+	public void Reset()
+	{
+		managerRecords.Clear();
+		PlayerPrefs.SetString(Key(RECORD_KEY), JsonMapper.ToJson(managerRecords));
+		Singleton<LevelDataManager>.Instance.AllUpgradeEnable = false;
+	}
+
+	private bool IsHired(ManagerViewModel model)
+	{
+		if (managerRecords.Contains(model.ID))
+		{
+			return true;
+		}
+		if (model.Type == TYPE_BUSINESS)
+		{
+			return Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(model.BusinessId).SaveData.isAuto;
+		}
+		return model.Type == TYPE_ALL_UPGRADE && Singleton<LevelDataManager>.Instance.AllUpgradeEnable;
+	}
+
+	private static void AddId(List<int> ids, string name, int id)
+	{
+		if (!ids.Contains(id))
+		{
+			ids.Add(id);
+			PlayerPrefs.SetString(Key(name), JsonMapper.ToJson(ids));
+		}
+	}
+
+	private static List<int> LoadIds(string name)
+	{
+		string json = PlayerPrefs.GetString(Key(name), "");
+		return string.IsNullOrEmpty(json) ? new List<int>() : JsonMapper.ToObject<List<int>>(json);
+	}
+
+	private static string Key(string name)
+	{
+		return LevelDataManager.Key(LevelManager.Instance.CurrentMapID, name);
+	}
+}
