@@ -39,7 +39,7 @@ public class AngelCostRemindDialog : PinWindowBase {
             // Shows the cost as a rounded percentage of all claimed angels; for example, a cost of
             // 25 out of 200 claimed shows 13.
             LocalizationUtil.ApplyLocalizationFormat(ContentLabel,CONTENT_FORMAT, Math.Round(data.Param.Divide01(claimAngel)*100));
-            if (MonoSingleton<LocalizationManager>.Instance.CurLanguage == Language.English)
+            if (MonoSingleton<LocalizationManager>.Instance.CurLanguage == LanguageEnum.EN)
             {
                 AngelIcon.SetAnchor(Content1Label.gameObject,260, 3, -100,-7);
                 AngelIcon.rightAnchor.Set(0,344);

@@ -15,6 +15,7 @@ public class BottomPropsManager
 
     public const int SkipType = 1;
     public const int ProductOffType = 2;
+    public const int FROM_LOTTERY_WHEEL_REWARD = 1;
 
     private UserDataManager userDataManager { get { return Singleton<InstanceManager>.Instance.UserDataManager; } }
 

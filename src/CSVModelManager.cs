@@ -34,6 +34,32 @@ public class CSVModelManager
 
 	public List<Logic.Group.GroupBottomPropConfig> GroupBottomPropConfigs { get; private set; }
 
+	public List<PropModel> PropModels { get; private set; }
+
+	public List<PayShortcutModel> PayShortcutModels { get; private set; }
+
+	public List<SlotsModel> FreeSlotsList { get; private set; }
+
+	public List<SlotsModel> GoldSlotsList { get; private set; }
+
+	public List<DayLoginRewards> LoginRewardModelList { get; private set; }
+
+	public List<FreeBonusModel> FreeBonusModels { get; private set; }
+
+	public List<GuideModel> GuideModels { get; private set; }
+
+	public List<TaskRewardTypeModel> TaskTypeList { get; private set; }
+
+	public List<TaskRewardNumModel> TaskNumList { get; private set; }
+
+	public List<TaskModel> TaskModelList { get; private set; }
+
+	public List<MainTaskModel> MainTaskModelList { get; private set; }
+
+	public List<DecorationModel> DecorationModelList { get; private set; }
+
+	public List<DecorationModel> PersistenceDecorationModelList { get; private set; }
+
 	public CSVModelManager()
 	{
 		ProductDataConfigs = LoadModels<ProductDataConfig>("CSV/product_config");
@@ -48,6 +74,19 @@ public class CSVModelManager
 		ClothModels = LoadModels<ClothModel>("CSV/cloth_config");
 		GroupCategoryModels = LoadModels<Logic.Group.GroupCategoryModel>("CSV/group_category");
 		GroupBottomPropConfigs = LoadModels<Logic.Group.GroupBottomPropConfig>("CSV/group_bottom_props");
+		PropModels = LoadModels<PropModel>("CSV/prop_config");
+		PayShortcutModels = LoadModels<PayShortcutModel>("CSV/pay_shortcut_config");
+		FreeSlotsList = LoadModels<SlotsModel>("CSV/free_slots_config");
+		GoldSlotsList = LoadModels<SlotsModel>("CSV/gold_slots_config");
+		LoginRewardModelList = LoadModels<DayLoginRewards>("CSV/login_reward");
+		FreeBonusModels = LoadModels<FreeBonusModel>("CSV/free_bonus");
+		GuideModels = LoadModels<GuideModel>("CSV/guide_step");
+		TaskTypeList = LoadModels<TaskRewardTypeModel>("CSV/task_reward_type");
+		TaskNumList = LoadModels<TaskRewardNumModel>("CSV/task_reward_num");
+		TaskModelList = LoadModels<TaskModel>("CSV/task_config");
+		MainTaskModelList = LoadModels<MainTaskModel>("CSV/main_task_config");
+		DecorationModelList = LoadModels<DecorationModel>("CSV/decoration_config");
+		PersistenceDecorationModelList = LoadModels<DecorationModel>("CSV/persistence_decoration_config");
 	}
 
 	/// <summary>
@@ -108,6 +147,23 @@ public class CSVModelManager
 		if (type == typeof(BigNumber))
 		{
 			return new BigNumber().SetNumber(double.Parse(value, CultureInfo.InvariantCulture));
+		}
+		if (type.IsEnum)
+		{
+			return Enum.Parse(type, value);
+		}
+		if (type == typeof(UnityEngine.Vector3))
+		{
+			// Written "x;y;z", since the columns are split on commas.
+			string[] xyz = value.Split(GameConst.SPLIT_CHAR_3);
+			return new UnityEngine.Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
+		}
+		if (type == typeof(UnityEngine.Color))
+		{
+			// Written "#RRGGBB" or "#RRGGBBAA".
+			UnityEngine.Color color;
+			UnityEngine.ColorUtility.TryParseHtmlString(value, out color);
+			return color;
 		}
 		return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
 	}

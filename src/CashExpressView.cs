@@ -51,7 +51,7 @@ public class CashExpressView : PinWindowBase
 
         // Icon anchors are tuned per language, because the description text has a different width
         // in English than in other languages.
-        if (MonoSingleton<LocalizationManager>.Instance.CurLanguage == Language.English)
+        if (MonoSingleton<LocalizationManager>.Instance.CurLanguage == LanguageEnum.EN)
         {
             PrizeIcon.SetAnchor(_Description.gameObject,260,-1,-32,32);
             PrizeIcon.rightAnchor.Set(0,327);

@@ -64,6 +64,11 @@ public class DirectorManager
 		AddId(watchedIds, WATCHED_KEY, id);
 	}
 
+	public bool HasWatched(int id)
+	{
+		return watchedIds.Contains(id);
+	}
+
 	/// <summary>
 	/// An angel claim that resets the map lets go of every manager.
 	/// </summary>

@@ -106,8 +106,8 @@ public class EquipItem : PinItemViewBase
             _EquipedTrans = menuRoot.transform.Find("Equiped");
             _equipedLabel = _EquipedTrans.Find("Label").GetComponent<UILabel>();
             _notEquipedLabel = _EquipBtn.transform.Find("Label").GetComponent<UILabel>();
-            _equipedLabel.text = LocalizationManager.Instance.CurLanguage == Language.LAG_ZH ? "已装备" : "Equiped";
-            _notEquipedLabel.text = LocalizationManager.Instance.CurLanguage == Language.LAG_ZH ? "装备" : "Equip";
+            _equipedLabel.text = LocalizationManager.Instance.CurLanguage == LanguageEnum.CN ? "已装备" : "Equiped";
+            _notEquipedLabel.text = LocalizationManager.Instance.CurLanguage == LanguageEnum.CN ? "装备" : "Equip";
         }
 
         if (emptyRoot != null)

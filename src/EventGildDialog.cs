@@ -65,7 +65,7 @@ public class EventGildDialog : PinWindowBase
             LocalizationUtil.ApplyLocalizationFormat(_DescProduct, ProdutFormatKey, LocalizationManager.Instance.GetLocalizationValue(productRuntimeData.DataConfig.localizationKey), _GildModel.profit);
             // Chinese text uses a different left offset for the gold icon against the description
             // label.
-            if (LocalizationManager.Instance.CurLanguage == Config.Language.CN)
+            if (LocalizationManager.Instance.CurLanguage == LanguageEnum.CN)
             {
                 _goldSign.SetAnchor(_DescGold.gameObject, 100, 11, 134, 5);
                 _goldSign.rightAnchor.Set(0, 177);

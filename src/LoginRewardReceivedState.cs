@@ -6,5 +6,9 @@ public enum LoginRewardReceivedState
 	Normal,
 	UnReceived,
 	CanReceived,
-	AlreadyReceived
+	AlreadyReceived,
+	/// <summary>
+	/// Not claimed while the day before is not claimed either, so it waits on that day.
+	/// </summary>
+	CurrentShouldReceived
 }

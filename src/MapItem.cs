@@ -99,7 +99,7 @@ public class MapItem : PinItemViewBase {
 	/// <summary>
 	/// Loads the map without event data, so as an event map it always counts as locked.
 	/// </summary>
-	public void InitMapItem(DecorationModel model, bool isEventMap) {
+	public void InitMapItem(DecorationModel model, bool isEventMap = false) {
 		mapid = model.id;
 		decorationModel = model;
 		adventureEventModel = null;

@@ -118,6 +118,18 @@ public class ProductUpgradeManager
 	/// <summary>
 	/// The revenue multiplier of the bought profit upgrades of the product (1 with none).
 	/// </summary>
+	/// <summary>Buys one upgrade when it is still for sale and paid for; whether it was bought.</summary>
+	public bool BuyUpgrade(int id)
+	{
+		UpgradeModel upgrade = Upgrades.Find(model => model.id == id);
+		if (upgrade == null || boughtIds.Contains(id) || !CanAfford(upgrade))
+		{
+			return false;
+		}
+		Buy(upgrade);
+		return true;
+	}
+
 	public double GetProductProfit(string productId)
 	{
 		return ProductMultiplier(productId, GameConst.UPGRADE_PROFIT, GameConst.UPGRADE_ANGEL_PROFIT);

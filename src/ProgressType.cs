@@ -3,5 +3,6 @@ public enum ProgressType
 	/// <summary>
 	/// This is the sole member with value 0, so any default instance equals it.
 	/// </summary>
-	BoxProgressInTaskView
+	BoxProgressInTaskView,
+	TimeBox
 }

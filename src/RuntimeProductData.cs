@@ -56,6 +56,9 @@ public class RuntimeProductData
 				}
 			}
 		}
+		ProductUpgradeManager upgradeManager = Singleton<InstanceManager>.Instance.ProductUpgradeManager;
+		speed *= upgradeManager.GetProductSpeed(DataConfig.id);
+		profit *= upgradeManager.GetProductProfit(DataConfig.id);
 		SpeedLevel = speedLevel;
 		NeedTime = DataConfig.time / (speed * bonusManager.GlobalSpeedBonus);
 

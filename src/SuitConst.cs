@@ -81,6 +81,14 @@ public static class SuitConst
     public const int FILTER_KEY_TROPHYS = 4;
     public const int FILTER_KEY_SCENE = 5;
 
+    /// <summary>
+    /// The inventory's viewing filters by FILTER_KEY_* value; Chalice is the trophies.
+    /// </summary>
+    public enum SuitViewingType
+    {
+        Chalice = FILTER_KEY_TROPHYS
+    }
+
     //suit item type, this mean item status
     public const int SUIT_ITEM_STATUS_IDLE = 0;
     public const int SUIT_ITEM_STATUS_HASNEW = 1;

@@ -153,6 +153,8 @@ public class UIAtlas : MonoBehaviour
 /// <summary>Holds widgets; its clip region is baseClipRegion (centre x, y and size z, w) moved by clipOffset.</summary>
 public class UIPanel : UIRect
 {
+	public int depth;
+
 	[SerializeField]
 	private float mAlpha = 1f;
 

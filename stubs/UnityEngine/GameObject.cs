@@ -115,6 +115,12 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
+		public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+		{
+			results.Clear();
+			Collect(this, includeInactive, results);
+		}
+
 		private static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
 		{
 			if (!includeInactive && !go.activeInHierarchy && !go.m_isAsset)

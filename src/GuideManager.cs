@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using Jalsarix;
+using LitJson;
+using UnityEngine;
+
+/// <summary>
+/// The guide (tutorial) steps of CSV/guide_step and which of them the player has finished
+/// (saved). GuideView runs a guide step by step and reports back here.
+/// </summary>
+public class GuideManager : Singleton<GuideManager>
+{
+	private const string FINISHED_STEPS_KEY = "FinishedGuideSteps";
+
+	private List<GuideModel> guideModels;
+
+	private List<int> finishedSteps;
+
+	public GuideManager()
+	{
+		guideModels = Singleton<InstanceManager>.Instance.CSVModelManager.GuideModels;
+		string json = PlayerPrefs.GetString(FINISHED_STEPS_KEY, "");
+		finishedSteps = string.IsNullOrEmpty(json) ? new List<int>() : JsonMapper.ToObject<List<int>>(json);
+	}
+
+	public GuideModel GetGuideModelByGuideStepId(int stepId)
+	{
+		return guideModels.Find(model => model.stepid == stepId);
+	}
+
+	public bool CheckhasNextStepGuide(int stepId)
+	{
+		GuideModel model = GetGuideModelByGuideStepId(stepId);
+		return model != null && GetGuideModelByGuideStepId(model.next_step_id) != null;
+	}
+
+	public bool CheckHasFinishedStepGuide(int stepId)
+	{
+		return finishedSteps.Contains(stepId);
+	}
+
+	public void FinishStepGuide(int stepId)
+	{
+		if (!finishedSteps.Contains(stepId))
+		{
+			finishedSteps.Add(stepId);
+			PlayerPrefs.SetString(FINISHED_STEPS_KEY, JsonMapper.ToJson(finishedSteps));
+		}
+	}
+
+	/// <summary>
+	/// A step of guide id was clicked through; the views waiting on a step hear its id
+	/// (NOTI_ACTION_GUIDE).
+	/// </summary>
+	public void OnFinishStepGuide(int id, int stepId)
+	{
+		FinishStepGuide(stepId);
+		NotificationManager.Instance.SendNotification(NotificationDefine.NOTI_ACTION_GUIDE, stepId);
+	}
+
+	/// <summary>
+	/// Ends guide id, done or cut short: all its steps count as finished, so it does not come back.
+	/// </summary>
+	public void OnGuideEnd(int id)
+	{
+		foreach (GuideModel model in guideModels.FindAll(step => step.id == id))
+		{
+			FinishStepGuide(model.stepid);
+		}
+		CloseGuide();
+	}
+
+	public void CloseGuide()
+	{
+		GameUIUtils.OnCloseWindow(WindowID.WindowID_GuideView);
+	}
+
+	public void GuideEventLog(string eventLog)
+	{
+		if (!string.IsNullOrEmpty(eventLog))
+		{
+			Singleton<EventLogger>.Instance.LogEventTotal("guide", "action", eventLog);
+		}
+	}
+}
