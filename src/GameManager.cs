@@ -22,6 +22,7 @@ public class GameManager : MonoSingleton<GameManager>
 		if (Instance != this || _state != GameState.Start)
 			return;
 		Object.DontDestroyOnLoad(MonoSingleton<LevelManager>.Instance.gameObject);
+		Object.DontDestroyOnLoad(MonoSingleton<CSVModelControllerCenter>.Instance.gameObject);
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);

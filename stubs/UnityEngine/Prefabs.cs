@@ -149,7 +149,7 @@ namespace UnityEngine
 				}
 				return items;
 			}
-			return JsonSerializer.Deserialize(value.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true });
+			return JsonSerializer.Deserialize(value.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true, Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } });
 		}
 
 		private static void Set(IList list, int i, object value, bool array)

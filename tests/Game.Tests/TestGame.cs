@@ -38,6 +38,38 @@ namespace Game.Tests
 			Assert.True(condition(), "condition not reached in " + seconds + " s");
 		}
 
+		public const string Main = "UI Root/FixedRoot/MainView/";
+		public const string Rows = Main + "Products/Scroll View/Table/";
+		public const string PopUps = "UI Root/PopUpRoot/";
+
+		/// <summary>Starts the game and steps until the main screen shows.</summary>
+		public static TestGame StartToMainView(string saveFolder = null)
+		{
+			TestGame game = new TestGame(saveFolder);
+			game.StepUntil(() => GameHost.Find(Main + "MainTopView") != null);
+			game.Wait(0.5f);
+			return game;
+		}
+
+		public static string Label(string path)
+		{
+			GameObject go = GameHost.Find(path);
+			Assert.True(go != null && go.activeInHierarchy, "no active object at " + path);
+			return go.GetComponent<UILabel>().text;
+		}
+
+		public static bool Shows(string path)
+		{
+			GameObject go = GameHost.Find(path);
+			return go != null && go.activeInHierarchy;
+		}
+
+		public void Click(string path, float thenWait = 0.1f)
+		{
+			Assert.True(GameHost.Click(path), "no active object at " + path);
+			Wait(thenWait);
+		}
+
 		public void Wait(float seconds)
 		{
 			for (float t = 0f; t < seconds; t += Delta)
