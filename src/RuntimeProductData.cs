@@ -80,9 +80,10 @@ public class RuntimeProductData
 	/// A locked product is bought one at a time; at Max (-1) k is as many as the money affords, at
 	/// least 1.
 	/// </summary>
-	private void UpdateCost(double costBonus)
+	private void UpdateCost(double bonus)
 	{
-		double firstLog = Math.Log10(DataConfig.cost * costBonus) + SaveData.total_number * Math.Log10(DataConfig.coefficient);
+		costBonus = bonus;
+		double firstLog = Math.Log10(DataConfig.cost * bonus) + SaveData.total_number * Math.Log10(DataConfig.coefficient);
 		int buyRate = Singleton<InstanceManager>.Instance.ProductManager.BuyRate;
 		if (SaveData.locked)
 		{
@@ -110,9 +111,17 @@ public class RuntimeProductData
 		currentCost = CostOf(firstLog, buyRate);
 	}
 
+	private double costBonus = 1d;
+
 	private BigNumber CostOf(double firstLog, int count)
 	{
 		double c = DataConfig.coefficient;
+		// Within a double's range the sum is worked out directly, so that a price stays exact.
+		double direct = Math.Pow(c, SaveData.total_number) * DataConfig.cost * costBonus * (count == 1 ? 1d : (Math.Pow(c, count) - 1) / (c - 1));
+		if (!double.IsInfinity(direct))
+		{
+			return new BigNumber().SetNumber(direct);
+		}
 		double log = firstLog + count * Math.Log10(c) + Math.Log10(1 - Math.Pow(c, -count)) - Math.Log10(c - 1);
 		int units = Math.Max(0, (int)Math.Floor(log / 3));
 		return new BigNumber().SetNumber(Math.Pow(10, log - units * 3), units);
