@@ -23,6 +23,7 @@ public class GameManager : MonoSingleton<GameManager>
 			return;
 		Object.DontDestroyOnLoad(MonoSingleton<LevelManager>.Instance.gameObject);
 		Object.DontDestroyOnLoad(MonoSingleton<CSVModelControllerCenter>.Instance.gameObject);
+		Singleton<SoundManager>.Instance.ChangeBGM(Singleton<SoundManager>.Instance.mainBGM);
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
