@@ -23,8 +23,8 @@ public class DirectorManager
 
 	public DirectorManager()
 	{
-		managerRecords = LoadIds(RECORD_KEY);
-		watchedIds = LoadIds(WATCHED_KEY);
+		managerRecords = LevelDataManager.LoadIdList(RECORD_KEY);
+		watchedIds = LevelDataManager.LoadIdList(WATCHED_KEY);
 	}
 
 	/// <summary>
@@ -56,12 +56,12 @@ public class DirectorManager
 
 	public void AddManagerRecord(int id)
 	{
-		AddId(managerRecords, RECORD_KEY, id);
+		LevelDataManager.AddToIdList(managerRecords, RECORD_KEY, id);
 	}
 
 	public void AddHasWatchedId(int id)
 	{
-		AddId(watchedIds, WATCHED_KEY, id);
+		LevelDataManager.AddToIdList(watchedIds, WATCHED_KEY, id);
 	}
 
 	public bool HasWatched(int id)
@@ -75,7 +75,7 @@ public class DirectorManager
 	public void Reset()
 	{
 		managerRecords.Clear();
-		PlayerPrefs.SetString(Key(RECORD_KEY), JsonMapper.ToJson(managerRecords));
+		LevelDataManager.SaveIdList(RECORD_KEY, managerRecords);
 		Singleton<LevelDataManager>.Instance.AllUpgradeEnable = false;
 	}
 
@@ -90,25 +90,5 @@ public class DirectorManager
 			return Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(model.BusinessId).SaveData.isAuto;
 		}
 		return model.Type == TYPE_ALL_UPGRADE && Singleton<LevelDataManager>.Instance.AllUpgradeEnable;
-	}
-
-	private static void AddId(List<int> ids, string name, int id)
-	{
-		if (!ids.Contains(id))
-		{
-			ids.Add(id);
-			PlayerPrefs.SetString(Key(name), JsonMapper.ToJson(ids));
-		}
-	}
-
-	private static List<int> LoadIds(string name)
-	{
-		string json = PlayerPrefs.GetString(Key(name), "");
-		return string.IsNullOrEmpty(json) ? new List<int>() : JsonMapper.ToObject<List<int>>(json);
-	}
-
-	private static string Key(string name)
-	{
-		return LevelDataManager.Key(LevelManager.Instance.CurrentMapID, name);
 	}
 }

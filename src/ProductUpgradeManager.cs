@@ -30,9 +30,9 @@ public class ProductUpgradeManager
 
 	public ProductUpgradeManager()
 	{
-		boughtIds = LoadIds(BOUGHT_KEY);
-		watchedIds = LoadIds(WATCHED_KEY);
-		angelWatchedIds = LoadIds(ANGEL_WATCHED_KEY);
+		boughtIds = LevelDataManager.LoadIdList(BOUGHT_KEY);
+		watchedIds = LevelDataManager.LoadIdList(WATCHED_KEY);
+		angelWatchedIds = LevelDataManager.LoadIdList(ANGEL_WATCHED_KEY);
 		RefreshAllUpgradeState();
 		foreach (UpgradeModel upgrade in Upgrades)
 		{
@@ -81,12 +81,12 @@ public class ProductUpgradeManager
 
 	public void AddUpgradeHasWatchedId(int id)
 	{
-		AddId(watchedIds, WATCHED_KEY, id);
+		LevelDataManager.AddToIdList(watchedIds, WATCHED_KEY, id);
 	}
 
 	public void AddAngelHasWatchedIds(int id)
 	{
-		AddId(angelWatchedIds, ANGEL_WATCHED_KEY, id);
+		LevelDataManager.AddToIdList(angelWatchedIds, ANGEL_WATCHED_KEY, id);
 	}
 
 	public bool CanBuyAllMoneyUpgrade()
@@ -149,7 +149,7 @@ public class ProductUpgradeManager
 	public void Reset()
 	{
 		boughtIds.Clear();
-		PlayerPrefs.SetString(Key(BOUGHT_KEY), JsonMapper.ToJson(boughtIds));
+		LevelDataManager.SaveIdList(BOUGHT_KEY, boughtIds);
 		RefreshAllUpgradeState();
 	}
 
@@ -178,7 +178,7 @@ public class ProductUpgradeManager
 		{
 			instanceManager.MoneyManager.MinusUserMoney(upgrade.price);
 		}
-		AddId(boughtIds, BOUGHT_KEY, upgrade.id);
+		LevelDataManager.AddToIdList(boughtIds, BOUGHT_KEY, upgrade.id);
 
 		if (upgrade.type == GameConst.UPGRADE_ANGEL_ADD_PRODUCT)
 		{
@@ -236,25 +236,5 @@ public class ProductUpgradeManager
 			? Singleton<InstanceManager>.Instance.AngelManager.TotalClaimedAngel
 			: Singleton<InstanceManager>.Instance.MoneyManager.currentUserMoney;
 		return owned >= upgrade.price;
-	}
-
-	private static void AddId(List<int> ids, string name, int id)
-	{
-		if (!ids.Contains(id))
-		{
-			ids.Add(id);
-			PlayerPrefs.SetString(Key(name), JsonMapper.ToJson(ids));
-		}
-	}
-
-	private static List<int> LoadIds(string name)
-	{
-		string json = PlayerPrefs.GetString(Key(name), "");
-		return string.IsNullOrEmpty(json) ? new List<int>() : JsonMapper.ToObject<List<int>>(json);
-	}
-
-	private static string Key(string name)
-	{
-		return LevelDataManager.Key(LevelManager.Instance.CurrentMapID, name);
 	}
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using LitJson;
 using UnityEngine;
 
 namespace Jalsarix
@@ -17,6 +19,28 @@ namespace Jalsarix
 		private static string Key(string name)
 		{
 			return Key(MonoSingleton<LevelManager>.Instance.CurrentMapID, name);
+		}
+
+		/// <summary>A saved list of ids of the current map (hires, purchases, rows seen).</summary>
+		public static List<int> LoadIdList(string name)
+		{
+			string json = PlayerPrefs.GetString(Key(name), "");
+			return string.IsNullOrEmpty(json) ? new List<int>() : JsonMapper.ToObject<List<int>>(json);
+		}
+
+		public static void SaveIdList(string name, List<int> ids)
+		{
+			PlayerPrefs.SetString(Key(name), JsonMapper.ToJson(ids));
+		}
+
+		/// <summary>Adds id to the list once, and saves the list.</summary>
+		public static void AddToIdList(List<int> ids, string name, int id)
+		{
+			if (!ids.Contains(id))
+			{
+				ids.Add(id);
+				SaveIdList(name, ids);
+			}
 		}
 
 		/// <summary>Whether the map has never been entered.</summary>
