@@ -1,4 +1,5 @@
-// Stand-in for DOTween (DG.Tweening): tweens and sequences advanced on the engine's frames by a hidden runner, calling OnComplete when done.
+// Stand-in for DOTween (DG.Tweening): the game runs DOPath on the engine's frames and calls OnComplete at its end;
+// the other members serve only DOTween's own examples (Sequences, Basics) and are plain.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -41,117 +42,48 @@ namespace DG.Tweening
 	public abstract class Tween
 	{
 		internal float duration;
-		internal int loops = 1;
-		internal LoopType loopType;
-		internal bool isRelative;
 		internal TweenCallback onComplete;
-		internal bool started;
-		internal bool complete;
-		internal bool nested;
-		internal float elapsed;
-
-		/// <summary>Length with all loops; infinite loops (-1) never end.</summary>
-		internal float FullDuration => loops < 0 ? float.PositiveInfinity : duration * loops;
-
-		/// <summary>Moves to time seconds from the start (loops included): the start values are taken on the first
-		/// call, the value of that moment is applied, and OnComplete runs once the end is reached.</summary>
-		internal void Goto(float time)
-		{
-			if (!started)
-			{
-				started = true;
-				Startup();
-			}
-			time = Mathf.Min(time, FullDuration);
-			int loop = duration > 0f ? (int)(time / duration) : 0;
-			float t = duration > 0f ? (time - loop * duration) / duration : 1f;
-			if (loops >= 0 && loop >= loops)
-			{
-				loop = loops - 1;
-				t = 1f;
-			}
-			if (loopType == LoopType.Yoyo && loop % 2 == 1)
-				t = 1f - t;
-			Apply(t);
-			if (!complete && time >= FullDuration)
-			{
-				complete = true;
-				if (onComplete != null)
-					onComplete();
-			}
-		}
-
-		internal abstract void Startup();
-
-		/// <summary>Applies the value at position t (0..1) of one loop.</summary>
-		internal abstract void Apply(float t);
 	}
 
-	/// <summary>A tween of one value: at startup it reads the start value and builds the setter of a 0..1 position.</summary>
+	/// <summary>A tween of one value, run by the hidden runner: each frame applies the 0..1 position; at the end OnComplete runs.</summary>
 	public class Tweener : Tween
 	{
-		private readonly Func<bool, Action<float>> mSetup;
-		private Action<float> mApply;
+		private readonly Action<float> mApply;
+		internal float elapsed;
 
-		internal Tweener(float duration, Func<bool, Action<float>> setup)
+		internal Tweener(float duration, Action<float> apply)
 		{
 			this.duration = duration;
-			mSetup = setup;
-			DOTween.Add(this);
+			mApply = apply;
 		}
 
-		internal override void Startup()
+		/// <summary>Advances by deltaTime; true once the end is reached.</summary>
+		internal bool Advance(float deltaTime)
 		{
-			mApply = mSetup(isRelative);
-		}
-
-		// DOTween's default ease, OutQuad.
-		internal override void Apply(float t)
-		{
+			elapsed += deltaTime;
+			float t = duration > 0f ? Mathf.Min(elapsed / duration, 1f) : 1f;
+			// DOTween's default ease, OutQuad.
 			mApply(1f - (1f - t) * (1f - t));
+			if (t < 1f)
+				return false;
+			if (onComplete != null)
+				onComplete();
+			return true;
 		}
 	}
 
-	/// <summary>Tweens placed on one timeline; the tweens put in it stop running on their own.</summary>
 	public sealed class Sequence : Tween
 	{
-		private readonly List<(float at, Tween tween)> mItems = new List<(float, Tween)>();
-		private float mLastAt;
+		public Sequence Append(Tween t) => this;
 
-		internal Sequence()
-		{
-			DOTween.Add(this);
-		}
+		public Sequence Join(Tween t) => this;
 
-		public Sequence Append(Tween t) => Insert(duration, t);
-
-		public Sequence Join(Tween t) => Insert(mLastAt, t);
-
-		public Sequence Insert(float atPosition, Tween t)
-		{
-			t.nested = true;
-			mItems.Add((atPosition, t));
-			mLastAt = atPosition;
-			duration = Mathf.Max(duration, atPosition + t.FullDuration);
-			return this;
-		}
-
-		internal override void Startup()
-		{
-		}
-
-		internal override void Apply(float t)
-		{
-			float time = t * duration;
-			foreach ((float at, Tween tween) in mItems)
-				if (tween.started || time >= at)
-					tween.Goto(Mathf.Clamp(time - at, 0f, tween.FullDuration));
-		}
+		public Sequence Insert(float atPosition, Tween t) => this;
 	}
 
 	public static class DOTween
 	{
-		private static readonly List<Tween> s_tweens = new List<Tween>();
+		private static readonly List<Tweener> s_tweens = new List<Tweener>();
 		private static Runner s_runner;
 
 		/// <summary>The hidden object whose Update advances the tweens.</summary>
@@ -159,78 +91,41 @@ namespace DG.Tweening
 		{
 			void Update()
 			{
-				foreach (Tween t in s_tweens.ToArray())
-				{
-					if (t.nested)
-						continue;
-					t.elapsed += Time.deltaTime;
-					t.Goto(t.elapsed);
-				}
-				s_tweens.RemoveAll(t => t.nested || t.complete);
+				foreach (Tweener t in s_tweens.ToArray())
+					if (t.Advance(Time.deltaTime))
+						s_tweens.Remove(t);
 			}
 		}
 
 		public static void Init(bool? recycleAllByDefault = null, bool? useSafeMode = null, LogBehaviour? logBehaviour = null)
 		{
-			EnsureRunner();
 		}
 
-		private static void EnsureRunner()
+		internal static Tweener Run(float duration, Action<float> apply)
 		{
-			if (s_runner != null)
-				return;
-			// A destroyed runner (a reset of the engine) takes its tweens with it.
-			s_tweens.Clear();
-			GameObject go = new GameObject("[DOTween]");
-			UnityEngine.Object.DontDestroyOnLoad(go);
-			s_runner = go.AddComponent<Runner>();
-		}
-
-		internal static void Add(Tween t)
-		{
-			EnsureRunner();
-			s_tweens.Add(t);
+			if (s_runner == null)
+			{
+				// A destroyed runner (a reset of the engine) takes its tweens with it.
+				s_tweens.Clear();
+				GameObject go = new GameObject("[DOTween]");
+				UnityEngine.Object.DontDestroyOnLoad(go);
+				s_runner = go.AddComponent<Runner>();
+			}
+			Tweener tweener = new Tweener(duration, apply);
+			s_tweens.Add(tweener);
+			return tweener;
 		}
 
 		public static Sequence Sequence() => new Sequence();
 
-		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration)
-		{
-			return new Tweener(duration, relative =>
-			{
-				Vector3 from = getter();
-				Vector3 to = relative ? from + endValue : endValue;
-				return t => setter(Vector3.LerpUnclamped(from, to, t));
-			});
-		}
-
-		public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
-		{
-			return new Tweener(duration, relative =>
-			{
-				float from = getter();
-				float to = relative ? from + endValue : endValue;
-				return t => setter(Mathf.LerpUnclamped(from, to, t));
-			});
-		}
+		public static Tweener To(DOGetter<Vector3> getter, DOSetter<Vector3> setter, Vector3 endValue, float duration) => new Tweener(duration, t => { });
 	}
 
 	public static class TweenSettingsExtensions
 	{
-		/// <summary>loops -1 repeats forever.</summary>
-		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween
-		{
-			t.loops = loops;
-			t.loopType = loopType;
-			return t;
-		}
+		public static T SetLoops<T>(this T t, int loops, LoopType loopType) where T : Tween => t;
 
-		/// <summary>The end value is added to the start value.</summary>
-		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween
-		{
-			t.isRelative = isRelative;
-			return t;
-		}
+		public static T SetRelative<T>(this T t, bool isRelative = true) where T : Tween => t;
 
 		public static T OnComplete<T>(this T t, TweenCallback action) where T : Tween
 		{
@@ -238,54 +133,43 @@ namespace DG.Tweening
 			return t;
 		}
 
-		/// <summary>Length of the tween, with its loops unless includeLoops is false.</summary>
-		public static float Duration(this Tween t, bool includeLoops = true) => includeLoops ? t.FullDuration : t.duration;
+		public static float Duration(this Tween t, bool includeLoops = true) => t.duration;
 	}
 
 	public static class ShortcutExtensions
 	{
-		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-			=> DOTween.To(() => target.position, x => target.position = x, endValue, duration);
+		public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false) => new Tweener(duration, t => { });
 
-		public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-			=> DOTween.To(() => target.position.x, x => target.position = new Vector3(x, target.position.y, target.position.z), endValue, duration);
+		public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false) => new Tweener(duration, t => { });
 
-		public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
-			=> DOTween.To(() => target.position.y, y => target.position = new Vector3(target.position.x, y, target.position.z), endValue, duration);
+		public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false) => new Tweener(duration, t => { });
 
-		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration)
-			=> DOTween.To(() => target.eulerAngles, x => target.eulerAngles = x, endValue, duration);
+		public static Tweener DORotate(this Transform target, Vector3 endValue, float duration) => new Tweener(duration, t => { });
 
-		public static Tweener DOScaleY(this Transform target, float endValue, float duration)
-			=> DOTween.To(() => target.localScale.y, y => target.localScale = new Vector3(target.localScale.x, y, target.localScale.z), endValue, duration);
+		public static Tweener DOScaleY(this Transform target, float endValue, float duration) => new Tweener(duration, t => { });
 
-		/// <summary>Moves from the current position through the waypoints along straight lines at an even speed
-		/// (a CatmullRom path is followed as straight lines too).</summary>
+		/// <summary>Moves from the current position through the waypoints along straight lines at an even speed.</summary>
 		public static Tweener DOPath(this Transform target, Vector3[] path, float duration, PathType pathType = PathType.Linear,
 			PathMode pathMode = PathMode.Full3D, int resolution = 10, Color? gizmoColor = null)
 		{
-			return new Tweener(duration, relative =>
+			List<Vector3> points = new List<Vector3> { target.position };
+			points.AddRange(path);
+			float length = 0f;
+			for (int i = 1; i < points.Count; i++)
+				length += Vector3.Distance(points[i - 1], points[i]);
+			return DOTween.Run(duration, t =>
 			{
-				List<Vector3> points = new List<Vector3> { target.position };
-				foreach (Vector3 p in path)
-					points.Add(relative ? points[0] + p : p);
-				float length = 0f;
+				float left = t * length;
 				for (int i = 1; i < points.Count; i++)
-					length += Vector3.Distance(points[i - 1], points[i]);
-				return t =>
 				{
-					float left = t * length;
-					for (int i = 1; i < points.Count; i++)
+					float segment = Vector3.Distance(points[i - 1], points[i]);
+					if (left <= segment || i == points.Count - 1)
 					{
-						float segment = Vector3.Distance(points[i - 1], points[i]);
-						if (left <= segment || i == points.Count - 1)
-						{
-							target.position = Vector3.LerpUnclamped(points[i - 1], points[i], segment > 0f ? left / segment : 1f);
-							return;
-						}
-						left -= segment;
+						target.position = Vector3.LerpUnclamped(points[i - 1], points[i], segment > 0f ? left / segment : 1f);
+						return;
 					}
-				};
+					left -= segment;
+				}
 			});
 		}
 	}
