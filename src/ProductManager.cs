@@ -79,8 +79,13 @@ public class ProductManager
 		data.SaveData.locked = false;
 		// 里程碑可能影响其他产品（"99" 及跨产品加成），全部重新计算
 		UpdateAllState();
+		if (data.SaveData.total_number > LevelDataManager.Instance.GetMaxProductNumber(id))
+		{
+			LevelDataManager.Instance.SetMaxProductNumber(id, data.SaveData.total_number);
+		}
 
 		NotificationManager.Instance.SendNotification(11u, id, rate, isNewUnlock);
+		NotificationManager.Instance.SendNotification(79u, id);
 		if (isNewUnlock)
 		{
 			NotificationManager.Instance.SendNotification(2u, id);
