@@ -124,13 +124,14 @@ namespace UnityEngine
 		}
 
 		/// <summary>Converts a description value to a field's type: a child path or a Resources path for an
-		/// Object, a number for an array's length (blank elements), else the JSON value itself.</summary>
+		/// Object, a number for an array's length (blank elements), a JSON object's fields for a plain
+		/// serializable class, else the JSON value itself.</summary>
 		internal static object ConvertValue(JsonElement value, Type type, GameObject owner)
 		{
 			if (typeof(Object).IsAssignableFrom(type))
 				return value.ValueKind == JsonValueKind.Null ? null : ResolveObject(value.GetString(), type, owner);
 			Type element = ElementType(type);
-			if (element != null && typeof(Object).IsAssignableFrom(element))
+			if (element != null && (typeof(Object).IsAssignableFrom(element) || IsPlainSerializable(element)))
 			{
 				IList items;
 				if (value.ValueKind == JsonValueKind.Number)
@@ -145,12 +146,28 @@ namespace UnityEngine
 					JsonElement[] values = value.EnumerateArray().ToArray();
 					items = NewList(type, element, values.Length);
 					for (int i = 0; i < values.Length; i++)
-						Set(items, i, ResolveObject(values[i].GetString(), element, owner), type.IsArray);
+						Set(items, i, ConvertValue(values[i], element, owner), type.IsArray);
 				}
 				return items;
 			}
+			if (value.ValueKind == JsonValueKind.Object && IsPlainSerializable(type))
+			{
+				object instance = Activator.CreateInstance(type, true);
+				foreach (JsonProperty p in value.EnumerateObject())
+				{
+					FieldInfo field = FindField(type, p.Name) ?? throw new ArgumentException($"No field {p.Name} in {type.Name}");
+					field.SetValue(instance, ConvertValue(p.Value, field.FieldType, owner));
+				}
+				return instance;
+			}
 			return JsonSerializer.Deserialize(value.GetRawText(), type, new JsonSerializerOptions { IncludeFields = true, PropertyNameCaseInsensitive = true, Converters = { new System.Text.Json.Serialization.JsonStringEnumConverter() } });
 		}
+
+		/// <summary>A class of the game's that Unity serializes by value, field by field: [Serializable], not an
+		/// Object, not one of the engine's own types.</summary>
+		private static bool IsPlainSerializable(Type type) =>
+			type.IsClass && !typeof(Object).IsAssignableFrom(type) && type.IsDefined(typeof(SerializableAttribute), false)
+			&& type.Assembly == typeof(Prefabs).Assembly && type.Namespace?.StartsWith("UnityEngine") != true;
 
 		private static void Set(IList list, int i, object value, bool array)
 		{
@@ -256,8 +273,8 @@ namespace UnityEngine
 				FillBlanksOnce(child.gameObject);
 		}
 
-		/// <summary>Deep copy of a hierarchy for Instantiate: serialized fields copied, references to objects
-		/// inside the original remapped to their copies.</summary>
+		/// <summary>Deep copy of a hierarchy for Instantiate: serialized fields copied (plain serializable classes
+		/// by value), references to objects inside the original remapped to their copies.</summary>
 		internal static GameObject Clone(GameObject original, Transform parent)
 		{
 			Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
@@ -328,6 +345,13 @@ namespace UnityEngine
 		{
 			if (value is Object o)
 				return map.TryGetValue(o, out Object mapped) ? mapped : o;
+			if (value != null && IsPlainSerializable(value.GetType()))
+			{
+				object copy = Activator.CreateInstance(value.GetType(), true);
+				foreach (FieldInfo f in SerializedFields(value.GetType()))
+					f.SetValue(copy, CopyValue(f.GetValue(value), map));
+				return copy;
+			}
 			if (value is Array array)
 			{
 				Array copy = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
