@@ -47,12 +47,17 @@ namespace Player
 			return null;
 		}
 
+		/// <summary>A click on the object at a path, delivered inside the next frame's update as NGUI's camera does.</summary>
 		public static bool Click(string path)
 		{
 			GameObject go = Find(path);
 			if (go == null || !go.activeInHierarchy)
 				return false;
-			go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			EngineLoop.DeliverInUpdate(() =>
+			{
+				if (go != null && go.activeInHierarchy)
+					go.SendMessage("OnClick", null, SendMessageOptions.DontRequireReceiver);
+			});
 			return true;
 		}
 

@@ -1,6 +1,6 @@
 // Stand-in for Unity's player loop: the scene's root objects, the script lifecycle called by reflection
-// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), coroutines, Invoke, end-of-frame
-// destruction and scene loads. The start (or a test) calls Frame once per frame.
+// (Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy), input in the update, coroutines, Invoke,
+// end-of-frame destruction and scene loads. The start (or a test) calls Frame once per frame.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -20,6 +20,7 @@ namespace UnityEngine
 		private static readonly List<GameObject> s_roots = new List<GameObject>();
 		private static readonly List<(Object obj, float at)> s_destroyQueue = new List<(Object, float)>();
 		private static readonly Dictionary<(Type, string), MethodInfo> s_methods = new Dictionary<(Type, string), MethodInfo>();
+		private static readonly List<Action> s_input = new List<Action>();
 
 		internal static void RegisterRoot(GameObject go)
 		{
@@ -28,6 +29,9 @@ namespace UnityEngine
 		}
 
 		internal static void UnregisterRoot(GameObject go) => s_roots.Remove(go);
+
+		/// <summary>Input (a click) delivered inside the next frame's update, where NGUI's camera delivers it.</summary>
+		public static void DeliverInUpdate(Action input) => s_input.Add(input);
 
 		internal static IEnumerable<GameObject> Roots() => s_roots.ToList();
 
@@ -236,6 +240,10 @@ namespace UnityEngine
 			foreach (MonoBehaviour mb in live)
 				if (mb.m_started && Runs(mb) && !mb.m_destroyed && mb.gameObject.activeInHierarchy)
 					Invoke(mb, "Update");
+			List<Action> input = s_input.ToList();
+			s_input.Clear();
+			foreach (Action deliver in input)
+				deliver();
 			foreach (MonoBehaviour mb in LiveBehaviours())
 			{
 				foreach (InvokeEntry entry in mb.m_invokes.ToList())
@@ -288,6 +296,7 @@ namespace UnityEngine
 				DestroyNow(root);
 			s_roots.Clear();
 			s_destroyQueue.Clear();
+			s_input.Clear();
 			Time.Reset();
 			SceneManagement.SceneManager.Reset();
 		}
