@@ -3,4 +3,6 @@
 /// </summary>
 public class DiamondPurchaseItem : PurchaseItem
 {
+	/// <summary>The diamonds the pack adds.</summary>
+	public int diamond;
 }

@@ -27,6 +27,25 @@ public class GameManager : MonoSingleton<GameManager>
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
+		// The remote config with the user, whom the server makes on the first start; with the server
+		// down the game plays on without them.
+		Jalsarix.Network.Client.UpdateUser(output =>
+		{
+			Singleton<RemoteDataManager>.Instance.FromJson(output.output);
+			StartUserServices();
+		}, error => StartUserServices());
+	}
+
+	/// <summary>The calls that need the user id; none before the server has given one.</summary>
+	private void StartUserServices()
+	{
+		if (string.IsNullOrEmpty(Jalsarix.CommonDataManager.Instance.UserID))
+			return;
+		Singleton<RemoteDataManager>.Instance.LoadRemoteUserInfo();
+		Singleton<RemoteDataManager>.Instance.EveryDayCheckIn();
+		Singleton<DataBase.DataManager.RewardMailManager>.Instance.Init();
+		MonoSingleton<DataBase.DataManager.FeedbackMailManager>.Instance.Init();
+		new AppsFlyerPlugin().Init(string.Empty, Jalsarix.CommonDataManager.Instance.CustomerUserId, null);
 	}
 
 	/// <summary>A map switch has begun: nothing is saved until the next map is shown.</summary>

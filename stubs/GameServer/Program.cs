@@ -31,6 +31,13 @@ namespace GameServer
 				string.IsNullOrEmpty(titles) ? new[] { "Carnival" } : titles.Split(','),
 				string.IsNullOrEmpty(days) ? 2 : double.Parse(days, System.Globalization.CultureInfo.InvariantCulture));
 
+			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port);
+			Build(port, state).Run();
+		}
+
+		/// <summary>The server on the port (0: a free one), answering from the state; not started yet.</summary>
+		public static WebApplication Build(int port, ServerState state)
+		{
 			WebApplicationBuilder builder = WebApplication.CreateBuilder(new string[0]);
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
 			WebApplication app = builder.Build();
@@ -53,8 +60,7 @@ namespace GameServer
 			app.MapGet("/tbc/game_event/leader_board/{userId}/{eventId}", (string userId, string eventId) => Json(state.Leaderboard(userId, eventId)));
 			app.MapPost("/tbc/game_event/get_leader_board_reward/{userId}", async (HttpContext ctx, string userId) => Json(state.ClaimReward(userId, await Body(ctx))));
 
-			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port);
-			app.Run();
+			return app;
 		}
 
 		/// <summary>

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.IO;
 using System.Linq;
 using System.Text.Json.Nodes;
 
@@ -53,6 +54,8 @@ namespace GameServer
 		readonly HashSet<string> _unreadReplies = new HashSet<string>();
 		readonly Dictionary<string, Dictionary<string, Score>> _scores = new Dictionary<string, Dictionary<string, Score>>();
 		readonly HashSet<string> _claimed = new HashSet<string>();
+		/// <summary>What the game's start is handed beside its user: remote_config.json, next to the program.</summary>
+		readonly JsonNode _remoteConfig = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "remote_config.json")));
 		readonly string[] _titles;
 		readonly TimeSpan _eventLength;
 		int _userCount;
@@ -101,8 +104,9 @@ namespace GameServer
 		}
 
 		/// <summary>
-		/// Applies the posted action to the user and answers {"user": record}. A second check-in
-		/// on the same UTC day is refused with 409.
+		/// Applies the posted action to the user and answers {"user": record}; "update_user" (the
+		/// game's start) gets {"remote_config": ..., "user": record}. A second check-in on the same
+		/// UTC day is refused with 409.
 		/// </summary>
 		public Answer UserAction(string userId, JsonObject body)
 		{
@@ -142,7 +146,7 @@ namespace GameServer
 						user["appsflyer"] = body["info"] == null ? null : body["info"].DeepClone();
 						break;
 					case "update_user":
-						break;
+						return new JsonObject { ["remote_config"] = _remoteConfig.DeepClone(), ["user"] = user.DeepClone() };
 					default:
 						return Answer.Error(400, "unknown action");
 				}

@@ -69,7 +69,8 @@ namespace Jalsarix.Network
     }
 
     /// <summary>
-    /// {"user": JalsarixUserModel}, which RemoteDataManager.InitUserInfo reads.
+    /// {"user": JalsarixUserModel}, which RemoteDataManager.InitUserInfo reads, with the remote
+    /// configuration beside it: {"remote_config": ..., "user": ...}, what RemoteDataManager.FromJson reads.
     /// </summary>
     public class UpdateUserOutput : APIOutput
     {
