@@ -25,6 +25,8 @@ public class GameManager : MonoSingleton<GameManager>
 		Object.DontDestroyOnLoad(MonoSingleton<CSVModelControllerCenter>.Instance.gameObject);
 		Singleton<SoundManager>.Instance.ChangeBGM(Singleton<SoundManager>.Instance.mainBGM);
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
+		// Made before the remote config arrives, which it hears of (32) to set up the store.
+		Object.DontDestroyOnLoad(new GameObject(typeof(PurchaseDataManager).Name).AddComponent<PurchaseDataManager>().gameObject);
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
 		// The remote config with the user, whom the server makes on the first start; with the server
