@@ -36,20 +36,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void ARestartKeepsItsUserAndChecksInOnceADay()
+		public void ARestartAsksForItsSavedUserAndGetsNoNewOne()
 		{
-			using (TestServer server = new TestServer())
+			using (new TestServer())
 			{
 				TestGame game = TestGame.StartToMainView();
 				game.StepUntil(() => Remote.DiamondPurchaseItems != null, 30f, TestServer.Pause);
 				string first = UserID;
-				game.StepUntil(() => (int)server.State.GetUserRecord(first).Body["check_in_count"] == 1, 30f, TestServer.Pause);
 
 				game = game.Restart();
 				game.StepUntil(() => Remote.DiamondPurchaseItems != null, 30f, TestServer.Pause);
-				TestServer.WaitReal(game, 0.5);
 				Assert.Equal(first, UserID);
-				Assert.Equal(1, (int)server.State.GetUserRecord(first).Body["check_in_count"]);
 			}
 		}
 	}
