@@ -48,6 +48,7 @@ public class GameManager : MonoSingleton<GameManager>
 		Singleton<DataBase.DataManager.RewardMailManager>.Instance.Init();
 		MonoSingleton<DataBase.DataManager.FeedbackMailManager>.Instance.Init();
 		new AppsFlyerPlugin().Init(string.Empty, Jalsarix.CommonDataManager.Instance.CustomerUserId, null);
+		MonoSingleton<CurrencyManager>.Instance.UploadDiamond();
 	}
 
 	/// <summary>A map switch has begun: nothing is saved until the next map is shown.</summary>

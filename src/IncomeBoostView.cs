@@ -52,7 +52,7 @@ public class IncomeBoostView : PinWindowBase
 			// In the new version only the last two boosts can start locked, each until the boost
 			// before it is bought. For example, a bought max of 5 with a previous rate of 5 leaves
 			// the item unlocked.
-			if (flag && i >= count - 2)
+			if (flag && i > 0 && i >= count - 2)
 			{
 				PropViewModel propViewModel = Singleton<ShopManager>.Instance.IncomeBoostViewList[i - 1];
 				unlock = (maxIncomeBoostBuyNum >= propViewModel.rate);
