@@ -11,6 +11,6 @@ public class DailyOfferItemView : BaseActivityItemView
         contextData.param = 4;
         ShowWindowData param = new ShowWindowData();
         param.contextData = contextData;
-        GameUIUtils.OnShowWindow(WindowID.WindowID_SpecialDealView, param);
+        GameUIUtils.OnShowWindow(GameUIUtils.GetSpecialDealWindowID(), param);
     }
 }

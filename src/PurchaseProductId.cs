@@ -4,5 +4,6 @@
 public enum PurchaseProductId
 {
     SNEAKY_OFFER,
-    CHRISTMAS_CAKE
+    CHRISTMAS_CAKE,
+    DAILY_OFFER
 }

@@ -12,7 +12,7 @@ namespace Game.Tests
 		private static int Diamonds => MonoSingleton<CurrencyManager>.Instance.DiamondCount;
 
 		/// <summary>The store's success for the product, as the billing stand-in lets only a test have it.</summary>
-		private static Product Paid(string productId)
+		internal static Product Paid(string productId)
 		{
 			Product paid = null;
 			UnityPurchase store = new GameObject("TestStore").AddComponent<UnityPurchase>();
