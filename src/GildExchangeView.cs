@@ -321,6 +321,7 @@ public class GildExchangeView : PinWindowBase
 
                 if (totalMoney >= lockedMoney)
                 {
+                    CommonDataManager.Instance.GildUnlocked = true;
                     LoadUnlockView();
                 }
                 break;

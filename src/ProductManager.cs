@@ -83,6 +83,20 @@ public class ProductManager
 		NotificationManager.Instance.SendNotification(11u, id, rate, isNewUnlock);
 		if (isNewUnlock)
 		{
+			// 职场(含每日任务)与天使功能到达位置后永久开启，天使重置后仍保留
+			if (FeaturePosition.Reached(GameConst.SHOW_CAREER_POSITION))
+			{
+				CommonDataManager.Instance.CareerUnlocked = true;
+			}
+			if (FeaturePosition.Reached(GameConst.SHOW_ANGEL_POSITION))
+			{
+				CommonDataManager.Instance.ClaimUnlocked = true;
+			}
+			// 原料车间(产品2)解锁时底部地图入口开启(通知82)，活动随之开启
+			if (id == GameConst.POULTRY_FARMING)
+			{
+				CommonDataManager.Instance.EventUnlocked = true;
+			}
 			NotificationManager.Instance.SendNotification(2u, id);
 		}
 	}

@@ -68,7 +68,7 @@ public class TaskView : PinItemViewBase
     /// </summary>
     private void InitDaily()
     {
-        if (CommonDataManager.Instance.DailyCarrerUnlock)
+        if (CommonDataManager.Instance.CareerUnlocked)
         {
 
             // The daily list is built on first use, and its counters and tasks are reset when the
@@ -95,7 +95,7 @@ public class TaskView : PinItemViewBase
         if (item)
         {
             
-            if (!CommonDataManager.Instance.DailyCarrerUnlock)
+            if (!CommonDataManager.Instance.CareerUnlocked)
             {
                 item.UpdateLockItem();
             }

@@ -82,12 +82,6 @@ namespace Jalsarix
 			set { PlayerPrefs.SetInt("CareerUnlocked", value ? 1 : 0); }
 		}
 
-		public bool DailyCarrerUnlock
-		{
-			get { return PlayerPrefs.GetInt("DailyCarrerUnlock", 0) == 1; }
-			set { PlayerPrefs.SetInt("DailyCarrerUnlock", value ? 1 : 0); }
-		}
-
 		public bool BottomLocked
 		{
 			get { return PlayerPrefs.GetInt("BottomLocked", 1) == 1; }
