@@ -2,6 +2,8 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Jalsarix;
+using Logic.BigNumber;
+using Logic.Localization;
 using Player;
 using UnityEngine;
 using Xunit;
@@ -46,6 +48,35 @@ namespace Game.Tests
 				Assert.Equal("1", Singleton<InstanceManager>.Instance.BonusManager.IncomeBoostNumStr);
 				Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView));
 			}
+		}
+
+		[Fact]
+		public void BuyingABoostAsksThenSpendsShowsTheRateAndRaisesTheIncomeAndCancellingBuysNothing()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Group("A");
+			BonusManager bonuses = Singleton<InstanceManager>.Instance.BonusManager;
+			MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", 500);
+			int diamonds = Diamonds;
+			BigNumber revenue = bonuses.GlobalRevenueBonus;
+			game.Click(Display, 0.5f);
+
+			game.Click(Boosts + "_Grid/IncomeBoostItem/_BuyButton", 0.5f);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_GoldCostRemindDialog));
+			Assert.Equal(diamonds, Diamonds);
+			game.Click(TestGame.PopUps + "GoldCostRemindDialog/WindowAnima/ConfirmBtn", 1f);
+			Assert.Equal(diamonds - 50, Diamonds);
+			Assert.Equal(string.Format(LocalizationManager.Instance.GetLocalizationValue("IncomeBoostSuccView/windowAnima/Panel/ProfitText/ProfitLabel:180"), 2),
+				TestGame.Label(TestGame.PopUps + "IncomeBoostSuccView/lable"));
+			Assert.Equal("x2", TestGame.Label(Display + "/Number"));
+			Assert.Equal("x2", TestGame.Label(Boosts + "_TotalMultiplier"));
+			Assert.True(bonuses.GlobalRevenueBonus.ExactEquals(revenue * 2), "revenue doubled");
+
+			game.Click(Boosts + "_Grid/IncomeBoostItem/_BuyButton", 0.5f);
+			game.Click(TestGame.PopUps + "GoldCostRemindDialog/WindowAnima/CancelBtn", 1f);
+			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_GoldCostRemindDialog));
+			Assert.Equal(diamonds - 50, Diamonds);
+			Assert.Equal("x2", TestGame.Label(Display + "/Number"));
 		}
 
 		[Fact]
