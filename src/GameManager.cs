@@ -27,6 +27,7 @@ public class GameManager : MonoSingleton<GameManager>
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
+		Singleton<GuideManager>.Instance.TryStartGuide(GuideCheckType.FirstInGame, "");
 	}
 
 	/// <summary>A map switch has begun: nothing is saved until the next map is shown.</summary>

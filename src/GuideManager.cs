@@ -5,7 +5,10 @@ using UnityEngine;
 
 /// <summary>
 /// The guide (tutorial) steps of CSV/guide_step and which of them the player has finished
-/// (saved). GuideView runs a guide step by step and reports back here.
+/// (saved). GuideView runs a guide step by step and reports back here. A guide starts when its
+/// first unfinished step's check type comes about: FirstInGame at the main screen's first show,
+/// OpenView/FirstOpenView when its window opens (57), MapCanUnlock when the map list points at a
+/// map (156).
 /// </summary>
 public class GuideManager : Singleton<GuideManager>
 {
@@ -20,6 +23,50 @@ public class GuideManager : Singleton<GuideManager>
 		guideModels = Singleton<InstanceManager>.Instance.CSVModelManager.GuideModels;
 		string json = PlayerPrefs.GetString(FINISHED_STEPS_KEY, "");
 		finishedSteps = string.IsNullOrEmpty(json) ? new List<int>() : JsonMapper.ToObject<List<int>>(json);
+		NotificationManager.Instance.RegisterListener(57u, OnWindowShown);
+		NotificationManager.Instance.RegisterListener(156u, OnMapCanUnlock);
+	}
+
+	private void OnWindowShown(Notification notification)
+	{
+		WindowID windowID = (WindowID)notification.param[0];
+		if ((bool)notification.param[1])
+		{
+			TryStartGuide(GuideCheckType.FirstOpenView, ((int)windowID).ToString());
+		}
+		TryStartGuide(GuideCheckType.OpenView, ((int)windowID).ToString());
+	}
+
+	private void OnMapCanUnlock(Notification notification)
+	{
+		TryStartGuide(GuideCheckType.MapCanUnlock, notification.param[0].ToString());
+	}
+
+	/// <summary>
+	/// Shows the unfinished steps of the first guide whose next step has this check type and
+	/// condition; one guide at a time.
+	/// </summary>
+	public void TryStartGuide(GuideCheckType checkType, string triggerCondition)
+	{
+		if (GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView))
+		{
+			return;
+		}
+		foreach (GuideModel model in guideModels)
+		{
+			if (CheckHasFinishedStepGuide(model.stepid) || model.check_type != checkType || (model.trigger_condition ?? "") != triggerCondition)
+			{
+				continue;
+			}
+			List<GuideModel> steps = guideModels.FindAll(step => step.id == model.id && !CheckHasFinishedStepGuide(step.stepid));
+			if (steps[0] == model)
+			{
+				ShowWindowData showWindowData = new ShowWindowData();
+				showWindowData.contextData = new WindowContextData_Params { param = steps };
+				GameUIUtils.OnShowWindow(WindowID.WindowID_GuideView, showWindowData);
+				return;
+			}
+		}
 	}
 
 	public GuideModel GetGuideModelByGuideStepId(int stepId)

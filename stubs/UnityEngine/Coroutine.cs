@@ -161,6 +161,8 @@ namespace UnityEngine
 					Stop();
 					return;
 				}
+				if (m_done)
+					return;
 				if (!more)
 				{
 					m_stack.Pop();
