@@ -109,11 +109,17 @@ public class GuideManager : Singleton<GuideManager>
 	/// </summary>
 	public void OnGuideEnd(int id)
 	{
-		foreach (GuideModel model in guideModels.FindAll(step => step.id == id))
+		List<GuideModel> steps = guideModels.FindAll(step => step.id == id);
+		foreach (GuideModel model in steps)
 		{
 			FinishStepGuide(model.stepid);
 		}
 		CloseGuide();
+		// A map guide sent the player on to the maps: the map button's markers are checked again.
+		if (steps.Count > 0 && steps[0].check_type == GuideCheckType.MapCanUnlock)
+		{
+			NotificationManager.Instance.SendNotification(50u, (int)GuideEnum.duckToStreet);
+		}
 	}
 
 	public void CloseGuide()

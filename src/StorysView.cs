@@ -108,6 +108,12 @@ public class StorysView : PinItemViewBase
         // Must run after the items are set up. DelayCenterScrollView and the guide tween index
         // into the arrays built here.
         InitStoryItemsCenterPos();
+
+        int guideMapId = Jalsarix.MonoSingleton<Jalsarix.Event.EventManager>.Instance.IsAnyMapCanGuideUnlock();
+        if (guideMapId != -1)
+        {
+            GuideCenterOnCanUnlockMap(guideMapId);
+        }
     }
 
     protected override List<uint> AddNotify()

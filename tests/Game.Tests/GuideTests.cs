@@ -1,0 +1,79 @@
+using System.Collections.Generic;
+using Jalsarix;
+using Logic.BigNumber;
+using Player;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests
+{
+	public class GuideTests
+	{
+		private const string Guide = TestGame.PopUps + "GuideView/";
+
+		private static GuideManager Guides => Singleton<GuideManager>.Instance;
+
+		private static RuntimeProductData Product(string id) => Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(id);
+
+		private static bool GuideShows => GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView);
+
+		/// <summary>Waits until the step's dialog says the text and the step takes a tap (0.8 s after it shows).</summary>
+		private static void StepUntilStep(TestGame game, int dialogType, string text)
+		{
+			string label = Guide + "CharactersDialogue_Type" + dialogType + "/DialogUILabel";
+			game.StepUntil(() => TestGame.Shows(label) && TestGame.Label(label) == text);
+			game.Wait(0.9f);
+		}
+
+		[Fact]
+		public void ANewGamePointsAtTheFirstBusinessWhoseTapRunsItAndMovesOnAlsoAfterARestart()
+		{
+			TestGame game = TestGame.StartToMainView();
+			StepUntilStep(game, 1, "Welcome! Tap your first business to earn cash.");
+			Assert.True(TestGame.Shows(Guide + "_arrowRoot/Down"));
+			Vector3 row = GameHost.Find(TestGame.Rows + "1").transform.position;
+			Assert.Equal(row + new Vector3(0, 120, 0), GameHost.Find(Guide + "_arrowRoot").transform.position);
+
+			game.Click(Guide + "GuideClickArea", 0.1f);
+			Assert.True(Product("1").SaveData.isRun);
+			Assert.False(TestGame.Shows(Guide + "CharactersDialogue_Type1"));
+			StepUntilStep(game, 2, "Hire a manager to run your business for you.");
+			Assert.Equal("1", TestGame.Label(TestGame.Main + "MainTopView/Money_Num_Label"));
+			Assert.True(Guides.CheckHasFinishedStepGuide(102001));
+
+			// The finished step does not come back; the guide goes on at the manager step.
+			game = game.Restart();
+			game.StepUntil(() => GuideShows);
+			StepUntilStep(game, 2, "Hire a manager to run your business for you.");
+			Assert.True(TestGame.Shows(Guide + "_managerGuideView/_hireButton"));
+		}
+
+		[Fact]
+		public void TheManagerGuideHiresTheFirstManagerForFreeAndTheBusinessRunsByItself()
+		{
+			TestGame game = TestGame.StartToMainView();
+			StepUntilStep(game, 1, "Welcome! Tap your first business to earn cash.");
+			game.Click(Guide + "GuideClickArea");
+			StepUntilStep(game, 2, "Hire a manager to run your business for you.");
+
+			game.Click(Guide + "GuideClickArea", 0.3f);
+			// The guide stays up while the hired manager flies to the business row.
+			Assert.True(GuideShows);
+			Assert.False(Product("1").SaveData.isAuto);
+			game.Wait(1.5f);
+			Assert.False(GuideShows);
+			Assert.True(Product("1").SaveData.isAuto);
+			Assert.Equal("[1]", PlayerPrefs.GetString("100_ManagerRecords"));
+			Assert.True(Guides.CheckHasFinishedStepGuide(102006));
+
+			game = game.Restart();
+			game.StepUntil(() => TestGame.Shows(TestGame.Main + "MainTopView"));
+			game.Wait(2f);
+			Assert.False(GuideShows);
+			Assert.True(Product("1").SaveData.isAuto);
+			string before = TestGame.Label(TestGame.Main + "MainTopView/Money_Num_Label");
+			game.Wait(2.5f);
+			Assert.NotEqual(before, TestGame.Label(TestGame.Main + "MainTopView/Money_Num_Label"));
+		}
+	}
+}
