@@ -75,5 +75,54 @@ namespace Game.Tests
 			game.Wait(2.5f);
 			Assert.NotEqual(before, TestGame.Label(TestGame.Main + "MainTopView/Money_Num_Label"));
 		}
+	
+		private const string StoryNew = TestGame.Main + "MainBottomView/_StoryNew";
+
+		/// <summary>The first guide done, money enough for the first map, and a business bought
+		/// (a buy refreshes the map button's markers).</summary>
+		private static TestGame StartAbleToBuyTheFirstMap()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			Singleton<InstanceManager>.Instance.MoneyManager.AddUserMoney(new BigNumber().SetNumber(1e30));
+			game.Wait(0.5f);
+			game.Click(TestGame.Rows + "2/_LockBtn", 0.5f);
+			return game;
+		}
+
+		/// <summary>The map list as the adventure window builds it (its prefab is the maps issue's):
+		/// a StorysView with one item a map, the main map first.</summary>
+		private static StorysView OpenMapList(int items)
+		{
+			GameObject list = Prefabs.Spawn("StorysView", typeof(StorysView));
+			for (int i = 0; i < items; i++)
+				Prefabs.Spawn("Map" + i, typeof(StoryItemView)).transform.SetParent(list.transform, false);
+			StorysView storys = list.GetComponent<StorysView>();
+			storys.InitPanel();
+			return storys;
+		}
+
+		[Fact]
+		public void AMapThatCanBeBoughtIsPointedAtOnceInTheMapListThenTheStoryMarkerGoesOff()
+		{
+			TestGame game = StartAbleToBuyTheFirstMap();
+			Assert.True(TestGame.Shows(StoryNew));
+
+			OpenMapList(3);
+			StepUntilStep(game, 1, "A new map can be bought now: unlock it to travel there.");
+			Vector3 button = GameHost.Find("StorysView/Map1/_UnlockBtn").transform.position;
+			Assert.Equal(button + new Vector3(0, 120, 0), GameHost.Find(Guide + "_arrowRoot").transform.position);
+			Assert.True(TestGame.Shows(StoryNew));
+
+			game.Click(Guide + "GuideClickArea", 0.5f);
+			Assert.False(GuideShows);
+			Assert.True(Guides.CheckHasFinishedStepGuide(301001));
+			Assert.False(TestGame.Shows(StoryNew));
+
+			// Pointed at once: the map list opened again shows no guide.
+			OpenMapList(3);
+			game.Wait(2f);
+			Assert.False(GuideShows);
+		}
 	}
 }
