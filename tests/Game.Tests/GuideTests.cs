@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Reflection;
 using Jalsarix;
 using Logic.BigNumber;
 using Player;
@@ -123,6 +123,90 @@ namespace Game.Tests
 			OpenMapList(3);
 			game.Wait(2f);
 			Assert.False(GuideShows);
+		}
+	
+		/// <summary>A one-step guide on the menu window (the cash express window, whose guide is
+		/// 105001, comes with its own issue): the step points at the close button and passes the tap on.</summary>
+		private static GuideModel MenuGuide(int id, GuideCheckType checkType)
+		{
+			GuideModel step = new GuideModel
+			{
+				id = id, stepid = id * 1000 + 1, check_type = checkType, trigger_condition = ((int)WindowID.WindowID_BottomMenuView).ToString(),
+				guide_obj_path = "BottomMenuView", click_btn_path = "CloseButton", show_mask = true, min_mask_radius = 100, max_mask_radius = 400,
+				click_event_type = ClickEventType.Circle, arrow_dir = (int)ArrowDir.Down,
+				character_dialog_type = GuideCharacterDialogType.CharacterDialogType_3, dialog_text = "Close the menu " + id
+			};
+			Singleton<InstanceManager>.Instance.CSVModelManager.GuideModels.Add(step);
+			return step;
+		}
+
+		private static void OpenMenu(TestGame game) => game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 0.5f);
+
+		[Fact]
+		public void AGuideTiedToAWindowShowsWhenTheWindowOpensAndItsTapReachesTheWindowsButton()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			MenuGuide(900, GuideCheckType.OpenView);
+			game.Wait(0.5f);
+			Assert.False(GuideShows);
+
+			OpenMenu(game);
+			StepUntilStep(game, 3, "Close the menu 900");
+			Assert.True(TestGame.Shows(Guide + "_arrowRoot/Down"));
+			game.Click(Guide + "GuideClickArea", 0.5f);
+			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_BottomMenuView));
+			Assert.False(GuideShows);
+			Assert.True(Guides.CheckHasFinishedStepGuide(900001));
+
+			OpenMenu(game);
+			game.Wait(1f);
+			Assert.False(GuideShows);
+		}
+	
+		/// <summary>A new process has no record of the windows opened (the tests share one).</summary>
+		private static void ForgetOpenedWindows() =>
+			typeof(GameUIUtils).GetField("firstOpenWindowDic", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+
+		[Fact]
+		public void AFirstOpenGuideShowsOnlyAtTheWindowsFirstOpenOfARunAndNotOverAnotherGuide()
+		{
+			TestGame game = TestGame.StartToMainView();
+			ForgetOpenedWindows();
+			MenuGuide(901, GuideCheckType.FirstOpenView);
+			StepUntilStep(game, 1, "Welcome! Tap your first business to earn cash.");
+			OpenMenu(game);
+			game.Wait(1f);
+			Assert.Equal("Welcome! Tap your first business to earn cash.", TestGame.Label(Guide + "CharactersDialogue_Type1/DialogUILabel"));
+			Assert.False(TestGame.Shows(Guide + "CharactersDialogue_Type3"));
+
+			game.Click(TestGame.PopUps + "BottomMenuView/CloseButton", 0.5f);
+			Guides.OnGuideEnd(102);
+			game.Wait(0.5f);
+			OpenMenu(game);
+			game.Wait(1f);
+			Assert.False(GuideShows);
+			Assert.False(Guides.CheckHasFinishedStepGuide(901001));
+
+			game = game.Restart();
+			ForgetOpenedWindows();
+			MenuGuide(901, GuideCheckType.FirstOpenView);
+			game.StepUntil(() => TestGame.Shows(TestGame.Main + "MainBottomView/_MenuBtn"));
+			game.Wait(0.5f);
+			OpenMenu(game);
+			StepUntilStep(game, 3, "Close the menu 901");
+		}
+
+		[Fact]
+		public void NoMapIsPointedAtWhileItsCostIsNotCovered()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			game.Wait(0.5f);
+			OpenMapList(3);
+			game.Wait(2f);
+			Assert.False(GuideShows);
+			Assert.False(Guides.CheckHasFinishedStepGuide(301001));
 		}
 	}
 }
