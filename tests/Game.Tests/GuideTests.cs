@@ -114,10 +114,13 @@ namespace Game.Tests
 			Assert.Equal(button + new Vector3(0, 120, 0), GameHost.Find(Guide + "_arrowRoot").transform.position);
 			Assert.True(TestGame.Shows(StoryNew));
 
+			bool offerRemoved = false;
+			NotificationManager.Instance.RegisterListener(NotificationDefine.REMOVE_SNEAKYOFFER, n => offerRemoved = true);
 			game.Click(Guide + "GuideClickArea", 0.5f);
 			Assert.False(GuideShows);
 			Assert.True(Guides.CheckHasFinishedStepGuide(301001));
 			Assert.False(TestGame.Shows(StoryNew));
+			Assert.False(offerRemoved);
 
 			// Pointed at once: the map list opened again shows no guide.
 			OpenMapList(3);
