@@ -76,6 +76,8 @@ namespace Game.Tests
 			Assert.NotEqual(before, TestGame.Label(TestGame.Main + "MainTopView/Money_Num_Label"));
 		}
 	
+		private const string MapList = TestGame.PopUps + "AdventureView/_StorysView/storyScrollView/";
+
 		private const string StoryNew = TestGame.Main + "MainBottomView/_StoryNew";
 
 		/// <summary>The first guide done, money enough for the first map, and a business bought
@@ -90,13 +92,16 @@ namespace Game.Tests
 			return game;
 		}
 
-		/// <summary>The map list as the adventure window builds it (its prefab is the maps issue's):
-		/// a StorysView with one item a map, the main map first.</summary>
+		/// <summary>The map list where the adventure window (the maps issue's) has it: a StorysView
+		/// with one item a map, the main map first.</summary>
 		private static StorysView OpenMapList(int items)
 		{
-			GameObject list = Prefabs.Spawn("StorysView", typeof(StorysView));
+			GameObject window = new GameObject("AdventureView");
+			window.transform.SetParent(GameHost.Find(TestGame.PopUps.TrimEnd('/')).transform, false);
+			GameObject list = Prefabs.Spawn("_StorysView", typeof(StorysView));
+			list.transform.SetParent(window.transform, false);
 			for (int i = 0; i < items; i++)
-				Prefabs.Spawn("Map" + i, typeof(StoryItemView)).transform.SetParent(list.transform, false);
+				Prefabs.Spawn("Map" + i, typeof(StoryItemView)).transform.SetParent(list.transform.Find("storyScrollView"), false);
 			StorysView storys = list.GetComponent<StorysView>();
 			storys.InitPanel();
 			return storys;
@@ -109,8 +114,8 @@ namespace Game.Tests
 			Assert.True(TestGame.Shows(StoryNew));
 
 			OpenMapList(3);
-			StepUntilStep(game, 1, "A new map can be bought now: unlock it to travel there.");
-			Vector3 button = GameHost.Find("StorysView/Map1/_UnlockBtn").transform.position;
+			StepUntilStep(game, 1, "A new map can be bought now: tap to unlock it.");
+			Vector3 button = GameHost.Find(MapList + "Map1").transform.position;
 			Assert.Equal(button + new Vector3(0, 120, 0), GameHost.Find(Guide + "_arrowRoot").transform.position);
 			Assert.True(TestGame.Shows(StoryNew));
 
@@ -121,6 +126,7 @@ namespace Game.Tests
 			Assert.True(Guides.CheckHasFinishedStepGuide(301001));
 			Assert.False(TestGame.Shows(StoryNew));
 			Assert.False(offerRemoved);
+			Assert.True(MonoSingleton<Jalsarix.Event.EventManager>.Instance.IsPersistenceUnlock(101));
 
 			// Pointed at once: the map list opened again shows no guide.
 			OpenMapList(3);
