@@ -79,10 +79,29 @@ public class ProductManager
 		data.SaveData.locked = false;
 		// 里程碑可能影响其他产品（"99" 及跨产品加成），全部重新计算
 		UpdateAllState();
+		if (data.SaveData.total_number > LevelDataManager.Instance.GetMaxProductNumber(id))
+		{
+			LevelDataManager.Instance.SetMaxProductNumber(id, data.SaveData.total_number);
+		}
 
 		NotificationManager.Instance.SendNotification(11u, id, rate, isNewUnlock);
+		NotificationManager.Instance.SendNotification(79u, id);
 		if (isNewUnlock)
 		{
+			// 职场(含每日任务)与天使功能到达位置后永久开启，天使重置后仍保留
+			if (FeaturePosition.Reached(GameConst.SHOW_CAREER_POSITION))
+			{
+				CommonDataManager.Instance.CareerUnlocked = true;
+			}
+			if (FeaturePosition.Reached(GameConst.SHOW_ANGEL_POSITION))
+			{
+				CommonDataManager.Instance.ClaimUnlocked = true;
+			}
+			// 原料车间(产品2)解锁时底部地图入口开启(通知82)，活动随之开启
+			if (id == GameConst.POULTRY_FARMING)
+			{
+				CommonDataManager.Instance.EventUnlocked = true;
+			}
 			NotificationManager.Instance.SendNotification(2u, id);
 		}
 	}
