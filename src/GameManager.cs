@@ -29,6 +29,7 @@ public class GameManager : MonoSingleton<GameManager>
 		Object.DontDestroyOnLoad(new GameObject(typeof(PurchaseDataManager).Name).AddComponent<PurchaseDataManager>().gameObject);
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
+		Singleton<GuideManager>.Instance.TryStartGuide(GuideCheckType.FirstInGame, "");
 		// The remote config with the user, whom the server makes on the first start; with the server
 		// down the game plays on without them.
 		Jalsarix.Network.Client.UpdateUser(output =>
