@@ -117,6 +117,10 @@ public class CareerView : PinWindowBase
         // force is needed because curCareerTab already equals the requested tab from InitWindow,
         // and an unforced call would return without showing any panel.
         this.SwitchPanel(curCareerTab, true);
+        if (curCareerTab == CareerMenuTab.Inventory)
+        {
+            Singleton<InstanceManager>.Instance.SuitManager.ResetInventoryReddot();
+        }
 
 
         // Logs the opening tab, since SwitchPanel itself logs nothing; the button handlers log

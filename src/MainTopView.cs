@@ -288,7 +288,7 @@ public class MainTopView : PinItemViewBase
         Singleton<SoundManager>.Instance.playButtonClip();
 
         var show_career_context = new WindowContextData_ShowCareerView();
-        show_career_context.menuTab = (int)CareerMenuTab.Elements;
+        show_career_context.menuTab = (int)CareerMenuTab.Swag;
 
         GameUIUtils.OnShowWindow(WindowID.WindowID_CareerView,
             new ShowWindowData()

@@ -37,14 +37,19 @@ public static class NewStoryUtil
     }
 
     /// <summary>
-    /// The player goes into the event map: the event now waits for its reward and its new story
-    /// mark is off for today. An empty id (no event running) is ignored.
+    /// The player goes into the event map: the event now waits for its reward (the first entry
+    /// counts it as played) and its new story mark is off for today. An empty id (no event
+    /// running) is ignored.
     /// </summary>
     public static void OnEnterEvent(string eventId)
     {
         if (string.IsNullOrEmpty(eventId))
         {
             return;
+        }
+        if (!GetEnterIds().Contains(eventId))
+        {
+            Singleton<CrossDataManager>.Instance.TotalEventPlayTimes++;
         }
         AddId(ENTER_IDS_KEY, eventId);
         AddId(SEEN_IDS_KEY, eventId);

@@ -75,8 +75,10 @@ public class ProductManager
 	{
 		RuntimeProductData data = GetRuntimeProductDataByID(id);
 		bool isNewUnlock = data.SaveData.locked;
+		int reached = ReachedMilestones();
 		data.SaveData.total_number += rate;
 		data.SaveData.locked = false;
+		Singleton<LevelDataManager>.Instance.UnlockTimes += ReachedMilestones() - reached;
 		// 里程碑可能影响其他产品（"99" 及跨产品加成），全部重新计算
 		UpdateAllState();
 
@@ -101,6 +103,12 @@ public class ProductManager
 		RuntimeProductData data = GetRuntimeProductDataByID(id);
 		data.SaveData.isAuto = true;
 		data.UpdateState();
+	}
+
+	// 已达成的里程碑（unlock）数
+	private static int ReachedMilestones()
+	{
+		return Singleton<InstanceManager>.Instance.CSVModelManager.ProductAchieveBonuses.FindAll(bonus => RuntimeProductData.OwnedNumber(bonus.id) >= bonus.need_number).Count;
 	}
 
 	private void UpdateAllState()

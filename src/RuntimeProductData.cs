@@ -128,7 +128,7 @@ public class RuntimeProductData
 	}
 
 	// 拥有数量；"99" 为所有产品中最少的拥有数量
-	private static int OwnedNumber(string id)
+	internal static int OwnedNumber(string id)
 	{
 		List<RuntimeProductData> datas = Singleton<InstanceManager>.Instance.ProductManager.ProductDatas;
 		int number = id == GameConst.ALL_INDUSTRIES ? int.MaxValue : 0;

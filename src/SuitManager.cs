@@ -89,6 +89,49 @@ public class SuitManager
         return changed;
     }
 
+    /// <summary>
+    /// Gives the player number copies of a suit (an event reward, "type_id_number"). A suit not
+    /// owned yet becomes owned and new; an owned one gains the copies (status add) and sends 138
+    /// (suit, slot) so the cards showing it refresh. Either way the inventory is flagged as
+    /// updated, and 103 (top bar mark) and 142 (new cards) are sent.
+    /// </summary>
+    public SuitModel AddSuitModel(int uniqueId, int eventId = 0, int number = 1)
+    {
+        SuitModel suit = suitModels.Find(model => model.saveModel.uniqueID == uniqueId && model.saveModel.eventId == eventId);
+        if (suit == null)
+        {
+            suit = new SuitModel
+            {
+                configModel = Singleton<InstanceManager>.Instance.CSVModelManager.SuitConfigs.Find(config => config.id == uniqueId),
+                saveModel = new SuitSaveModel { uniqueID = uniqueId, eventId = eventId },
+                viewConfig = new SuitViewConfig { showInGrid = true }
+            };
+            suitModels.Add(suit);
+        }
+        bool hadIt = suit.saveModel.owned;
+        if (hadIt)
+        {
+            suit.saveModel.number += number;
+            suit.saveModel.statu = SuitConst.SUIT_ITEM_STATUS_ADD;
+        }
+        else
+        {
+            // 首个不计数：持有 1 件时保存数为 0
+            suit.saveModel.owned = true;
+            suit.saveModel.number = number - 1;
+            suit.saveModel.statu = SuitConst.SUIT_ITEM_STATUS_HASNEW;
+        }
+        SaveSuits();
+        PlayerPrefs.SetInt(INVENTORY_UPDATE_KEY, 1);
+        NotificationManager.Instance.SendNotification(103u);
+        NotificationManager.Instance.SendNotification(142u);
+        if (hadIt)
+        {
+            NotificationManager.Instance.SendNotification(138u, suit, SuitEquipPosition(suit));
+        }
+        return suit;
+    }
+
     public List<SuitModel> AllOwnedSuit()
     {
         return suitModels.FindAll(suit => suit.saveModel.owned);

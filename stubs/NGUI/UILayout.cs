@@ -415,7 +415,8 @@ public class UIWrapContent : MonoBehaviour
 	}
 }
 
-/// <summary>A drop-down list of strings; setting a new value runs onChange.</summary>
+/// <summary>A drop-down list of strings; setting a new value runs onChange. A click opens its items as
+/// children of a "List" child (one a text, with its label), a click on one sets value and closes them.</summary>
 public class UIPopupListPro : MonoBehaviour
 {
 	public List<string> items = new List<string>();
@@ -445,5 +446,29 @@ public class UIPopupListPro : MonoBehaviour
 	public void Clear()
 	{
 		items.Clear();
+	}
+
+	void OnClick()
+	{
+		Transform open = transform.Find("List");
+		if (open != null)
+		{
+			NGUITools.Destroy(open);
+			return;
+		}
+		GameObject list = new GameObject("List");
+		list.transform.SetParent(transform, false);
+		foreach (string item in items)
+		{
+			GameObject go = new GameObject(item);
+			go.transform.SetParent(list.transform, false);
+			go.AddComponent<UILabel>().text = item;
+			string chosen = item;
+			UIEventListener.Get(go).onClick = o =>
+			{
+				NGUITools.Destroy(list);
+				value = chosen;
+			};
+		}
 	}
 }

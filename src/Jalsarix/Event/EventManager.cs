@@ -627,7 +627,37 @@ namespace Jalsarix.Event
         public void ClaimUserReward(string eventID)
         {
             NGUIDebug.Log("ClaimUserReward Request");
-            Network.Client.ClaimReward(userID, eventID, OnClaimRewardSucc, (NetworkError output) => { return; });
+            Network.Client.ClaimReward(userID, eventID, OnClaimNewReward, (NetworkError output) => { return; });
+        }
+
+        /// <summary>
+        /// A reward given by the server (not one shown again) counts its badges as trophies: stages
+        /// 1-3 gold, 4-6 silver, 7-9 copper.
+        /// </summary>
+        void OnClaimNewReward(RewardUpdateOutput output)
+        {
+            CrossDataManager crossData = Singleton<CrossDataManager>.Instance;
+            foreach (RewardOutputModel.RewardModel reward in output.RewardOutputModel.RewardModelList)
+            {
+                if ("badge".Equals(reward.RewardType, StringComparison.OrdinalIgnoreCase))
+                {
+                    int eventId, stage;
+                    EventResourceHelper.BadgeInfo(reward.RewardDetail, out eventId, out stage);
+                    switch ((stage - 1) / 3)
+                    {
+                        case 0:
+                            crossData.TotalGoldTrophyObtainedTimes++;
+                            break;
+                        case 1:
+                            crossData.TotalSiliverTrophyObtainedTimes++;
+                            break;
+                        case 2:
+                            crossData.TotalCopperTrophyObtainedTimes++;
+                            break;
+                    }
+                }
+            }
+            OnClaimRewardSucc(output);
         }
         void OnClaimRewardSucc(RewardUpdateOutput output)
         {
