@@ -160,8 +160,8 @@ public class SpecialDealView : PinWindowBase
 			{
 				Jalsarix.Singleton<CommonDataManager>.Instance.IsBuy19_99DailyOffer = true;
 			}
-			// The activity column checks again; DAILY_OFFER is neither the guide (0) nor the angel (1)
-			// that other listeners of 50 take it for.
+			// The activity column checks again; DAILY_OFFER is neither a finished guide nor the angel
+			// update (1) that other listeners of 50 take it for.
 			NotificationManager.Instance.SendNotification(50u, (int)PurchaseProductId.DAILY_OFFER);
 		}
 	}
