@@ -470,6 +470,8 @@ public class SlotView : PinWindowBase
 	{
 		Singleton<SoundManager>.Instance.playButtonClip();
 		if(id == spinProductId){			
+			// One gold spin played (GoldSlotTask).
+			NotificationManager.Instance.SendNotification (72u);
 			var rotation = GetRotation (goldSlotsList,SlotsType.GoldType) - 360 * 6;
 			StartCoroutine (StartGoldSpin (rotation));
 			NotificationManager.Instance.SendNotification (NotificationNames.SlotAnimalChangeEvent);
