@@ -1,9 +1,10 @@
+using System.Collections.Generic;
 using Jalsarix;
 using UnityEngine;
 
 /// <summary>
 /// The diamond shop: a row for each diamond pack of the iap config (its diamonds and price), a tap
-/// on a row buys the pack in the store.
+/// on a row buys the pack in the store; its cash express entry shows the charges left.
 /// </summary>
 public class ShopView : PinWindowBase
 {
@@ -15,6 +16,12 @@ public class ShopView : PinWindowBase
 
 	[SerializeField]
 	private GameObject _ItemPrefab;
+
+	[SerializeField]
+	private GameObject _CashExpressItem;
+
+	[SerializeField]
+	private UILabel _CashExpressNum;
 
 	protected override void InitWindow(BaseWindowContextData baseWindowContextData)
 	{
@@ -35,7 +42,53 @@ public class ShopView : PinWindowBase
 			};
 		}
 		_Grid.Reposition();
+		RefreshCashExpressNum();
+		UIEventListener.Get(_CashExpressItem).onClick = OnClickCashExpress;
 		UIEventListener.Get(_CloseBtn).onClick = OnClickClose;
+	}
+
+	protected override List<uint> AddNotify()
+	{
+		notifyList.Add(NotificationID.NOTIFY_UPGRADE_CASH_EXPRESS_DIAMOND_TIMES_UPGRADE);
+		notifyList.Add(NotificationID.NOTIFY_CASH_EXPRESS_NUM_CHANGED);
+		return base.AddNotify();
+	}
+
+	protected override void HandleNoti(Notification notification)
+	{
+		base.HandleNoti(notification);
+		switch (notification.name)
+		{
+			case NotificationID.NOTIFY_UPGRADE_CASH_EXPRESS_DIAMOND_TIMES_UPGRADE:
+				RefreshCashExpressNum();
+				break;
+			case NotificationID.NOTIFY_CASH_EXPRESS_NUM_CHANGED:
+				// The earnings a charge paid, shown by the cash particle window.
+				GameUIUtils.OnShowWindow(WindowID.WindowID_CashPartical);
+				NotificationManager.Instance.SendNotification(NotifyTypes.ShowScoreNumberEffect, notification.param[0]);
+				break;
+		}
+	}
+
+	private void RefreshCashExpressNum()
+	{
+		_CashExpressNum.text = "x" + Singleton<CashExpressManager>.Instance.CashExpressFrequency;
+	}
+
+	/// <summary>
+	/// The cash express entry: a tap uses a charge (AddExpressMoney); with none left it offers more.
+	/// </summary>
+	private void OnClickCashExpress(GameObject go)
+	{
+		Singleton<SoundManager>.Instance.playButtonClip();
+		if (Singleton<CashExpressManager>.Instance.ShouldShowExpressCashView())
+		{
+			GameUIUtils.OnShowWindow(WindowID.WindowID_CashExpressView);
+		}
+		else
+		{
+			Singleton<CashExpressManager>.Instance.AddExpressMoney();
+		}
 	}
 
 	private void OnClickClose(GameObject go)

@@ -29,6 +29,7 @@ namespace Game.Tests
 			for (int row = 2; row <= last; row++)
 				game.Click(TestGame.Rows + row + "/_LockBtn", 0.2f);
 			game.StepUntil(() => TestGame.Shows(TestGame.Main + "Activity/_Grid/" + entry), 11f);
+			game.Wait(0.5f);
 			return game;
 		}
 
