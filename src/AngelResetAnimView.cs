@@ -70,6 +70,7 @@ public class AngelResetAnimView : PinWindowBase
         // ClaimTimes is increased here on close, so InitView's first-claim check still saw the old
         // count.
         Jalsarix.Singleton<LevelDataManager>.Instance.ClaimTimes++;
+        Jalsarix.Singleton<CommonDataManager>.Instance.ClaimTime++;
         Singleton<InstanceManager>.Instance.AngelManager.AddClaimedAngelNumber(_AngelClaimNumber,withDiamond,wathchVideo);
         Singleton<EventLogger>.Instance.LogEventTotal("show_claim", "action", "claim_success");
         // The first-free-claim flag can be true only on the first claim and only when no diamonds
