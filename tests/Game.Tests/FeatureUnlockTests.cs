@@ -27,8 +27,6 @@ namespace Game.Tests
 		public void EachFeatureAppearsAtItsBusinessCountAndStaysAfterARestart()
 		{
 			TestGame game = TestGame.StartToMainView();
-			// The top bar's angel entry starts hidden in the game's scene (the angels issue gives the prefab that state).
-			GameHost.Find(AngelParent).SetActive(false);
 			Give(1e12);
 			game.Wait(0.5f);
 			string[] appears = { null, null, null, null, "04_CashExpress", "02_FreeBonus", "00_Slot", "03_SpeedUp", null };
