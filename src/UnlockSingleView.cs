@@ -191,7 +191,7 @@ public class UnlockSingleView : PinWindowBase
         else
         {
             // This lookup throws if the affected business id has no runtime product data.
-            productName = Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(bussinesID).DataConfig.name;
+            productName = MonoSingleton<LocalizationManager>.Instance.GetLocalizationValue(Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(bussinesID).DataConfig.localizationKey);
         }
         string describe = string.Empty;
         if (bonus.speed != 1)
