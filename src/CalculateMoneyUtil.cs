@@ -1,6 +1,6 @@
 /// <summary>
-/// What the unlocked products earn together in a span of time, at their current revenue per
-/// second (global bonuses included): the worth of instant-cash rewards.
+/// What the products run by managers earn together in a span of time, at their current revenue
+/// per second (global bonuses included): offline earnings and the worth of instant-cash rewards.
 /// </summary>
 public static class CalculateMoneyUtil
 {
@@ -9,7 +9,7 @@ public static class CalculateMoneyUtil
 		BigNumber earned = new BigNumber();
 		foreach (RuntimeProductData data in Singleton<InstanceManager>.Instance.ProductManager.ProductDatas)
 		{
-			if (!data.SaveData.locked)
+			if (!data.SaveData.locked && data.SaveData.isAuto)
 			{
 				data.UpdateState();
 				earned.Add(data.RevenuePerSec);

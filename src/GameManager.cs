@@ -27,6 +27,31 @@ public class GameManager : MonoSingleton<GameManager>
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
+		StartCoroutine(ShowOfflineEarnings());
+	}
+
+	/// <summary>
+	/// Over the time since the last save the managed businesses earn at the timed bonuses' average
+	/// rates, and the timed bonuses run that time down; the offline view offers what was earned. It
+	/// waits a frame for the CSV controllers that the view reads, which start in it.
+	/// </summary>
+	private System.Collections.IEnumerator ShowOfflineEarnings()
+	{
+		yield return null;
+		long saveTime = Jalsarix.LevelDataManager.Instance.SaveTime;
+		long offlineTime = Jalsarix.TimeUtils.GetCurrentUTSeconds() - saveTime;
+		if (saveTime == 0 || offlineTime <= 0)
+			yield break;
+		BonusManager bonusManager = Singleton<InstanceManager>.Instance.BonusManager;
+		// Worked out at the timed bonuses' present rates, then scaled to their averages.
+		BigNumber revenue = CalculateMoneyUtil.GetEarnedNumberBySeconds(offlineTime);
+		revenue.Times(bonusManager.AverageSpeedUpBonusRate(0, offlineTime) * bonusManager.PersistenceSpeedBonus / bonusManager.GlobalSpeedBonus);
+		revenue.Times(bonusManager.AverageDoubleCashBonusRate(0, offlineTime) * bonusManager.PersistenceRevenueBonus.Divide01(bonusManager.GlobalRevenueBonus));
+		bonusManager.UpdateOfflineTime((int)offlineTime);
+		if (revenue.isZero())
+			yield break;
+		Jalsarix.WindowContextData_Offline contextData = new Jalsarix.WindowContextData_Offline { offlineRevenue = revenue, offlineTime = offlineTime };
+		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_OfflineView, new Jalsarix.ShowWindowData { contextData = contextData });
 	}
 
 	/// <summary>A map switch has begun: nothing is saved until the next map is shown.</summary>

@@ -218,5 +218,12 @@ namespace Jalsarix
 		{
 			PlayerPrefs.SetString(Key("BottomWatchTime_" + id), time.ToString());
 		}
+
+		/// <summary>When the map's data was last saved, in UTC seconds; 0 when it never was.</summary>
+		public long SaveTime
+		{
+			get { return long.Parse(PlayerPrefs.GetString(Key("SaveTime"), "0")); }
+			set { PlayerPrefs.SetString(Key("SaveTime"), value.ToString()); }
+		}
 	}
 }
