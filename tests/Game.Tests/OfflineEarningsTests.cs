@@ -36,6 +36,14 @@ namespace Game.Tests
 			return seconds;
 		}
 
+		private static TestGame LemonJuiceManagedTenMinutesAwayWith(int diamonds)
+		{
+			TestGame game = TestGame.StartToMainView();
+			Product("1").SaveData.isAuto = true;
+			MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", diamonds);
+			return ComeBackAfter(game, 600);
+		}
+
 		private static double Number(string label) => double.Parse(label, NumberStyles.Number, CultureInfo.InvariantCulture);
 
 		[Fact]
@@ -67,10 +75,7 @@ namespace Game.Tests
 		[Fact]
 		public void TheDiamondOptionTakesItsPriceAndAddsThreeTimesTheEarnings()
 		{
-			TestGame game = TestGame.StartToMainView();
-			Product("1").SaveData.isAuto = true;
-			MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", 25);
-			game = ComeBackAfter(game, 600);
+			TestGame game = LemonJuiceManagedTenMinutesAwayWith(25);
 			long away = ShownSecondsAway(600);
 			Assert.Equal(3 * away, Number(TestGame.Label(View + "_DiamondRevenueLabel")));
 			double before = Number(Money.Get3DecimalsNum());
@@ -84,10 +89,7 @@ namespace Game.Tests
 		[Fact]
 		public void WithTooFewDiamondsTheDiamondOptionTakesAndAddsNothing()
 		{
-			TestGame game = TestGame.StartToMainView();
-			Product("1").SaveData.isAuto = true;
-			MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", 9);
-			game = ComeBackAfter(game, 600);
+			TestGame game = LemonJuiceManagedTenMinutesAwayWith(9);
 			string before = Money.Get3DecimalsNum();
 
 			game.Click(View + "_DiamondClaimBtn", 0.2f);
