@@ -20,7 +20,7 @@ namespace Game.Tests
 		{
 			TestGame game = TestGame.StartToMainView();
 			OpenFromQuestItem(game);
-			Assert.Equal("0/27", TestGame.Label(List + "UnlockProgress"));
+			Assert.Equal("0/43", TestGame.Label(List + "UnlockProgress"));
 			Assert.Equal("99", GameHost.Find(Rows.TrimEnd('/')).transform.GetChild(0).name);
 			Assert.Equal("所有产业", TestGame.Label(Rows + "99/ItemName"));
 			Assert.Equal("柠檬汁", TestGame.Label(Rows + "1/ItemName"));
@@ -33,7 +33,7 @@ namespace Game.Tests
 			Assert.False(TestGame.Shows(List));
 			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 0.5f);
 			game.Click(TestGame.PopUps + "BottomMenuView/Grid/4", 0.5f);
-			Assert.Equal("0/27", TestGame.Label(List + "UnlockProgress"));
+			Assert.Equal("0/43", TestGame.Label(List + "UnlockProgress"));
 		}
 
 		[Fact]
@@ -66,7 +66,7 @@ namespace Game.Tests
 			for (int i = 0; i < 9; i++)
 				game.Click(TestGame.Rows + "1/_BuyCostBtn", 0.1f);
 			OpenFromQuestItem(game);
-			Assert.Equal("1/27", TestGame.Label(List + "UnlockProgress"));
+			Assert.Equal("1/43", TestGame.Label(List + "UnlockProgress"));
 			Assert.Equal("10", TestGame.Label(Rows + "1/CurNumberLabel"));
 			Assert.Equal("25", TestGame.Label(Rows + "1/NeedRow/NeedNumberLabel"));
 
@@ -88,7 +88,7 @@ namespace Game.Tests
 			Assert.False(TestGame.Shows(Rows + "1/BonusRow"));
 			Assert.True(TestGame.Shows(Rows + "1/ExpendClear"));
 			Assert.True(TestGame.Shows(Rows + "1/ItemName"));
-			Assert.Equal("4/27", TestGame.Label(List + "UnlockProgress"));
+			Assert.Equal("4/43", TestGame.Label(List + "UnlockProgress"));
 		}
 
 		[Fact]
@@ -101,8 +101,8 @@ namespace Game.Tests
 			OpenFromQuestItem(game);
 			Assert.Equal("12", TestGame.Label(Rows + "99/CurNumberLabel"));
 			Assert.Equal("25", TestGame.Label(Rows + "99/NeedRow/NeedNumberLabel"));
-			// Five businesses with two each, the sixth with one, and the first of all businesses.
-			Assert.Equal("12/27", TestGame.Label(List + "UnlockProgress"));
+			// Nine businesses with two each, the sixth with one, and the first of all businesses.
+			Assert.Equal("20/43", TestGame.Label(List + "UnlockProgress"));
 		}
 	}
 }
