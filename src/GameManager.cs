@@ -67,7 +67,7 @@ public class GameManager : MonoSingleton<GameManager>
 			yield break;
 		BonusManager bonusManager = Singleton<InstanceManager>.Instance.BonusManager;
 		// Worked out at the timed bonuses' present rates, then scaled to their averages.
-		BigNumber revenue = CalculateMoneyUtil.GetEarnedNumberBySeconds(offlineTime);
+		BigNumber revenue = CalculateMoneyUtil.GetEarnedNumberBySeconds(offlineTime, true);
 		revenue.Times(bonusManager.AverageSpeedUpBonusRate(0, offlineTime) * bonusManager.PersistenceSpeedBonus / bonusManager.GlobalSpeedBonus);
 		revenue.Times(bonusManager.AverageDoubleCashBonusRate(0, offlineTime) * bonusManager.PersistenceRevenueBonus.Divide01(bonusManager.GlobalRevenueBonus));
 		bonusManager.UpdateOfflineTime((int)offlineTime);

@@ -14,14 +14,9 @@ namespace Game.Tests
 		{
 			TestGame game = TestGame.StartToMainView();
 			MoneyDataManager money = Singleton<InstanceManager>.Instance.MoneyManager;
-			// The bonus is worth what the managed businesses earn: the lemon juice is managed while it is
-			// worked out, and not after, so that it earns nothing meanwhile.
-			ProductSaveModel lemonJuice = Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID("1").SaveData;
-			lemonJuice.isAuto = true;
 			BigNumber cash = CalculateMoneyUtil.GetEarnedNumberBySeconds(30 * 60d);
 			Assert.False(cash.isZero());
 			MonoSingleton<FreeBonusManager>.Instance.Cliam("test");
-			lemonJuice.isAuto = false;
 			game.StepUntil(() => TestGame.Shows(Effects), 1f);
 			Assert.True(money.currentUserMoney.isZero());
 			game.StepUntil(() => !TestGame.Shows(Effects), 5f);

@@ -21,6 +21,8 @@ namespace Game.Tests
 		/// <summary>Quits, moves the saved time the given seconds back, and starts again.</summary>
 		private static TestGame ComeBackAfter(TestGame game, long seconds, Action whileAway = null)
 		{
+			// The first guide, which holds the offline view back, is done.
+			Singleton<GuideManager>.Instance.OnGuideEnd(102);
 			GameHost.Quit();
 			whileAway?.Invoke();
 			LevelDataManager.Instance.SaveTime -= seconds;
