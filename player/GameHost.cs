@@ -56,7 +56,18 @@ namespace Player
 			return true;
 		}
 
-		/// <summary>The active objects with their label texts, sprites and whether they take a click.</summary>
+		/// <summary>Puts the text into the input field at that path, as typing would.</summary>
+		public static bool Type(string path, string text)
+		{
+			GameObject go = Find(path);
+			UIInput input = go != null && go.activeInHierarchy ? go.GetComponent<UIInput>() : null;
+			if (input == null)
+				return false;
+			input.value = text;
+			return true;
+		}
+
+		/// <summary>The active objects with their label texts, sprites, input texts and whether they take a click.</summary>
 		public static string Screen()
 		{
 			StringBuilder sb = new StringBuilder();
@@ -77,6 +88,9 @@ namespace Player
 			UISprite sprite = go.GetComponent<UISprite>();
 			if (sprite != null)
 				line.Append(" sprite=").Append(sprite.spriteName).Append(sprite.fillAmount < 1f ? $" fill={sprite.fillAmount:0.00}" : "");
+			UIInput input = go.GetComponent<UIInput>();
+			if (input != null)
+				line.Append(" input=\"").Append(input.value).Append('"');
 			if (go.GetComponents<MonoBehaviour>().Any(mb => EngineLoopHelpers.TakesClick(mb)))
 				line.Append(" [click]");
 			if (line.Length > 0 || go.transform.parent == null)

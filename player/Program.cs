@@ -1,4 +1,4 @@
-// The start: runs the game in real time and reads typed commands (screen, click <path>, wait <seconds>, quit).
+// The start: runs the game in real time and reads typed commands (screen, click <path>, type <path>=<text>, wait <seconds>, quit).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -48,6 +48,10 @@ namespace Player
 						case "click":
 							Console.WriteLine(GameHost.Click(arg) ? "clicked " + arg : "no active object at " + arg);
 							break;
+						case "type":
+							string[] typed = arg.Split('=', 2);
+							Console.WriteLine(typed.Length == 2 && GameHost.Type(typed[0], typed[1]) ? "typed into " + typed[0] : "no active input at " + typed[0]);
+							break;
 						case "wait":
 							waitUntil = now + double.Parse(arg, System.Globalization.CultureInfo.InvariantCulture);
 							break;
@@ -56,7 +60,7 @@ namespace Player
 							Console.WriteLine("saved to " + UnityEngine.Application.persistentDataPath);
 							return 0;
 						default:
-							Console.WriteLine("commands: screen | click <path> | wait <seconds> | quit");
+							Console.WriteLine("commands: screen | click <path> | type <path>=<text> | wait <seconds> | quit");
 							break;
 					}
 					Console.Out.Flush();
