@@ -14,7 +14,8 @@ namespace GameServer
 		/// <summary>
 		/// The port comes from "--port N", else GAMESERVER_PORT, else the one in
 		/// src/Resources/Config/NetworkConfig.json. Event titles come from GAMESERVER_EVENT_TITLES
-		/// (comma-separated) and event length from GAMESERVER_EVENT_DAYS.
+		/// (comma-separated) and event length from GAMESERVER_EVENT_DAYS. GAMESERVER_BONUS_FEEDS names a
+		/// JSON file holding the array of compensation mails every user gets.
 		/// </summary>
 		public static void Main(string[] args)
 		{
@@ -30,6 +31,9 @@ namespace GameServer
 			ServerState state = new ServerState(
 				string.IsNullOrEmpty(titles) ? new[] { "Carnival" } : titles.Split(','),
 				string.IsNullOrEmpty(days) ? 2 : double.Parse(days, System.Globalization.CultureInfo.InvariantCulture));
+			string feeds = Environment.GetEnvironmentVariable("GAMESERVER_BONUS_FEEDS");
+			if (!string.IsNullOrEmpty(feeds))
+				state.BonusFeedList = JsonNode.Parse(File.ReadAllText(feeds)).AsArray();
 
 			WebApplicationBuilder builder = WebApplication.CreateBuilder(new string[0]);
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);

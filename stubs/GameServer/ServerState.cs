@@ -172,10 +172,19 @@ namespace GameServer
 
 		#region mails
 
-		/// <summary>This stand-in has no compensation to hand out, so the list is always empty.</summary>
+		/// <summary>The compensation mails to hand out (timestamp, message, reward_type, reward_detail).</summary>
+		public JsonArray BonusFeedList = new JsonArray();
+
+		readonly HashSet<string> _feedsHanded = new HashSet<string>();
+
+		/// <summary>Each user gets the compensation mails once, on the first ask.</summary>
 		public Answer BonusFeeds(string userId)
 		{
-			return new JsonObject { ["bonus_feeds"] = new JsonArray() };
+			lock (_lock)
+			{
+				JsonArray feeds = _feedsHanded.Add(userId) ? (JsonArray)BonusFeedList.DeepClone() : new JsonArray();
+				return new JsonObject { ["bonus_feeds"] = feeds };
+			}
 		}
 
 		/// <summary>

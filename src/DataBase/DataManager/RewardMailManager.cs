@@ -72,9 +72,8 @@ namespace DataBase.DataManager
         {
             public int Compare(BonusFeedItem x, BonusFeedItem y)
             {
-                // Sorts by descending timestamp; the difference is cast to int, so gaps beyond the
-                // int range wrap and can misorder.
-                return (int)(y.timestamp - x.timestamp);
+                // Sorts by descending timestamp.
+                return y.timestamp.CompareTo(x.timestamp);
             }
         }
     }
