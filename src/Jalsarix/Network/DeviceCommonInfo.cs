@@ -40,7 +40,8 @@ namespace Jalsarix.Network
 #elif UNITY_IPHONE
             commonInfo = new DeviceCommonInfoiOS();
 #else
-            Debug.LogError("I don't support PC platform.");
+            // Any other player (this machine's) is taken as the Android device the store calls go to.
+            commonInfo = new DeviceCommonInfoAndroid();
 #endif
         }
         /// <summary>
