@@ -387,6 +387,8 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
     {
         ParseJson(output.output);
         HasLoadUserInfo = true;
+        // The server knows the user now, so attribution data waiting to be posted can go.
+        NotificationManager.Instance.SendNotification(NotificationType.Appflyer);
     }
 
     /// <summary>
