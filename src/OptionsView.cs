@@ -1,5 +1,4 @@
 using Jalsarix;
-using Jalsarix.Event;
 using UnityEngine;
 
 /// <summary>
