@@ -35,6 +35,13 @@ namespace GameServer
 			if (!string.IsNullOrEmpty(feeds))
 				state.BonusFeedList = JsonNode.Parse(File.ReadAllText(feeds)).AsArray();
 
+			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port);
+			Build(port, state).Run();
+		}
+
+		/// <summary>The server on the port (0: a free one), answering from the state; not started yet.</summary>
+		public static WebApplication Build(int port, ServerState state)
+		{
 			WebApplicationBuilder builder = WebApplication.CreateBuilder(new string[0]);
 			builder.Logging.SetMinimumLevel(LogLevel.Warning);
 			WebApplication app = builder.Build();
@@ -57,8 +64,7 @@ namespace GameServer
 			app.MapGet("/tbc/game_event/leader_board/{userId}/{eventId}", (string userId, string eventId) => Json(state.Leaderboard(userId, eventId)));
 			app.MapPost("/tbc/game_event/get_leader_board_reward/{userId}", async (HttpContext ctx, string userId) => Json(state.ClaimReward(userId, await Body(ctx))));
 
-			Console.WriteLine("GameServer listening on http://127.0.0.1:" + port);
-			app.Run();
+			return app;
 		}
 
 		/// <summary>

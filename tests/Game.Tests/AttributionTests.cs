@@ -6,19 +6,19 @@ namespace Game.Tests
 	public class AttributionTests
 	{
 		[Fact]
-		public void AttributionDataWaitingFromAnEarlierRunIsPostedOnceTheServerKnowsTheUser()
+		public void AttributionDataWaitingFromAnEarlierRunIsPostedAfterTheNextStart()
 		{
 			using TestServer server = new TestServer();
 			TestGame game = TestGame.StartToMainView();
-			CommonDataManager.Instance.UserID = "attributed-user";
+			game.StepUntil(() => CommonDataManager.Instance.UserID != "", 30f, TestServer.Pause);
+			TestServer.WaitReal(game, 0.5);
+			string user = CommonDataManager.Instance.UserID;
 			CommonDataManager.Instance.AppflyerInfo = "{\"af_status\":\"Organic\"}";
 			Singleton<AppsFlyerManager>.Instance.NeedUpdate = true;
-			// Until the start does it (shared parts): the attribution SDK and the user's record.
-			new AppsFlyerPlugin().Init("dev-key", "device", null);
-			game.Wait(0.1f);
-			Singleton<RemoteDataManager>.Instance.LoadRemoteUserInfo();
-			TestServer.Until(game, () => !Singleton<AppsFlyerManager>.Instance.NeedUpdate);
-			Assert.Equal("Organic", (string)server.User("attributed-user")["appsflyer"]["af_status"]);
+
+			game = game.Restart();
+			game.StepUntil(() => !Singleton<AppsFlyerManager>.Instance.NeedUpdate, 30f, TestServer.Pause);
+			Assert.Equal("Organic", (string)server.State.GetUserRecord(user).Body["appsflyer"]["af_status"]);
 		}
 	}
 }

@@ -11,11 +11,12 @@ namespace Game.Tests
 		private const string Feedback = TestGame.PopUps + "FeedbackView/";
 		private const string MenuDot = TestGame.Main + "MainBottomView/_RedDot";
 
-		/// <summary>Until the start does it (shared parts): the user id and the feedback's start.</summary>
-		private static void StartFeedback()
+		/// <summary>Starts with the server, until the user is known.</summary>
+		private static TestGame Start()
 		{
-			CommonDataManager.Instance.UserID = "feedback-user";
-			MonoSingleton<FeedbackMailManager>.Instance.Init();
+			TestGame game = TestGame.StartToMainView();
+			game.StepUntil(() => CommonDataManager.Instance.UserID != "", 30f, TestServer.Pause);
+			return game;
 		}
 
 		private static void Send(TestGame game, string message)
@@ -34,19 +35,16 @@ namespace Game.Tests
 		public void ATypedMessageIsSentAndTheReplyShowsAfterTheNextStartWithRedDotsUntilOpened()
 		{
 			using TestServer server = new TestServer();
-			TestGame game = TestGame.StartToMainView();
-			StartFeedback();
+			TestGame game = Start();
 			Send(game, "The game is great");
-			TestServer.Until(game, () => Status() == "succeed");
+			game.StepUntil(() => Status() == "succeed", 30f, TestServer.Pause);
 			game.Wait(0.2f);
 			Assert.False(TestGame.Shows(Feedback + "_Grid/0/_errorNotification"));
 			Assert.Contains("succeed", CommonDataManager.Instance.FeedbackMailRecords);
 			game.Click(Feedback + "_CloseBtn", 1f);
 
 			game = game.Restart();
-			game.StepUntil(() => GameHost.Find(TestGame.Main + "MainTopView") != null);
-			StartFeedback();
-			TestServer.Until(game, () => MonoSingleton<FeedbackMailManager>.Instance.FeedbackRecords.Count == 2);
+			game.StepUntil(() => MonoSingleton<FeedbackMailManager>.Instance.FeedbackRecords.Count == 2, 30f, TestServer.Pause);
 			game.Wait(1.5f);
 			Assert.True(TestGame.Shows(MenuDot));
 			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 1f);
@@ -62,11 +60,11 @@ namespace Game.Tests
 		[Fact]
 		public void AMessageSentWithTheServerStoppedIsMarkedFailed()
 		{
-			using TestServer stopped = new TestServer(running: false);
-			TestGame game = TestGame.StartToMainView();
-			StartFeedback();
+			using TestServer server = new TestServer();
+			TestGame game = Start();
+			server.Stop();
 			Send(game, "Anyone there?");
-			TestServer.Until(game, () => Status() == "failed");
+			game.StepUntil(() => Status() == "failed", 30f, TestServer.Pause);
 			game.Wait(0.2f);
 			Assert.True(TestGame.Shows(Feedback + "_Grid/0/_errorNotification"));
 			Assert.Contains("failed", CommonDataManager.Instance.FeedbackMailRecords);

@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using System.Text.Json.Nodes;
 using DataBase.DataManager;
 using Jalsarix;
@@ -13,31 +11,26 @@ namespace Game.Tests
 		private const string Menu = TestGame.PopUps + "BottomMenuView/Grid/";
 		private const string Mails = TestGame.PopUps + "MailsView/";
 
-		private static string FeedsFile(params (long timestamp, string message)[] feeds)
+		private static JsonArray Feeds(params (long timestamp, string message)[] feeds)
 		{
 			JsonArray list = new JsonArray();
 			foreach ((long timestamp, string message) in feeds)
 				list.Add(new JsonObject { ["timestamp"] = timestamp, ["message"] = message, ["reward_type"] = "diamond", ["reward_detail"] = "50" });
-			string file = Path.Combine(Path.GetTempPath(), "feeds-" + Guid.NewGuid().ToString("N") + ".json");
-			File.WriteAllText(file, list.ToJsonString());
-			return file;
+			return list;
 		}
 
-		/// <summary>Until the start does it (shared parts): the user id and the mails' start.</summary>
-		private static TestGame Start(string saveFolder = null)
+		private static void WaitForMails(TestGame game, int count)
 		{
-			TestGame game = TestGame.StartToMainView(saveFolder);
-			CommonDataManager.Instance.UserID = "mail-user";
-			RewardMailManager.Instance.Init();
-			return game;
+			game.StepUntil(() => RewardMailManager.Instance.BonusFeedItems.Count == count, 30f, TestServer.Pause);
 		}
 
 		[Fact]
 		public void AMailFromTheServerShowsInTheMenuWithItsCountAndIsClaimedOnce()
 		{
-			using TestServer server = new TestServer(FeedsFile((TimeUtils.GetCurrentUTCMilliSeconds(), "Sorry for the outage")));
-			TestGame game = Start();
-			TestServer.Until(game, () => RewardMailManager.Instance.BonusFeedItems.Count == 1);
+			using TestServer server = new TestServer();
+			server.State.BonusFeedList = Feeds((TimeUtils.GetCurrentUTCMilliSeconds(), "Sorry for the outage"));
+			TestGame game = TestGame.StartToMainView();
+			WaitForMails(game, 1);
 			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 1f);
 			Assert.Equal("1", TestGame.Label(Menu + "0/_RedDot/unreadMsgCountLabel"));
 			game.Click(Menu + "0", 1f);
@@ -56,8 +49,7 @@ namespace Game.Tests
 			// The server hands a mail once: after the next start it does not come back.
 			game = game.Restart();
 			game.StepUntil(() => GameHost.Find(TestGame.Main + "MainTopView") != null);
-			RewardMailManager.Instance.Init();
-			game.Wait(2f);
+			TestServer.WaitReal(game, 1);
 			Assert.Empty(RewardMailManager.Instance.BonusFeedItems);
 			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 1f);
 			Assert.Null(GameHost.Find(Menu + "0"));
@@ -67,9 +59,10 @@ namespace Game.Tests
 		public void MailsSortNewestFirstEvenMonthsApart()
 		{
 			long now = TimeUtils.GetCurrentUTCMilliSeconds();
-			using TestServer server = new TestServer(FeedsFile((now - 30L * 24 * 3600 * 1000, "last month"), (now, "today")));
-			TestGame game = Start();
-			TestServer.Until(game, () => RewardMailManager.Instance.BonusFeedItems.Count == 2);
+			using TestServer server = new TestServer();
+			server.State.BonusFeedList = Feeds((now - 30L * 24 * 3600 * 1000, "last month"), (now, "today"));
+			TestGame game = TestGame.StartToMainView();
+			WaitForMails(game, 2);
 			Assert.Equal("today", RewardMailManager.Instance.BonusFeedItems[0].message);
 			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 1f);
 			Assert.Equal("2", TestGame.Label(Menu + "0/_RedDot/unreadMsgCountLabel"));

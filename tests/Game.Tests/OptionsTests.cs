@@ -11,7 +11,7 @@ namespace Game.Tests
 	{
 		private const string Options = TestGame.PopUps + "OptionsView/";
 		private const string ReName = TestGame.PopUps + "ReNameView/";
-		private const string User = "options-user";
+		private static string User => CommonDataManager.Instance.UserID;
 
 		/// <summary>The calls made on the device's store bridge.</summary>
 		private static List<string> StoreCalls()
@@ -23,8 +23,7 @@ namespace Game.Tests
 		private static TestGame OpenOptions()
 		{
 			TestGame game = TestGame.StartToMainView();
-			// Until the start does it (shared parts): the user id.
-			CommonDataManager.Instance.UserID = User;
+			game.StepUntil(() => User != "", 30f, TestServer.Pause);
 			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 1f);
 			game.Click(TestGame.PopUps + "BottomMenuView/Grid/6", 1f);
 			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_OptionsView));
@@ -49,7 +48,7 @@ namespace Game.Tests
 			Assert.Equal(calls + 1, StoreCalls().Count);
 			Assert.Equal("goToGooglePlayStore", StoreCalls()[calls]);
 			Assert.True(CommonDataManager.Instance.HasRateUs);
-			TestServer.Until(game, () => (int)server.User(User)["rate_us"] == 1);
+			game.StepUntil(() => (int)server.State.GetUserRecord(User).Body["rate_us"] == 1, 30f, TestServer.Pause);
 
 			game.Click(Options + "_FacebookBtn");
 			Assert.Equal(GameConst.FACKBOOK_URL, Application.OpenedUrls[Application.OpenedUrls.Count - 1]);
@@ -63,13 +62,13 @@ namespace Game.Tests
 			Rename(game, "Ada");
 			Assert.Equal("Ada", CommonDataManager.Instance.UserName);
 			Assert.Equal("Ada", TestGame.Label(Options + "_NameLabel"));
-			TestServer.Until(game, () => (string)server.User(User)["user_name"] == "Ada");
+			game.StepUntil(() => (string)server.State.GetUserRecord(User).Body["user_name"] == "Ada", 30f, TestServer.Pause);
 
 			Rename(game, "");
 			Assert.Equal("Ada", CommonDataManager.Instance.UserName);
 			Assert.Equal("Ada", TestGame.Label(Options + "_NameLabel"));
-			game.Wait(1f);
-			Assert.Equal("Ada", (string)server.User(User)["user_name"]);
+			TestServer.WaitReal(game, 0.5);
+			Assert.Equal("Ada", (string)server.State.GetUserRecord(User).Body["user_name"]);
 		}
 	}
 }

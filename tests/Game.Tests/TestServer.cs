@@ -1,99 +1,54 @@
 using System;
-using System.Net.Http;
-using System.Net.Sockets;
+using System.Diagnostics;
+using System.Linq;
 using System.Reflection;
-using System.Text.Json.Nodes;
 using System.Threading;
+using GameServer;
 using Jalsarix.Network;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.Hosting;
 
 namespace Game.Tests
 {
 	/// <summary>
-	/// The server stand-in, run in this process on a free port of 127.0.0.1, with the game's client
-	/// pointed at it until Dispose. The server itself runs on until the tests end.
+	/// The server stand-in (stubs/GameServer) run inside the test on a free port, with the game's client
+	/// pointed at it until disposed. Its answers come on other threads, so steps wait in real time too.
 	/// </summary>
 	public sealed class TestServer : IDisposable
 	{
-		private static readonly HttpClient Http = new HttpClient();
+		private static readonly FieldInfo Domain = typeof(NetworkConfig).GetField("domain_production", BindingFlags.Instance | BindingFlags.NonPublic);
 
-		private readonly string _development;
-		private readonly string _production;
+		private readonly WebApplication _app;
+		private readonly object _gameDomain;
 
-		public string Url { get; }
+		public ServerState State { get; } = new ServerState(new[] { "Carnival" }, 2);
 
-		/// <summary>
-		/// bonusFeedsFile: the JSON file of compensation mails the server hands out, or null. With
-		/// running false no server starts and the client points at a port where nothing listens, as
-		/// when the server is stopped.
-		/// </summary>
-		public TestServer(string bonusFeedsFile = null, bool running = true)
+		public TestServer()
 		{
-			_development = Domain("domain_development");
-			_production = Domain("domain_production");
-			int port = FreePort();
-			Url = "http://127.0.0.1:" + port;
-			if (running)
-			{
-				Environment.SetEnvironmentVariable("GAMESERVER_BONUS_FEEDS", bonusFeedsFile);
-				new Thread(() => GameServer.Program.Main(new[] { "--port", port.ToString() })) { IsBackground = true }.Start();
-				for (int i = 0; i < 200 && !Listens(port); i++)
-					Thread.Sleep(50);
-				Environment.SetEnvironmentVariable("GAMESERVER_BONUS_FEEDS", null);
-			}
-			PointClientAt(Url);
+			_app = Program.Build(0, State);
+			_app.Start();
+			_gameDomain = Domain.GetValue(Client.Config);
+			Domain.SetValue(Client.Config, _app.Urls.First());
 		}
 
-		/// <summary>Steps frames until the condition holds, giving the server's answers real time to come.</summary>
-		public static void Until(TestGame game, Func<bool> condition)
+		/// <summary>For a frame's end: lets the server's answer arrive.</summary>
+		public static void Pause() => Thread.Sleep(5);
+
+		/// <summary>Steps frames for about that many real seconds, for answers that bring no change to wait on.</summary>
+		public static void WaitReal(TestGame game, double seconds)
 		{
-			game.StepUntil(condition, 30f, () => Thread.Sleep(5));
+			Stopwatch clock = Stopwatch.StartNew();
+			game.StepUntil(() => clock.Elapsed.TotalSeconds >= seconds, 60f, Pause);
 		}
 
-		/// <summary>The user's record as the server keeps it.</summary>
-		public JsonNode User(string userId)
-		{
-			return JsonNode.Parse(Http.GetStringAsync(Url + "/tbc/user/" + userId).Result);
-		}
+		/// <summary>Stops answering; the game's client still points here, so its calls fail.</summary>
+		public void Stop() => _app.StopAsync().Wait();
 
 		public void Dispose()
 		{
-			Field("domain_development").SetValue(Client.Config, _development);
-			Field("domain_production").SetValue(Client.Config, _production);
-		}
-
-		private static FieldInfo Field(string name) => typeof(NetworkConfig).GetField(name, BindingFlags.Instance | BindingFlags.NonPublic);
-
-		private static string Domain(string name) => (string)Field(name).GetValue(Client.Config);
-
-		private static void PointClientAt(string url)
-		{
-			Field("domain_development").SetValue(Client.Config, url);
-			Field("domain_production").SetValue(Client.Config, url);
-		}
-
-		private static int FreePort()
-		{
-			TcpListener listener = new TcpListener(System.Net.IPAddress.Loopback, 0);
-			listener.Start();
-			int port = ((System.Net.IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
-			return port;
-		}
-
-		private static bool Listens(int port)
-		{
-			try
-			{
-				using (TcpClient client = new TcpClient())
-				{
-					client.Connect("127.0.0.1", port);
-					return true;
-				}
-			}
-			catch (SocketException)
-			{
-				return false;
-			}
+			Stop();
+			_app.DisposeAsync().AsTask().Wait();
+			Domain.SetValue(Client.Config, _gameDomain);
 		}
 	}
 }
