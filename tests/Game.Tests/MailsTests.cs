@@ -42,6 +42,7 @@ namespace Game.Tests
 			Assert.True(GameHost.Click(Mails + "_ClaimBtn"));
 			game.Wait(1f);
 			Assert.Equal(diamonds + 50, MonoSingleton<CurrencyManager>.Instance.DiamondCount);
+			game.StepUntil(() => TestGame.Label(TestGame.Main + "MainTopView/Diamond_Num_Label") == (diamonds + 50).ToString(), 10f);
 			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_MailsView));
 			Assert.Empty(RewardMailManager.Instance.BonusFeedItems);
 			Assert.Equal("[]", CommonDataManager.Instance.MailBonus);

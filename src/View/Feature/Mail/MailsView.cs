@@ -47,7 +47,10 @@ namespace View.Feature.Mail
 				RewardMailManager.Instance.Claim(_BonusFeedItem);
 				if (_BonusFeedItem.reward_type == "diamond")
 				{
-					MonoSingleton<CurrencyManager>.Instance.AddUserDiamond(LogEvents.compensation_email, int.Parse(_BonusFeedItem.reward_detail));
+					int diamond = int.Parse(_BonusFeedItem.reward_detail);
+					MonoSingleton<CurrencyManager>.Instance.AddUserDiamond(LogEvents.compensation_email, diamond);
+					// The top bar's counter takes the gain when the diamonds' fly-in reaches it.
+					Singleton<ManyMoneyManager>.Instance.ShowDiamond(diamond, LogEvents.compensation_email);
 				}
 			}
 			GameUIUtils.OnCloseWindow(WindowID);
