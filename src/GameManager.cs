@@ -29,6 +29,8 @@ public class GameManager : MonoSingleton<GameManager>
 		Object.DontDestroyOnLoad(new GameObject(typeof(PurchaseDataManager).Name).AddComponent<PurchaseDataManager>().gameObject);
 		_state = GameState.Playing;
 		Jalsarix.GameUIUtils.OnShowWindow(WindowID.WindowID_MainView, null);
+		// At launch, so that its callbacks listen (from their Start) before any server answer comes.
+		new AppsFlyerPlugin().Init(string.Empty, Jalsarix.CommonDataManager.Instance.CustomerUserId, null);
 		// The remote config with the user, whom the server makes on the first start; with the server
 		// down the game plays on without them.
 		Jalsarix.Network.Client.UpdateUser(output =>
@@ -47,7 +49,6 @@ public class GameManager : MonoSingleton<GameManager>
 		Singleton<RemoteDataManager>.Instance.EveryDayCheckIn();
 		Singleton<DataBase.DataManager.RewardMailManager>.Instance.Init();
 		MonoSingleton<DataBase.DataManager.FeedbackMailManager>.Instance.Init();
-		new AppsFlyerPlugin().Init(string.Empty, Jalsarix.CommonDataManager.Instance.CustomerUserId, null);
 	}
 
 	/// <summary>A map switch has begun: nothing is saved until the next map is shown.</summary>
