@@ -75,8 +75,10 @@ public class ProductManager
 	{
 		RuntimeProductData data = GetRuntimeProductDataByID(id);
 		bool isNewUnlock = data.SaveData.locked;
+		int reached = ReachedMilestones();
 		data.SaveData.total_number += rate;
 		data.SaveData.locked = false;
+		Singleton<LevelDataManager>.Instance.UnlockTimes += ReachedMilestones() - reached;
 		// 里程碑可能影响其他产品（"99" 及跨产品加成），全部重新计算
 		UpdateAllState();
 		if (data.SaveData.total_number > LevelDataManager.Instance.GetMaxProductNumber(id))
@@ -88,6 +90,20 @@ public class ProductManager
 		NotificationManager.Instance.SendNotification(79u, id);
 		if (isNewUnlock)
 		{
+			// 职场(含每日任务)与天使功能到达位置后永久开启，天使重置后仍保留
+			if (FeaturePosition.Reached(GameConst.SHOW_CAREER_POSITION))
+			{
+				CommonDataManager.Instance.CareerUnlocked = true;
+			}
+			if (FeaturePosition.Reached(GameConst.SHOW_ANGEL_POSITION))
+			{
+				CommonDataManager.Instance.ClaimUnlocked = true;
+			}
+			// 原料车间(产品2)解锁时底部地图入口开启(通知82)，活动随之开启
+			if (id == GameConst.POULTRY_FARMING)
+			{
+				CommonDataManager.Instance.EventUnlocked = true;
+			}
 			NotificationManager.Instance.SendNotification(2u, id);
 		}
 	}
@@ -106,6 +122,12 @@ public class ProductManager
 		RuntimeProductData data = GetRuntimeProductDataByID(id);
 		data.SaveData.isAuto = true;
 		data.UpdateState();
+	}
+
+	// 已达成的里程碑（unlock）数
+	private static int ReachedMilestones()
+	{
+		return Singleton<InstanceManager>.Instance.CSVModelManager.ProductAchieveBonuses.FindAll(bonus => RuntimeProductData.OwnedNumber(bonus.id) >= bonus.need_number).Count;
 	}
 
 	private void UpdateAllState()
