@@ -50,6 +50,7 @@ public class GameManager : MonoSingleton<GameManager>
 		Singleton<RemoteDataManager>.Instance.EveryDayCheckIn();
 		Singleton<DataBase.DataManager.RewardMailManager>.Instance.Init();
 		MonoSingleton<DataBase.DataManager.FeedbackMailManager>.Instance.Init();
+		MonoSingleton<CurrencyManager>.Instance.UploadDiamond();
 	}
 
 	/// <summary>A map switch has begun: nothing is saved until the next map is shown.</summary>
