@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using Jalsarix;
 using Logic.BigNumber;
 using Player;
-using UnityEngine;
 using Xunit;
 
 namespace Game.Tests
@@ -47,16 +46,13 @@ namespace Game.Tests
 			game.StepUntil(() => !GameUIUtils.IsShowWindow(WindowID.WindowID_AngelResetAnimView), 5f);
 		}
 
-		/// <summary>The shop was asked to open: it shows, or, while the shop issue gives it no window yet, its
-		/// prefab was looked for.</summary>
-		private static bool ShopAskedFor(TestGame game, string path)
+		/// <summary>Clicks and sees the shop open over the window, then closes the shop.</summary>
+		private static bool OpensTheShop(TestGame game, string path)
 		{
-			bool asked = false;
-			System.Action<string, string, LogType> watch = (message, stack, type) => asked |= message != null && message.Contains("ShopView");
-			Application.logMessageReceived += watch;
 			game.Click(path, 1f);
-			Application.logMessageReceived -= watch;
-			return asked || GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView);
+			bool shown = GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView);
+			game.Click(TestGame.PopUps + "ShopView/_CloseBtn", 1f);
+			return shown;
 		}
 
 		[Fact]
@@ -129,18 +125,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void TooFewDiamondsAskForTheShopAndClaimNothing()
+		public void TooFewDiamondsOpenTheShopAndClaimNothing()
 		{
 			TestGame game = StartClaimable();
 			Currency.AddUserDiamond("test", 19);
 			game.Click(AngelBtn, 1f);
-			Assert.True(ShopAskedFor(game, View + "_DiamondClaimBtn"));
+			Assert.True(OpensTheShop(game, View + "_DiamondClaimBtn"));
 			Assert.Equal(19, Currency.DiamondCount);
 			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_AdClaimDialog));
 
 			Currency.MinusUserDiamond("test", 15, paid => { });
 			game.Click(View + "_ClaimBtn", 1f);
-			Assert.True(ShopAskedFor(game, Dialog + "_GoldConfirmBtn"));
+			Assert.True(OpensTheShop(game, Dialog + "_GoldConfirmBtn"));
 			Assert.Equal(4, Currency.DiamondCount);
 			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_AdClaimDialog));
 			Assert.Equal("0", Angel(Angels.TotalClaimedAngel));
