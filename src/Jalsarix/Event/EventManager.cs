@@ -309,6 +309,15 @@ namespace Jalsarix.Event
         const float POST_INTERVAL = 30;
 
         /// <summary>
+        /// The maps are read at once, so a window opened before Start lists them.
+        /// </summary>
+        protected override void Awake()
+        {
+            base.Awake();
+            InitPersistenceDecoration();
+        }
+
+        /// <summary>
         /// Decorations must be loaded here before any query result arrives, because
         /// OnQueryEventSucc looks events up by title. The first server check is delayed by 5 s.
         /// </summary>
@@ -316,7 +325,6 @@ namespace Jalsarix.Event
         {
             Init();
             InitDecoration();
-            InitPersistenceDecoration();
             Invoke("CheckEventStatus", 5);
             nextUpdateTime = ScorePostUpdateTime;
             nextQueryEventTime = EventQueryUpdateTime;
