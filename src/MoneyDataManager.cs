@@ -22,8 +22,7 @@ public class MoneyDataManager
 	public BigNumber currentMainUserMoney
 	{
 		// Outside map levels, this property is simply the current cash. Inside a map level, it
-		// reads the shared saved value on each get, so a Minus on the returned object is never
-		// stored.
+		// reads the shared saved value on each get, so a change is stored only through the setter.
 		get
 		{
 			if (!LevelManager.Instance.IsMapLevel)
@@ -70,7 +69,7 @@ public class MoneyDataManager
 			LevelDataManager.Instance.CurrentMoney = JsonMapper.ToJson(currentUserMoney);
 			LevelDataManager.Instance.FirstIn = false;
 		}
-		else if (!LevelManager.Instance.isEventMap && CommonDataManager.Instance.MainMoneyChanged)
+		else if (!LevelManager.Instance.IsMapLevel && CommonDataManager.Instance.MainMoneyChanged)
 		{
 			var savedMoney = CommonDataManager.Instance.CurrentMainMoney;
 			if (!string.IsNullOrEmpty(savedMoney))
@@ -159,13 +158,15 @@ public class MoneyDataManager
 	// 减少玩家主钱币
 	public void MinusMainUserMoney(BigNumber minusMoney)
 	{
-		if (!currentMainUserMoney.IsBiggerThan(minusMoney))
+		BigNumber mainMoney = currentMainUserMoney;
+		if (minusMoney.IsBiggerThan(mainMoney))
 		{
 			Debugger.LogError("当前总钱数不够，请检查");
 			return;
 		}
 
-		currentMainUserMoney.Minus(minusMoney);
+		mainMoney.Minus(minusMoney);
+		currentMainUserMoney = mainMoney;
         
 		OnMoneyChange();
 	}
