@@ -39,6 +39,7 @@ public class MainActivityFactory : BaseActivityFactory
         _ActivityCheckers.Add(new CashExpressChecker());
         _ActivityCheckers.Add(new DailyOfferChecker());
         _ActivityCheckers.Add(new QuestChecker());
+        _ActivityCheckers.Add(new ReturnChecker());
 
         // The first check runs straight away, and nextUpdateTime keeps later checks at least 10
         // seconds apart.
@@ -158,6 +159,11 @@ public class MainBottomView : Jalsarix.PinItemViewBase
     /// </summary>
     [UnityEngine.SerializeField]
     GameObject _MapBtn;
+    /// <summary>
+    /// 返回按钮
+    /// </summary>
+    [UnityEngine.SerializeField]
+    GameObject _ReturnBtn;
     /// <summary>
     /// 双倍持续时间文字
     /// </summary>
@@ -296,6 +302,7 @@ public class MainBottomView : Jalsarix.PinItemViewBase
         UIEventListener.Get(_VideoBtn).onClick = OnClickVideoBtn;
         UIEventListener.Get(_ShopBtn).onClick = OnClickShopBtn;
         UIEventListener.Get(_MapBtn).onClick = OnClickMapBtn;
+        UIEventListener.Get(_ReturnBtn).onClick = OnClickReturnBtn;
         _RedDot.SetActive(false);
         redDotController = new RedDotController();
         UpdateMenuView();
