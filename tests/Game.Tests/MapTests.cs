@@ -27,6 +27,7 @@ namespace Game.Tests
 		private static void Enter(TestGame game, string map, int mapId)
 		{
 			game.Click(Maps + map);
+			game.StepUntil(() => TestGame.SceneIs(LevelManager.LOADING_SCENE_NAME));
 			game.StepUntil(() => LevelManager.Instance.CurrentMapID == mapId && GameHost.Find(TestGame.Main + "MainTopView") != null);
 			game.Wait(0.5f);
 		}
