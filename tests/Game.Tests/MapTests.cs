@@ -226,7 +226,8 @@ namespace Game.Tests
 			TestGame game = TestGame.StartToMainView();
 			Events.HadNewEvent = true;
 			NewStoryUtil.TryShowNewStoryView();
-			game.Wait(0.5f);
+			// Its move tween waits for the coin message, so the window stays.
+			game.Wait(2f);
 			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_NewStoryView));
 			game.Click(TestGame.PopUps + "NewStoryView/CloseBtn", 1f);
 			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_NewStoryView));
