@@ -201,6 +201,9 @@ namespace Game.Tests
 		public void EachMapRisesInLevelAtItsOwnTargets()
 		{
 			TestGame game = TestGame.StartToMainView();
+			// The first guide is done: its window would hold the star reward back.
+			Singleton<GuideManager>.Instance.OnGuideEnd(102);
+			game.Wait(1f);
 			Give(1000);
 			game.Wait(1f);
 			Assert.Equal(1, Money.CurMapLevel);
