@@ -22,7 +22,8 @@ public class ShopView : PinWindowBase
 		// fell short of diamonds, 5 the career screen.
 		int from = ((WindowContextData_ShowShopView)baseWindowContextData).From;
 		Singleton<EventLogger>.Instance.LogEventTotal("show_shop", "action", from.ToString());
-		foreach (DiamondPurchaseItem pack in Singleton<RemoteDataManager>.Instance.DiamondPurchaseItems)
+		// Without the remote config (offline) there are no packs to list.
+		foreach (DiamondPurchaseItem pack in Singleton<RemoteDataManager>.Instance.DiamondPurchaseItems ?? new DiamondPurchaseItem[0])
 		{
 			GameObject item = NGUITools.AddChild(_Grid.gameObject, _ItemPrefab);
 			item.transform.Find("Diamond").GetComponent<UILabel>().text = "x" + pack.diamond;

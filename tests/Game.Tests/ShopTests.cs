@@ -39,6 +39,15 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void WithoutTheServerTheShopOpensWithNoPacks()
+		{
+			TestGame game = TestGame.StartToMainView();
+			game.Click(TestGame.Main + "MainBottomView/_ShopBtn", 0.5f);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView));
+			Assert.Empty(PackLabels("Price"));
+		}
+
+		[Fact]
 		public void TappingAPackShowsTheNoticeAndOnlyTheStoresSuccessAddsItsDiamonds()
 		{
 			using (TestServer server = new TestServer())
