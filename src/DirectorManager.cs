@@ -29,28 +29,41 @@ public class DirectorManager
 
 	/// <summary>
 	/// The managers not hired yet, in table order, with IsAfford and IsPropertyUnlocked worked out
-	/// for now.
+	/// for now: copies of the table's rows, each caller's own.
 	/// </summary>
 	public List<ManagerViewModel> ManagerModelList
 	{
 		get
 		{
 			List<ManagerViewModel> list = new List<ManagerViewModel>();
-			foreach (ManagerViewModel model in Singleton<InstanceManager>.Instance.CSVModelManager.ManagerViewModels)
+			foreach (ManagerViewModel row in Singleton<InstanceManager>.Instance.CSVModelManager.ManagerViewModels)
 			{
-				if (IsHired(model))
+				if (IsHired(row))
 				{
 					continue;
 				}
-				BigNumber owned = model.PrizeType == PRIZE_CASH
-					? Singleton<InstanceManager>.Instance.MoneyManager.currentUserMoney
-					: Singleton<InstanceManager>.Instance.AngelManager.TotalClaimedAngel;
-				model.IsAfford = owned >= model.Price;
+				ManagerViewModel model = row.Copy();
+				model.IsAfford = CanAfford(model);
 				model.IsPropertyUnlocked = model.Type != TYPE_BUSINESS
 					|| !Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(model.BusinessId).SaveData.locked;
 				list.Add(model);
 			}
 			return list;
+		}
+	}
+
+	/// <summary>
+	/// Sends 224 with the id of each shown manager, not hired since, whose IsAfford no longer
+	/// matches the cash or angels held; its item flips the model on it.
+	/// </summary>
+	public void SendAffordFlips(List<ManagerViewModel> shown)
+	{
+		foreach (ManagerViewModel model in shown)
+		{
+			if (!IsHired(model) && model.IsAfford != CanAfford(model))
+			{
+				NotificationManager.Instance.SendNotification(NotificationName.MANAGERITEM_LOCKSTATE, model.ID);
+			}
 		}
 	}
 
@@ -77,6 +90,14 @@ public class DirectorManager
 		managerRecords.Clear();
 		LevelDataManager.SaveIdList(RECORD_KEY, managerRecords);
 		Singleton<LevelDataManager>.Instance.AllUpgradeEnable = false;
+	}
+
+	private bool CanAfford(ManagerViewModel model)
+	{
+		BigNumber owned = model.PrizeType == PRIZE_CASH
+			? Singleton<InstanceManager>.Instance.MoneyManager.currentUserMoney
+			: Singleton<InstanceManager>.Instance.AngelManager.TotalClaimedAngel;
+		return owned >= model.Price;
 	}
 
 	private bool IsHired(ManagerViewModel model)

@@ -67,6 +67,12 @@ public class ManagerView : PinWindowBase
         managerScrollView.RestrictWithinBounds(false);
     }
 
+    protected override void WindowUpdate()
+    {
+        // The items hold the window's own models; each affordability flip reaches its item as 224.
+        Singleton<InstanceManager>.Instance.DirectorManager.SendAffordFlips(manageModelList);
+    }
+
     protected override List<uint> AddNotify()
     {
         notifyList.Add(NotificationName.MANAGER_REMOVE);

@@ -23,4 +23,9 @@ public class ManagerViewModel
 	public bool IsAfford;
 
 	public bool IsPropertyUnlocked;
+
+	public ManagerViewModel Copy()
+	{
+		return (ManagerViewModel)MemberwiseClone();
+	}
 }
