@@ -134,6 +134,24 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheReminderOpenedForAnAngelUpgradeConfirmsThatUpgrade()
+		{
+			TestGame game = TestGame.StartToMainView();
+			GiveAngels(200);
+			object confirmed = null;
+			NotificationManager.Instance.RegisterListener(NotifyTypes.OnAngelUpgradeConfirm, n => confirmed = n.param[0]);
+			GameUIUtils.OnShowWindow(WindowID.WindowID_AngelCostRemind, new ShowWindowData
+			{
+				contextData = WindowContextData_AngelCost.UpgradeCostContextData(new BigNumber().SetNumber(50), 5)
+			});
+			game.Wait(1f);
+			Assert.Equal("即你天使投资人的25%，确定吗？", TestGame.Label(Dialog + "inner/content_3"));
+			game.Click(Dialog + "ConfirmBtn", 1f);
+			Assert.Equal(5, confirmed);
+			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_AngelCostRemind));
+		}
+
+		[Fact]
 		public void WithFewerAngelsThanThePriceNothingIsSpent()
 		{
 			TestGame game = TestGame.StartToMainView();
