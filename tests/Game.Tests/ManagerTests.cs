@@ -38,7 +38,7 @@ namespace Game.Tests
 			TestGame game = TestGame.StartToMainView();
 			Give(20000);
 			OpenManagers(game);
-			Assert.Equal(7, GameHost.Find(List.TrimEnd('/')).transform.childCount);
+			Assert.Equal(Instances.CSVModelManager.ManagerViewModels.Count, GameHost.Find(List.TrimEnd('/')).transform.childCount);
 			Assert.Equal("柠檬汁经理", TestGame.Label(List + "1/_Name"));
 			Assert.Equal("1,000", TestGame.Label(List + "1/_Price"));
 			Assert.Equal("一键升级经理", TestGame.Label(List + "7/_Name"));
