@@ -309,6 +309,15 @@ namespace Jalsarix.Event
         const float POST_INTERVAL = 30;
 
         /// <summary>
+        /// The maps are read at once, so a window opened before Start lists them.
+        /// </summary>
+        protected override void Awake()
+        {
+            base.Awake();
+            InitPersistenceDecoration();
+        }
+
+        /// <summary>
         /// Decorations must be loaded here before any query result arrives, because
         /// OnQueryEventSucc looks events up by title. The first server check is delayed by 5 s.
         /// </summary>
@@ -316,7 +325,6 @@ namespace Jalsarix.Event
         {
             Init();
             InitDecoration();
-            InitPersistenceDecoration();
             Invoke("CheckEventStatus", 5);
             nextUpdateTime = ScorePostUpdateTime;
             nextQueryEventTime = EventQueryUpdateTime;
@@ -627,7 +635,37 @@ namespace Jalsarix.Event
         public void ClaimUserReward(string eventID)
         {
             NGUIDebug.Log("ClaimUserReward Request");
-            Network.Client.ClaimReward(userID, eventID, OnClaimRewardSucc, (NetworkError output) => { return; });
+            Network.Client.ClaimReward(userID, eventID, OnClaimNewReward, (NetworkError output) => { return; });
+        }
+
+        /// <summary>
+        /// A reward given by the server (not one shown again) counts its badges as trophies: stages
+        /// 1-3 gold, 4-6 silver, 7-9 copper.
+        /// </summary>
+        void OnClaimNewReward(RewardUpdateOutput output)
+        {
+            CrossDataManager crossData = Singleton<CrossDataManager>.Instance;
+            foreach (RewardOutputModel.RewardModel reward in output.RewardOutputModel.RewardModelList)
+            {
+                if ("badge".Equals(reward.RewardType, StringComparison.OrdinalIgnoreCase))
+                {
+                    int eventId, stage;
+                    EventResourceHelper.BadgeInfo(reward.RewardDetail, out eventId, out stage);
+                    switch ((stage - 1) / 3)
+                    {
+                        case 0:
+                            crossData.TotalGoldTrophyObtainedTimes++;
+                            break;
+                        case 1:
+                            crossData.TotalSiliverTrophyObtainedTimes++;
+                            break;
+                        case 2:
+                            crossData.TotalCopperTrophyObtainedTimes++;
+                            break;
+                    }
+                }
+            }
+            OnClaimRewardSucc(output);
         }
         void OnClaimRewardSucc(RewardUpdateOutput output)
         {
