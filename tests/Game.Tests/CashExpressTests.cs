@@ -15,14 +15,6 @@ namespace Game.Tests
 		private static CashExpressManager Cash => Singleton<CashExpressManager>.Instance;
 		private static bool Showing(WindowID id) => GameUIUtils.IsShowWindow(id);
 
-		/// <summary>With the server: the shop lists the packs of its config.</summary>
-		private static TestGame StartWithConfig()
-		{
-			TestGame game = SlotMachineTests.StartWithBusinesses(6, "04_CashExpress");
-			game.StepUntil(() => Singleton<RemoteDataManager>.Instance.DiamondPurchaseItems != null, 30f, TestServer.Pause);
-			return game;
-		}
-
 		[Fact]
 		public void TheFirstWindowGivesTwoChargesThroughTheGuideThenChargesAreBoughtAfterTheReminderOrTheShopIsOffered()
 		{
@@ -67,28 +59,25 @@ namespace Game.Tests
 		[Fact]
 		public void UsingAChargeInTheShopAddsItsHoursOfEarningsAndShowsThemAndWithNoneLeftOffersMore()
 		{
-			using (new TestServer())
-			{
-				TestGame game = StartWithConfig();
-				Cash.AddFrequency(1);
-				MoneyDataManager money = Singleton<InstanceManager>.Instance.MoneyManager;
-				game.Click(TestGame.Main + "MainBottomView/_ShopBtn", 1f);
-				Assert.Equal("x1", TestGame.Label(Shop + "_CashExpressItem/_CashExpressNum"));
-				BigNumber earnings = CalculateMoneyUtil.GetEarnedNumberByHours(Cash.CashExpressModel.time_hours);
-				Assert.False(earnings.isZero());
-				string expected = (money.currentUserMoney + earnings).Get3DecimalsNum();
+			TestGame game = SlotMachineTests.StartWithBusinesses(6, "04_CashExpress");
+			Cash.AddFrequency(1);
+			MoneyDataManager money = Singleton<InstanceManager>.Instance.MoneyManager;
+			game.Click(TestGame.Main + "MainBottomView/_ShopBtn", 1f);
+			Assert.Equal("x1", TestGame.Label(Shop + "_CashExpressItem/_CashExpressNum"));
+			BigNumber earnings = CalculateMoneyUtil.GetEarnedNumberByHours(Cash.CashExpressModel.time_hours);
+			Assert.False(earnings.isZero());
+			string expected = (money.currentUserMoney + earnings).Get3DecimalsNum();
 
-				game.Click(Shop + "_CashExpressItem", 0.5f);
-				Assert.Equal(expected, money.currentUserMoney.Get3DecimalsNum());
-				Assert.Equal(earnings.Get3LengthNum(), TestGame.Label(TestGame.PopUps + "CashParticalView/_MoneyLabel"));
-				Assert.Equal(0, Cash.CashExpressFrequency);
-				Assert.Equal("x0", TestGame.Label(Shop + "_CashExpressItem/_CashExpressNum"));
-				game.StepUntil(() => !Showing(WindowID.WindowID_CashPartical), 4f);
+			game.Click(Shop + "_CashExpressItem", 0.5f);
+			Assert.Equal(expected, money.currentUserMoney.Get3DecimalsNum());
+			Assert.Equal(earnings.Get3LengthNum(), TestGame.Label(TestGame.PopUps + "CashParticalView/_MoneyLabel"));
+			Assert.Equal(0, Cash.CashExpressFrequency);
+			Assert.Equal("x0", TestGame.Label(Shop + "_CashExpressItem/_CashExpressNum"));
+			game.StepUntil(() => !Showing(WindowID.WindowID_CashPartical), 4f);
 
-				game.Click(Shop + "_CashExpressItem", 1f);
-				Assert.True(Showing(WindowID.WindowID_CashExpressView));
-				Assert.Equal(expected, money.currentUserMoney.Get3DecimalsNum());
-			}
+			game.Click(Shop + "_CashExpressItem", 1f);
+			Assert.True(Showing(WindowID.WindowID_CashExpressView));
+			Assert.Equal(expected, money.currentUserMoney.Get3DecimalsNum());
 		}
 
 		[Fact]

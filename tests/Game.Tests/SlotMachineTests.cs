@@ -73,6 +73,7 @@ namespace Game.Tests
 				// The remote config turns the ad-free control on: the ad-free button shows, taking the same tap.
 				Assert.False(TestGame.Shows(Free + "_FreeSpinBtn"));
 				SpinAndCheckPrize(game, Free + "_FreeSpinBtnAdFree");
+				Currency.AddUserDiamond("test", 5);
 
 				// Used for the day: the window offers the gold wheel, also after a restart on the same day.
 				OpenSlots(game);
@@ -87,7 +88,6 @@ namespace Game.Tests
 				game = game.Restart();
 				game.StepUntil(() => Singleton<InstanceManager>.Instance.UserDataManager != null && !State.isFreeUsed, 30f, TestServer.Pause);
 				game.StepUntil(() => TestGame.Shows(TestGame.Main + "Activity/_Grid/00_Slot"), 11f);
-				Currency.AddUserDiamond("test", 5);
 				OpenSlots(game);
 				SpinAndCheckPrize(game, Free + "_GoldFreeSpinBtn", 5);
 			}
