@@ -24,6 +24,10 @@ public class FreeBonusManager : MonoSingleton<FreeBonusManager>
 
 	private FreeBonusSaveModel saveModel;
 
+	private FlyFreeBonusConfig flyConfig;
+
+	private float lastCheckTime;
+
 	public FreeBonusViewModel FreeBonusViewModel_NormalMode
 	{
 		get { return normalModels[saveModel.currentIndex % normalModels.Count]; }
@@ -51,6 +55,39 @@ public class FreeBonusManager : MonoSingleton<FreeBonusManager>
 		crazyModels = models.FindAll(model => model.mode == FreeBonusModel.MODE_CRAZY);
 		string saveJson = PlayerPrefs.GetString(SAVE_KEY, "");
 		saveModel = string.IsNullOrEmpty(saveJson) ? new FreeBonusSaveModel() : JsonMapper.ToObject<FreeBonusSaveModel>(saveJson);
+		string flyJson = RemoteDataManager.Instance.FreeBonusConfigFlyStr;
+		flyConfig = string.IsNullOrEmpty(flyJson) ? new FlyFreeBonusConfig() : JsonMapper.ToObject<FlyFreeBonusConfig>(flyJson);
+	}
+
+	/// <summary>
+	/// Once a second: from the free bonus position on, the flying offer comes over the main screen
+	/// when no pop-up is over it and the fly_free_bonus interval has passed since an offer last
+	/// showed.
+	/// </summary>
+	private void Update()
+	{
+		if (Time.time - lastCheckTime < 1f)
+		{
+			return;
+		}
+		lastCheckTime = Time.time;
+		if (FeaturePosition.Reached(GameConst.SHOW_FREE_BONUS_POSITION) && GameUIUtils.IsShowWindow(WindowID.WindowID_MainView) && !GameUIUtils.IsHasPopUpWindow() && FlyBonusAvalid())
+		{
+			GameUIUtils.OnShowWindow(WindowID.WindowID_FreeBonusAnimView, null);
+		}
+	}
+
+	/// <summary>
+	/// An offer claimed on the flying item (hasWatch, which closes no offer window) gives its turn
+	/// to the next one first.
+	/// </summary>
+	private bool FlyBonusAvalid()
+	{
+		if (saveModel.hasWatch)
+		{
+			UpdateCurrentID();
+		}
+		return TimeUtils.RealCurrentUTCSeconds() - saveModel.lastShowTime >= flyConfig.interval;
 	}
 
 	public void UpdateShowTime()

@@ -23,6 +23,8 @@ public class GameManager : MonoSingleton<GameManager>
 			return;
 		Object.DontDestroyOnLoad(MonoSingleton<LevelManager>.Instance.gameObject);
 		Object.DontDestroyOnLoad(MonoSingleton<CSVModelControllerCenter>.Instance.gameObject);
+		// Made at start: it brings the flying free bonus offer.
+		Object.DontDestroyOnLoad(MonoSingleton<FreeBonusManager>.Instance.gameObject);
 		Singleton<SoundManager>.Instance.ChangeBGM(Singleton<SoundManager>.Instance.mainBGM);
 		Singleton<InstanceManager>.Instance.InitUserBaseData();
 		// Made before the remote config arrives, which it hears of (32) to set up the store.
