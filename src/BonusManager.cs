@@ -268,9 +268,7 @@ public class BonusManager
                 b.bonusRate =LevelDataManager.Instance.DoubleCashTimes + times;
                 b.bonusType = 1;
                 b.id = BONUSID_DOUBLE_CASH;
-                b.lastTime = (int)(timeLeftLength);
-				// The cap matters only for a first entry that already exists; the new data is
-				// added as given.
+                b.lastTime = Math.Min(86399, timeLeftLength);
 				AddTemporaryBonusData(b,(int)(86399));
             }
             LevelDataManager.Instance.DoubleCashTimes = (int)b.bonusRate;
