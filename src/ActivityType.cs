@@ -14,5 +14,6 @@ public enum ActivityType
     Quest,
     Leaderboard,
     XmasOffer,
+    Skip,
     Event
 }

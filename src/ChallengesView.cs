@@ -54,7 +54,7 @@ public class ChallengesView : PinWindowBase
 
         if (skipItemNumber != 0)
         {
-            NotificationManager.Instance.SendNotification(89u, skipItemNumber);
+            NotificationManager.Instance.SendNotification(NotificationName.ACTIVITY_SKIP_CLICKED, skipItemNumber);
         }
 
         // Profit from guilds is not animated on the event level.

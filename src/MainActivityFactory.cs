@@ -39,6 +39,7 @@ public class MainActivityFactory : BaseActivityFactory
         _ActivityCheckers.Add(new CashExpressChecker());
         _ActivityCheckers.Add(new DailyOfferChecker());
         _ActivityCheckers.Add(new QuestChecker());
+        _ActivityCheckers.Add(new SkipChecker());
 
         // The first check runs straight away, and nextUpdateTime keeps later checks at least 10
         // seconds apart.
