@@ -173,5 +173,18 @@ namespace Game.Tests
 			Assert.False(Bonus.FreeBonusViewModel_NormalMode.direct);
 			Assert.Contains("\"currentIndex\":3", PlayerPrefs.GetString("FreeBonusSaveModel"));
 		}
+
+		[Fact]
+		public void TheRemoteConfigSetsTheTimeBetweenTwoFlyingOffers()
+		{
+			using (new TestServer())
+			{
+				TestGame game = StartWithBusinesses(6);
+				game.StepUntil(() => Singleton<RemoteDataManager>.Instance.FreeBonusConfigFlyStr != null, 30f, TestServer.Pause);
+				SetSaved(0, TimeUtils.RealCurrentUTCSeconds() - 250);
+				Unlock(game, 7);
+				game.StepUntil(() => TestGame.Shows(Fly), 3f);
+			}
+		}
 	}
 }
