@@ -88,6 +88,9 @@ namespace Game.Tests
 		/// <summary>A new process has no singletons yet; a test in the same process gets the same.</summary>
 		private static void ClearSingletons()
 		{
+			// The ad SDK's static callbacks would still call a former test's AdRewardManager.
+			DalbeBex.DalbeBexAds.RewardedVideoAdDidLoad = null;
+			DalbeBex.DalbeBexAds.RewardedVideoAdDidClose = null;
 			Assembly game = typeof(InitView).Assembly;
 			foreach (Type t in game.GetTypes().Where(t => t.IsClass && !t.IsGenericTypeDefinition))
 			{
