@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Jalsarix;
 using Logic.BigNumber;
 using Player;
@@ -55,13 +54,6 @@ namespace Game.Tests
 			return task;
 		}
 
-		private static List<string> CatchErrors()
-		{
-			List<string> errors = new List<string>();
-			Application.logMessageReceived += (message, stack, type) => errors.Add(message);
-			return errors;
-		}
-
 		[Fact]
 		public void TheEntryAtItsPositionOffersCashThenDiamondsForAVideoAndEachClaimCounts()
 		{
@@ -106,13 +98,13 @@ namespace Game.Tests
 			CommonDataManager.Instance.DiamondCurrentCount = 9;
 			BigNumber cash = CalculateMoneyUtil.GetEarnedNumberBySeconds(30 * 60d);
 			game.Click(Entry, 0.5f);
-			List<string> errors = CatchErrors();
 
 			game.Click(View + "_GoldRewardBtn", 0.5f);
-			Assert.Contains("ShopView this prefab doesn't exit", errors);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView));
 			Assert.Equal(9, Currency.DiamondCount);
 			Assert.True(Money.currentUserMoney < cash);
 			Assert.True(TestGame.Shows(ViewRoot));
+			game.Click(TestGame.PopUps + "ShopView/_CloseBtn", 1f);
 
 			Currency.AddUserDiamond("test", 1);
 			game.Click(View + "_GoldRewardBtn", 0.5f);

@@ -7,7 +7,7 @@ namespace Game.Tests
 {
 	public class SkipTests
 	{
-		private const string Entry = TestGame.Main + "Activity/_Grid/07_Skip";
+		private const string Entry = TestGame.Main + "Activity/_Grid/08_Skip";
 
 		[Fact]
 		public void TheSkipEntryAtItsPositionScrollsTheBusinessesToTheirEndAndSkipsReceivedFlyToIt()

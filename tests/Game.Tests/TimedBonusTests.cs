@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Jalsarix;
 using Player;
 using UnityEngine;
@@ -83,13 +82,12 @@ namespace Game.Tests
 			TestGame game = StartPastGuide();
 			CommonDataManager.Instance.DiamondCurrentCount = 9;
 			game.Click(TestGame.Main + "MainBottomView/_VideoBtn", 0.5f);
-			List<string> errors = new List<string>();
-			Application.logMessageReceived += (message, stack, type) => errors.Add(message);
 
-			game.Click(Double + "_DiamondBtn", 0.1f);
-			Assert.Contains("ShopView this prefab doesn't exit", errors);
+			game.Click(Double + "_DiamondBtn", 0.5f);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView));
 			Assert.Equal(9, MonoSingleton<CurrencyManager>.Instance.DiamondCount);
 			Assert.Equal(0, Bonus.Double_Cash_TimeLength);
+			game.Click(TestGame.PopUps + "ShopView/_CloseBtn", 1f);
 
 			CommonDataManager.Instance.DiamondCurrentCount = 10;
 			game.Click(Double + "_DiamondBtn", 0.1f);
