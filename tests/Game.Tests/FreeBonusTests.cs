@@ -47,7 +47,8 @@ namespace Game.Tests
 
 		private static void EmptyMoney() => Money.MinusUserMoney((BigNumber)Money.currentUserMoney.Clone());
 
-		private static T NewTask<T>(int type) where T : TaskBase, new()
+		/// <summary>A daily task of that type, listening as the task list's would.</summary>
+		internal static T NewTask<T>(int type) where T : TaskBase, new()
 		{
 			T task = new T();
 			task.TaskInit(new TaskModel { id = 100 + type, type = type, needNumber = 100, des = "{0}" });

@@ -21,18 +21,11 @@ namespace Game.Tests
 			return game;
 		}
 
-		private static T NewTask<T>(int type) where T : TaskBase, new()
-		{
-			T task = new T();
-			task.TaskInit(new TaskModel { id = 100 + type, type = type, needNumber = 100, des = "{0}" });
-			return task;
-		}
-
 		[Fact]
 		public void TheTvButtonsVideoDoublesTheRevenueForTheTimeShownWhichCountsDownAndTheTaskCountsItsHours()
 		{
 			TestGame game = StartPastGuide();
-			RevenueTempBonusTask task = NewTask<RevenueTempBonusTask>(8);
+			RevenueTempBonusTask task = FreeBonusTests.NewTask<RevenueTempBonusTask>(8);
 			game.Click(TestGame.Main + "MainBottomView/_VideoBtn", 0.5f);
 			Assert.Equal("00:00:00", TestGame.Label(Double + "_TimeLabel"));
 			Assert.Equal("10", TestGame.Label(Double + "_DiamondLabel"));
@@ -101,7 +94,7 @@ namespace Game.Tests
 			TestGame game = FreeBonusTests.StartWithBusinesses(8);
 			RuntimeProductData first = Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID("1");
 			double needTime = first.NeedTime;
-			SpeedUpTempBonusTask task = NewTask<SpeedUpTempBonusTask>(9);
+			SpeedUpTempBonusTask task = FreeBonusTests.NewTask<SpeedUpTempBonusTask>(9);
 			game.Wait(11f);
 			Assert.False(TestGame.Shows(SpeedUpEntry));
 			FreeBonusTests.Unlock(game, 9);
