@@ -150,11 +150,14 @@ namespace Jalsarix
 			return window != null && window.gameObject.activeSelf;
 		}
 
+		/// <summary>An active pop-up that is still shown: a closed one waiting for its destruction at the
+		/// frame's end does not count.</summary>
 		public bool IsHasPopUpWindow()
 		{
 			foreach (Transform child in UIPopUpWindowRoot)
 			{
-				if (child.gameObject.activeSelf)
+				UIWindowBase window = child.GetComponent<UIWindowBase>();
+				if (child.gameObject.activeSelf && (window == null || _allWindows.ContainsValue(window)))
 				{
 					return true;
 				}

@@ -201,12 +201,13 @@ namespace Game.Tests
 		public void EachMapRisesInLevelAtItsOwnTargets()
 		{
 			TestGame game = TestGame.StartToMainView();
-			// The first guide is done: its window would hold the star reward back.
-			Singleton<GuideManager>.Instance.OnGuideEnd(102);
-			game.Wait(1f);
 			Give(1000);
 			game.Wait(1f);
 			Assert.Equal(1, Money.CurMapLevel);
+			// The first guide's window holds the star reward back until it closes.
+			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_TaskRewardView));
+			Singleton<GuideManager>.Instance.OnGuideEnd(102);
+			game.Wait(1f);
 			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_TaskRewardView));
 			GameUIUtils.OnCloseWindow(WindowID.WindowID_TaskRewardView);
 
