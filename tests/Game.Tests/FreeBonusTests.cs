@@ -162,6 +162,9 @@ namespace Game.Tests
 			Assert.Equal(cash.Get3DecimalsNum(), Money.currentUserMoney.Get3DecimalsNum());
 			Assert.Equal(1, task.curProgress);
 
+			// The cash reached the first map level: its star reward is closed.
+			game.StepUntil(() => GameUIUtils.IsShowWindow(WindowID.WindowID_TaskRewardView), 2f);
+			GameUIUtils.OnCloseWindow(WindowID.WindowID_TaskRewardView);
 			game.Wait(1.5f);
 			Assert.False(Bonus.FreeBonusViewModel_NormalMode.direct);
 			Assert.Contains("\"currentIndex\":3", PlayerPrefs.GetString("FreeBonusSaveModel"));
