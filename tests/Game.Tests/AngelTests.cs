@@ -224,18 +224,7 @@ namespace Game.Tests
 		{
 			TestGame game = StartClaimable();
 			game.Click(AngelBtn, 1f);
-			// The guide table has no angel guide yet: its claim step, pointing at the view's claim button.
-			GuideModel step = new GuideModel
-			{
-				id = 107,
-				stepid = GameConst.GUIDE_STEPID_ANGLECLIAM,
-				check_type = GuideCheckType.OpenView,
-				trigger_condition = ((int)WindowID.WindowID_AngelView).ToString(),
-				guide_obj_path = View + "_ClaimBtn",
-				click_btn_path = "",
-				character_dialog_type = GuideCharacterDialogType.CharacterDialogType_1,
-			};
-			GameUIUtils.OnShowWindow(WindowID.WindowID_GuideView, new ShowWindowData { contextData = new WindowContextData_Params { param = new List<GuideModel> { step } } });
+			// The guide table's angel guide (107) shows at the open: its claim step points at the claim button.
 			game.Wait(0.1f);
 			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView));
 

@@ -217,5 +217,76 @@ namespace Game.Tests
 			Assert.False(GuideShows);
 			Assert.False(Guides.CheckHasFinishedStepGuide(301001));
 		}
+
+		private const string AngelView = TestGame.PopUps + "AngelView/";
+
+		/// <summary>The first guide done, the angels unlocked and 150 of them to claim (business 2
+		/// bought), and the angel view opened from the top bar.</summary>
+		private static TestGame OpenAngelViewWithAngelsToClaim()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			CommonDataManager.Instance.ClaimUnlocked = true;
+			Singleton<InstanceManager>.Instance.MoneyManager.AddUserMoney(new BigNumber().SetNumber(1e15));
+			game.Wait(0.5f);
+			game.Click(TestGame.Rows + "2/_LockBtn", 0.5f);
+			game.Click(TestGame.Main + "MainTopView/Angel_Parent/Angel_Btn", 0.1f);
+			return game;
+		}
+
+		[Fact]
+		public void TheAngelGuidePointsAtTheClaimWhenTheAngelViewOpensAndEndsWithTheViewsOwnClaim()
+		{
+			TestGame game = OpenAngelViewWithAngelsToClaim();
+			StepUntilStep(game, 1, "Claim your angels: each one raises the profits of all your businesses.");
+			Vector3 claim = GameHost.Find(AngelView + "_ClaimBtn").transform.position;
+			Assert.Equal(claim + new Vector3(0, 120, 0), GameHost.Find(Guide + "_arrowRoot").transform.position);
+
+			game.Click(AngelView + "_ClaimBtn", 0.5f);
+			Assert.True(Guides.CheckHasFinishedStepGuide(GameConst.GUIDE_STEPID_ANGLECLIAM));
+			Assert.False(GuideShows);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_AdClaimDialog));
+
+			game.Click(TestGame.PopUps + "AdClaimDialog/_CloseBtn", 1f);
+			game.StepUntil(() => !GameUIUtils.IsShowWindow(WindowID.WindowID_AngelResetAnimView), 5f);
+			game.Click(TestGame.Main + "MainTopView/Angel_Parent/Angel_Btn", 1f);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_AngelView));
+			Assert.False(GuideShows);
+		}
+
+		[Fact]
+		public void ATapOnTheAngelGuidesOwnAreaIsNotPassedToTheClaimSoTheClaimDoesNotComeBackToTheGuide()
+		{
+			TestGame game = OpenAngelViewWithAngelsToClaim();
+			StepUntilStep(game, 1, "Claim your angels: each one raises the profits of all your businesses.");
+			game.Click(Guide + "GuideClickArea", 0.5f);
+			Assert.False(GuideShows);
+			Assert.True(Guides.CheckHasFinishedStepGuide(GameConst.GUIDE_STEPID_ANGLECLIAM));
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_AngelView));
+			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_AdClaimDialog));
+		}
+
+		private const string Career = "UI Root/NormalRoot/CareerView/";
+
+		[Fact]
+		public void TheCareerGuideShowsWhenTheCareerViewOpensAndItsTapOpensTheOutfitsTab()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			game.Wait(0.5f);
+			game.Click(TestGame.Main + "MainTopView/CareerBtn", 0.1f);
+			StepUntilStep(game, 1, "Your career: tap here to see the outfits you can wear.");
+			Assert.False(TestGame.Shows(Career + "Panels/Content/CareerSwagPanel/Figure"));
+
+			game.Click(Guide + "GuideClickArea", 0.5f);
+			Assert.True(TestGame.Shows(Career + "Panels/Content/CareerSwagPanel/Figure"));
+			Assert.False(GuideShows);
+			Assert.True(Guides.CheckHasFinishedStepGuide(110001));
+
+			game.Click(Career + "CloseBtn", 1f);
+			game.Click(TestGame.Main + "MainTopView/CareerBtn", 1f);
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_CareerView));
+			Assert.False(GuideShows);
+		}
 	}
 }
