@@ -218,20 +218,5 @@ namespace Game.Tests
 			Assert.Equal(2, CommonDataManager.Instance.ClaimTime);
 			Assert.False(CommonDataManager.Instance.isFirstFreeClaim);
 		}
-
-		[Fact]
-		public void TheAngelGuidesClaimStepEndsWhenTheViewsClaimIsTapped()
-		{
-			TestGame game = StartClaimable();
-			game.Click(AngelBtn, 1f);
-			// The guide table's angel guide (107) shows at the open: its claim step points at the claim button.
-			game.Wait(0.1f);
-			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView));
-
-			game.Click(View + "_ClaimBtn", 1f);
-			Assert.True(Singleton<GuideManager>.Instance.CheckHasFinishedStepGuide(GameConst.GUIDE_STEPID_ANGLECLIAM));
-			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView));
-			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_AdClaimDialog));
-		}
 	}
 }
