@@ -86,7 +86,41 @@ public class UpgradeItemView : PinItemViewBase
         UIEventListener.Get(_BuyBtn).onClick = OnClickBuy;
     }
 
+    protected override System.Collections.Generic.List<uint> AddNotify()
+    {
+        notifyList.Add(NotifyTypes.OnAngelUpgradeConfirm);
+        return base.AddNotify();
+    }
+
+    protected override void HandleNoti(Notification notification)
+    {
+        // The angel reminder confirmed the upgrade with this id.
+        if (notification.name == NotifyTypes.OnAngelUpgradeConfirm && (int)notification.param[0] == viewModel.id)
+        {
+            Buy();
+        }
+        base.HandleNoti(notification);
+    }
+
     private void OnClickBuy(GameObject go)
+    {
+        if (viewModel is UpgradeAngelViewModel)
+        {
+            BigNumber price = Singleton<InstanceManager>.Instance.CSVModelManager.UpgradeModels.Find(data => data.id == viewModel.id).price;
+            BigNumber claimedAngel = Singleton<InstanceManager>.Instance.AngelManager.TotalClaimedAngel;
+            // As for managers: a price of a quarter or more of the angels held asks first.
+            if (claimedAngel >= price && price * 4 >= claimedAngel)
+            {
+                ShowWindowData param = new ShowWindowData();
+                param.contextData = WindowContextData_AngelCost.UpgradeCostContextData(price.Clone() as BigNumber, viewModel.id);
+                GameUIUtils.OnShowWindow(WindowID.WindowID_AngelCostRemindDialog, param);
+                return;
+            }
+        }
+        Buy();
+    }
+
+    private void Buy()
     {
         if (!Singleton<InstanceManager>.Instance.ProductUpgradeManager.BuyUpgrade(viewModel.id))
         {
