@@ -62,9 +62,9 @@ public class IncomeBoostItemView : PinItemViewBase
 					Singleton<SoundManager>.Instance.playShopClip();
 					Singleton<EventLogger>.Instance.LogEventTotal("buy_boost_from", "action", $"x{propViewModel.rate}_from_main", isSpecial: false);
 					instance.ShowBuySuccessfulPanel(propViewModel);
-					// The rate just bought is stored as the highest purchased. Notification 155
-					// then lets every item recheck its lock against it.
-					Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum = propViewModel.rate;
+					// The highest rate bought is kept. Notification 155 then lets every item
+					// recheck its lock against it.
+					Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum = Mathf.Max(Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum, propViewModel.rate);
 					NotificationManager.Instance.SendNotification(155u);
 				}
 			});

@@ -253,9 +253,9 @@ public class ProductUpgradeView : PinWindowBase
                         Singleton<SoundManager>.Instance.playShopClip();
                         Singleton<EventLogger>.Instance.LogEventTotal("buy_boost_from", "action", string.Format("x{0}_from_upgrade", shopItemView.rate));
                         Singleton<ShopManager>.Instance.ShowBuySuccessfulPanel(shopItemView);
-                        // Records the bought rate as the maximum income boost, then tells
-                        // listeners the maximum changed.
-                        Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum = shopItemView.rate;
+                        // Keeps the highest income boost bought, then tells listeners the
+                        // maximum changed.
+                        Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum = Mathf.Max(Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum, shopItemView.rate);
                         NotificationManager.Instance.SendNotification(NOTIFY_MAX_INCOME_CHANGE);
                     }
                 });
