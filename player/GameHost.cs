@@ -33,18 +33,35 @@ namespace Player
 			PlayerPrefs.Save();
 		}
 
-		/// <summary>The object at a path under the UI root, or under the scene's roots.</summary>
+		/// <summary>The object at a path under the UI root, or under the scene's roots; "name#2" is the second of
+		/// the siblings with that name.</summary>
 		public static GameObject Find(string path)
 		{
 			foreach (GameObject root in EngineLoop.RootObjects)
 			{
 				if (root.name == path)
 					return root;
-				Transform t = path.StartsWith(root.name + "/") ? root.transform.Find(path.Substring(root.name.Length + 1)) : root.transform.Find(path);
+				Transform t = Walk(root.transform, path.StartsWith(root.name + "/") ? path.Substring(root.name.Length + 1) : path);
 				if (t != null)
 					return t.gameObject;
 			}
 			return null;
+		}
+
+		private static Transform Walk(Transform t, string path)
+		{
+			foreach (string segment in path.Split('/'))
+			{
+				int hash = segment.LastIndexOf('#');
+				int nth = 1;
+				string name = hash > 0 && int.TryParse(segment.Substring(hash + 1), out nth) ? segment.Substring(0, hash) : segment;
+				if (name == segment)
+					nth = 1;
+				t = t.Cast<Transform>().Where(child => child.name == name).Skip(nth - 1).FirstOrDefault();
+				if (t == null)
+					return null;
+			}
+			return t;
 		}
 
 		/// <summary>A click on the object at a path, delivered inside the next frame's update as NGUI's camera does.</summary>
@@ -85,7 +102,10 @@ namespace Player
 		{
 			if (!go.activeInHierarchy)
 				return;
-			path = path.Length == 0 ? go.name : path + "/" + go.name;
+			Transform parent = go.transform.parent;
+			int nth = parent == null ? 1 : parent.Cast<Transform>().TakeWhile(child => child != go.transform).Count(child => child.name == go.name) + 1;
+			string name = nth > 1 ? go.name + "#" + nth : go.name;
+			path = path.Length == 0 ? name : path + "/" + name;
 			StringBuilder line = new StringBuilder();
 			UILabel label = go.GetComponent<UILabel>();
 			if (label != null && label.text.Length > 0)
