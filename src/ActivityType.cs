@@ -15,5 +15,6 @@ public enum ActivityType
     Leaderboard,
     XmasOffer,
     Return,
+    Skip,
     Event
 }
