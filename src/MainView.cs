@@ -16,11 +16,16 @@ public class MainView : PinWindowBase
 
     protected override void InitWindow(BaseWindowContextData baseWindowContextData)
     {
-        InitProducts();
+        StartCoroutine(InitProducts());
     }
 
-    private void InitProducts()
+    /// <summary>
+    /// The rows come a frame after the window, once the bottom bar listens for the poultry farm's
+    /// lock state (82) that its row sends.
+    /// </summary>
+    private System.Collections.IEnumerator InitProducts()
     {
+        yield return null;
         Transform table = allObjects[PRODUCTS].transform.Find(PRODUCT_TABLE);
         foreach (RuntimeProductData productData in Singleton<InstanceManager>.Instance.ProductManager.ProductDatas)
         {

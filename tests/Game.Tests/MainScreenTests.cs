@@ -81,6 +81,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheVideoShopAndMapButtonsShowFromThePoultryFarmsUnlockOn()
+		{
+			string[] buttons = { "_VideoBtn", "_ShopBtn", "_MapBtn" };
+			TestGame game = TestGame.StartToMainView();
+			Assert.DoesNotContain(buttons, b => TestGame.Shows(TestGame.Main + "MainBottomView/" + b));
+			game.UnlockPoultryFarm();
+			Assert.All(buttons, b => Assert.True(TestGame.Shows(TestGame.Main + "MainBottomView/" + b)));
+
+			game = game.Restart();
+			game.StepUntil(() => GameHost.Find(TestGame.Main + "MainTopView") != null);
+			game.Wait(0.5f);
+			Assert.All(buttons, b => Assert.True(TestGame.Shows(TestGame.Main + "MainBottomView/" + b)));
+		}
+
+		[Fact]
 		public void TheTableControllersStartAndReset()
 		{
 			TestGame game = TestGame.StartToMainView();

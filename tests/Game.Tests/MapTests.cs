@@ -21,7 +21,13 @@ namespace Game.Tests
 		private static string UnlockSprite(string map) =>
 			GameHost.Find(Maps + map + "/_UnlockBtn/_UnlockBtnSprite").GetComponent<UISprite>().spriteName;
 
-		private static void OpenMaps(TestGame game) => game.Click(TestGame.Main + "MainBottomView/_MapBtn", 1f);
+		private static void OpenMaps(TestGame game)
+		{
+			// The map button shows once the poultry farm is unlocked.
+			if (!TestGame.Shows(TestGame.Main + "MainBottomView/_MapBtn"))
+				game.UnlockPoultryFarm();
+			game.Click(TestGame.Main + "MainBottomView/_MapBtn", 1f);
+		}
 
 		/// <summary>Taps a map of the list and steps until its main screen shows.</summary>
 		private static void Enter(TestGame game, string map, int mapId)
@@ -60,7 +66,10 @@ namespace Game.Tests
 		[Fact]
 		public void AMapTapInTheFirstFrameListsTheMapsToo()
 		{
-			TestGame game = new TestGame();
+			TestGame first = TestGame.StartToMainView();
+			first.UnlockPoultryFarm();
+			GameHost.Quit();
+			TestGame game = new TestGame(first.SaveFolder);
 			game.StepUntil(() => GameHost.Find(TestGame.Main + "MainBottomView/_MapBtn")?.GetComponent<UIEventListener>()?.onClick != null);
 			game.Click(TestGame.Main + "MainBottomView/_MapBtn", 1f);
 			Assert.Equal("远古时代", TestGame.Label(Maps + "Map1/_MapNameLabel"));

@@ -15,6 +15,7 @@ namespace Game.Tests
 		{
 			TestGame game = TestGame.StartToMainView();
 			game.StepUntil(() => Singleton<RemoteDataManager>.Instance.DiamondPurchaseItems != null, 30f, TestServer.Pause);
+			game.UnlockPoultryFarm();
 			return game;
 		}
 
@@ -42,6 +43,7 @@ namespace Game.Tests
 		public void WithoutTheServerTheShopOpensWithNoPacks()
 		{
 			TestGame game = TestGame.StartToMainView();
+			game.UnlockPoultryFarm();
 			game.Click(TestGame.Main + "MainBottomView/_ShopBtn", 0.5f);
 			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_ShopView));
 			Assert.Empty(PackLabels("Price"));

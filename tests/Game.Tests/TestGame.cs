@@ -51,6 +51,13 @@ namespace Game.Tests
 			return game;
 		}
 
+		/// <summary>Unlocks the poultry farm (business 2), which opens the bottom bar's video, shop and map buttons.</summary>
+		public void UnlockPoultryFarm()
+		{
+			Jalsarix.Singleton<InstanceManager>.Instance.ProductManager.BuyProduct(GameConst.POULTRY_FARMING, 1);
+			Wait(0.1f);
+		}
+
 		public static string Label(string path)
 		{
 			GameObject go = GameHost.Find(path);

@@ -17,7 +17,7 @@ namespace Game.Tests
 		{
 			TestGame game = TestGame.StartToMainView();
 			Singleton<GuideManager>.Instance.OnGuideEnd(102);
-			game.Wait(0.1f);
+			game.UnlockPoultryFarm();
 			return game;
 		}
 
