@@ -105,6 +105,7 @@ public class GameManager : MonoSingleton<GameManager>
 	{
 		if (_state == GameState.Playing)
 			MonoSingleton<IOManager>.Instance.SaveLevelData();
+		Jalsarix.MonoSingleton<Jalsarix.Event.EventManager>.Instance.Save();
 		PlayerPrefs.Save();
 	}
 }

@@ -236,6 +236,8 @@ public class MainBottomView : Jalsarix.PinItemViewBase
 
         notifyList.Add(NotificationDefine.NOTI_UPDATE_MAPORDER);
 
+        notifyList.Add(Jalsarix.NotificationId.NotifId_0_StoryFrontPage_NewStory);
+
         return base.AddNotify();
     }
     protected override void HandleNoti(Notification notification)
@@ -266,6 +268,10 @@ public class MainBottomView : Jalsarix.PinItemViewBase
                 break;
             case 15:
                 RefreshMapNewActive();
+                break;
+            case Jalsarix.NotificationId.NotifId_0_StoryFrontPage_NewStory:
+                RefreshMapNewActive();
+                NewStoryUtil.TryShowNewStoryView();
                 break;
             case NotificationDefine.NOTI_DEBUG_CHANGE_LEVEL:
             case NotificationDefine.NOTI_UPDATE_MAPORDER:

@@ -83,6 +83,17 @@ public class MapEventItemView : PinItemViewBase {
 		RefreshRankTime ();
 	}
 
+	protected override List<uint> AddNotify () {
+		notifyList.Add (NotificationId.NotifId_64_MyRankUpdate);
+		return notifyList;
+	}
+
+	protected override void HandleNoti (Notification notification) {
+		if (notification.name == NotificationId.NotifId_64_MyRankUpdate) {
+			RefreshRankTime ();
+		}
+	}
+
 	#region EventControl
 
 	private void InitEvent() {

@@ -34,7 +34,10 @@ namespace GameServer
 	{
 		static readonly DateTime EventEpoch = new DateTime(2024, 1, 1, 0, 0, 0, DateTimeKind.Utc);
 
-		/// <summary>The rank tiers of every event: best rank, worst rank, diamonds.</summary>
+		/// <summary>
+		/// The rank tiers of every event: best rank, worst rank, diamonds. Each tier also gives the
+		/// event's badge at the tier's stage (1 for the first tier), and the first tier a suit.
+		/// </summary>
 		static readonly int[][] RewardTiers = { new[] { 1, 1, 100 }, new[] { 2, 3, 50 }, new[] { 4, 10, 20 }, new[] { 11, 50, 10 } };
 
 		const int TopCount = 10;
@@ -58,6 +61,9 @@ namespace GameServer
 		readonly JsonNode _remoteConfig = JsonNode.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "remote_config.json")));
 		readonly string[] _titles;
 		readonly TimeSpan _eventLength;
+		/// <summary>The game's tables beside the program (Tables/): event title to badge name, and the trophy suits.</summary>
+		readonly Dictionary<string, string> _badgeNames = Table("decoration_config").ToDictionary(row => row["event_name"], row => row["badge_name"]);
+		readonly string[] _trophySuits = Table("suit_config").Where(row => row["type"] == "3").Select(row => row["id"]).ToArray();
 		int _userCount;
 
 		public ServerState(string[] eventTitles, double eventDays)
@@ -262,21 +268,48 @@ namespace GameServer
 			};
 		}
 
-		static JsonObject Diamonds(int count)
+		/// <summary>The rows of a game table (CSVLoader's format: header, info row, data rows) by column name.</summary>
+		static List<Dictionary<string, string>> Table(string name)
 		{
-			return new JsonObject { ["reward_type"] = "diamond", ["reward_detail"] = count.ToString(CultureInfo.InvariantCulture) };
+			string[] lines = File.ReadAllLines(Path.Combine(AppContext.BaseDirectory, "Tables", name + ".csv")).Where(l => l.Length > 0).ToArray();
+			string[] header = lines[0].Split(',');
+			return lines.Skip(2).Select(l => l.Split(',')).Select(cells => header.Select((h, i) => (h, i)).ToDictionary(c => c.h, c => cells[c.i])).ToList();
+		}
+
+		static JsonObject Reward(string type, string detail)
+		{
+			return new JsonObject { ["reward_type"] = type, ["reward_detail"] = detail };
+		}
+
+		/// <summary>
+		/// What the tier (0 for the first) of the event gives: its diamonds, the badge
+		/// "&lt;badge_name&gt;&lt;stage&gt;" when the title has one, and on the first tier the trophy
+		/// suit "suit_&lt;id&gt;_1", the suits taken in turn from one event to the next.
+		/// </summary>
+		JsonArray TierRewards(long index, int tier)
+		{
+			JsonArray rewards = new JsonArray(Reward("diamond", RewardTiers[tier][2].ToString(CultureInfo.InvariantCulture)));
+			if (_badgeNames.TryGetValue(_titles[index % _titles.Length], out string badge))
+			{
+				rewards.Add(Reward("badge", badge + (tier + 1)));
+			}
+			if (tier == 0 && _trophySuits.Length > 0)
+			{
+				rewards.Add(Reward("suit", "suit_" + _trophySuits[index % _trophySuits.Length] + "_1"));
+			}
+			return rewards;
 		}
 
 		JsonObject EventJson(long index, string status)
 		{
 			JsonArray tiers = new JsonArray();
-			foreach (int[] tier in RewardTiers)
+			for (int i = 0; i < RewardTiers.Length; i++)
 			{
 				tiers.Add(new JsonObject
 				{
-					["upper_rank"] = tier[0],
-					["floor_rank"] = tier[1],
-					["reward"] = new JsonArray(Diamonds(tier[2])),
+					["upper_rank"] = RewardTiers[i][0],
+					["floor_rank"] = RewardTiers[i][1],
+					["reward"] = TierRewards(index, i),
 				});
 			}
 			DateTime start = EventEpoch + TimeSpan.FromTicks(_eventLength.Ticks * index);
@@ -396,11 +429,11 @@ namespace GameServer
 				if (index >= 0 && !claimedBefore)
 				{
 					_claimed.Add(eventId + "/" + userId);
-					foreach (int[] tier in RewardTiers)
+					for (int i = 0; i < RewardTiers.Length; i++)
 					{
-						if (index + 1 >= tier[0] && index + 1 <= tier[1])
+						if (index + 1 >= RewardTiers[i][0] && index + 1 <= RewardTiers[i][1])
 						{
-							reward.Add(Diamonds(tier[2]));
+							reward = TierRewards(long.Parse(eventId.Substring("event_".Length), CultureInfo.InvariantCulture), i);
 						}
 					}
 				}

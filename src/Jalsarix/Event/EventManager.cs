@@ -344,6 +344,7 @@ namespace Jalsarix.Event
             {
                 nextQueryEventTime = EventQueryUpdateTime;
                 queryEventForce = true;
+                QueryEvent();
 
                 OnEventQueryFail();
             }
@@ -631,8 +632,9 @@ namespace Jalsarix.Event
         }
 
         /// <summary>
-        /// A reward given by the server (not one shown again) counts its badges as trophies: stages
-        /// 1-3 gold, 4-6 silver, 7-9 copper.
+        /// A reward given by the server (not one shown again) is given here, once: diamonds, suits
+        /// ("suit_id_number") and its badges counted as trophies: stages 1-3 gold, 4-6 silver,
+        /// 7-9 copper.
         /// </summary>
         void OnClaimNewReward(RewardUpdateOutput output)
         {
@@ -655,6 +657,19 @@ namespace Jalsarix.Event
                             crossData.TotalCopperTrophyObtainedTimes++;
                             break;
                     }
+                }
+                else if ("diamond".Equals(reward.RewardType, StringComparison.OrdinalIgnoreCase))
+                {
+                    int diamond = int.Parse(reward.RewardDetail);
+                    CurrencyManager.Instance.AddUserDiamond("leaderboard_reward", diamond);
+                    ManyMoneyManager.Instance.ShowDiamond(diamond, "leaderboard_reward");
+                }
+                else if ("suit".Equals(reward.RewardType, StringComparison.OrdinalIgnoreCase))
+                {
+                    int suitId, number;
+                    string suitType;
+                    EventResourceHelper.NewClothReward(reward.RewardDetail, out suitId, out suitType, out number);
+                    InstanceManager.Instance.SuitManager.AddSuitModel(suitId, 0, number);
                 }
             }
             OnClaimRewardSucc(output);
