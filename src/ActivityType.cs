@@ -14,5 +14,7 @@ public enum ActivityType
     Quest,
     Leaderboard,
     XmasOffer,
+    Return,
+    Skip,
     Event
 }
