@@ -11,6 +11,7 @@ namespace Game.Tests
 {
 	public class EventTests
 	{
+		private const string Adventure = TestGame.PopUps + "AdventureView/";
 		private const string Board = TestGame.PopUps + "LeaderboardView/WindowAnima/";
 		private const string Preview = TestGame.PopUps + "TierRewardPreview/";
 		private const string Rewards = TestGame.PopUps + "TierRewardsView/";
@@ -65,12 +66,27 @@ namespace Game.Tests
 				Rival(server, eventId, "AnTBC3rival1", "5", "1");
 				Rival(server, eventId, "AnTBC3rival2", "2", "0");
 
-				game.Click(TestGame.PopUps + "NewStoryView/LaunchBtn");
+				// The maps window's event panel: the carousel goes on to the running event, open with its
+				// countdown and no rank yet.
+				game.Click(TestGame.PopUps + "NewStoryView/CloseBtn", 1f);
+				game.Click(TestGame.Main + "MainBottomView/_MapBtn", 1f);
+				game.Click(Adventure + "_EventTab", 0.5f);
+				game.Click(Adventure + "_EventPanel/_nextEventBtn", 0.5f);
+				Assert.Equal("--", TestGame.Label(Adventure + "_EventPanel/RankRoot/RankLabel"));
+				Assert.Matches(@"^\d\d:\d\d:\d\d$", TestGame.Label(Adventure + "_EventPanel/TimeRoot/TimeLabel"));
+				game.Click(Adventure + "_EventPanel/_EventLaunchBtn");
 				game.StepUntil(() => LevelManager.Instance.isEventMap && GameHost.Find(TestGame.Main + "MainTopView") != null);
 				game.Wait(0.5f);
+				Assert.False(TestGame.Shows(TestGame.Main + "MainBottomView/_MapNew"));
+
+				// Play: the score is posted at once and every 30 s; the panel's rank follows the leaderboard.
 				Singleton<InstanceManager>.Instance.MoneyManager.AddUserMoney(new BigNumber().SetNumber(300));
-				// The score is posted every 30 s on the event map; the leaderboard follows it.
+				game.Click(TestGame.Main + "MainBottomView/_MapBtn", 1f);
+				game.Click(Adventure + "_EventTab", 0.5f);
+				Assert.True(TestGame.Shows(Adventure + "_EventPanel/_CurrentEventTag"));
 				game.StepUntil(() => Events.MyRankShowPos == 2, 60f, TestServer.Pause);
+				Assert.Equal("2", TestGame.Label(Adventure + "_EventPanel/RankRoot/RankLabel"));
+				game.Click(Adventure + "_CloseBtn", 1f);
 				LeaderboardItemView item = Object.FindObjectOfType<LeaderboardItemView>();
 				game.Click(TestGame.Main + "Activity/_Grid/" + item.name, 1f);
 
