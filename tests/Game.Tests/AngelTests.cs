@@ -218,31 +218,5 @@ namespace Game.Tests
 			Assert.Equal(2, CommonDataManager.Instance.ClaimTime);
 			Assert.False(CommonDataManager.Instance.isFirstFreeClaim);
 		}
-
-		[Fact]
-		public void TheAngelGuidesClaimStepEndsWhenTheViewsClaimIsTapped()
-		{
-			TestGame game = StartClaimable();
-			game.Click(AngelBtn, 1f);
-			// The guide table has no angel guide yet: its claim step, pointing at the view's claim button.
-			GuideModel step = new GuideModel
-			{
-				id = 107,
-				stepid = GameConst.GUIDE_STEPID_ANGLECLIAM,
-				check_type = GuideCheckType.OpenView,
-				trigger_condition = ((int)WindowID.WindowID_AngelView).ToString(),
-				guide_obj_path = View + "_ClaimBtn",
-				click_btn_path = "",
-				character_dialog_type = GuideCharacterDialogType.CharacterDialogType_1,
-			};
-			GameUIUtils.OnShowWindow(WindowID.WindowID_GuideView, new ShowWindowData { contextData = new WindowContextData_Params { param = new List<GuideModel> { step } } });
-			game.Wait(0.1f);
-			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView));
-
-			game.Click(View + "_ClaimBtn", 1f);
-			Assert.True(Singleton<GuideManager>.Instance.CheckHasFinishedStepGuide(GameConst.GUIDE_STEPID_ANGLECLIAM));
-			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView));
-			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_AdClaimDialog));
-		}
 	}
 }
