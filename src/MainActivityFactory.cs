@@ -166,6 +166,11 @@ public class MainBottomView : Jalsarix.PinItemViewBase
     [UnityEngine.SerializeField]
     GameObject _ReturnBtn;
     /// <summary>
+    /// 镀金按钮
+    /// </summary>
+    [UnityEngine.SerializeField]
+    GameObject _GildBtn;
+    /// <summary>
     /// 双倍持续时间文字
     /// </summary>
     [UnityEngine.SerializeField]
@@ -310,6 +315,7 @@ public class MainBottomView : Jalsarix.PinItemViewBase
         UIEventListener.Get(_ShopBtn).onClick = OnClickShopBtn;
         UIEventListener.Get(_MapBtn).onClick = OnClickMapBtn;
         UIEventListener.Get(_ReturnBtn).onClick = OnClickReturnBtn;
+        UIEventListener.Get(_GildBtn).onClick = OnClickGildBtn;
         _RedDot.SetActive(false);
         redDotController = new RedDotController();
         UpdateMenuView();
