@@ -50,8 +50,8 @@ public class GiftBoxProgess : MonoBehaviour
         if (notific.name==(uint)Notify.BoxProfressIconScale)
         {
             ProgressType  type = (ProgressType)notific.param[0];
-            // Only timed gift box notifications pulse the icon; other progress types are ignored.
-            if (type==ProgressType.TimeBox)
+            // Only the task view's box progress pulses the icon; other progress types are ignored.
+            if (type==ProgressType.BoxProgressInTaskView)
             {
                 if (_iconScaleTween)
                 {
