@@ -64,7 +64,7 @@ public class AngelManager
     /// this claim), an ad or gold bonus 20% more. The lifetime money is set back to what the earned
     /// angels stand for, so nothing is claimable until more is earned. A free claim (not paid with
     /// diamonds) resets the map: cash, businesses, managers and upgrades start over, gilding stays.
-    /// Sends 12 (a claim).
+    /// Sends 12 (a claim) and 36 (a claim, counted by the main task).
     /// </summary>
     public void AddClaimedAngelNumber(BigNumber number, bool withDiamond, bool watchVideo)
     {
@@ -108,6 +108,8 @@ public class AngelManager
             instanceManager.BonusManager.UpdateAngelBonus(TotalClaimedAngel);
         }
         NotificationManager.Instance.SendNotification(NOTIFY_ANGEL_CLAIMED);
+        // 转生次数（主线任务）
+        NotificationManager.Instance.SendNotification(36u);
     }
 
     /// <summary>

@@ -88,6 +88,7 @@ public class DailyLoginRewardItemView : PinItemViewBase
 
 	public void Init(LoginReward reward)
 	{
+		loginReward = reward;
 		if (reward != null)
 		{
 			// Type 3 shows a localized text instead of an amount.
@@ -171,27 +172,6 @@ public class DailyLoginRewardItemView : PinItemViewBase
 			ShowWindowData showWindowData = new ShowWindowData();
 			showWindowData.contextData = contextData_RewardView;
 			GameUIUtils.OnShowWindow(WindowID.WindowID_TaskRewardView, showWindowData);
-			// Each reward type sends its own notification carrying the amount. Other types send
-			// nothing.
-			if (loginReward != null)
-			{
-				int num = loginReward.num;
-				switch (loginReward.type)
-				{
-				case 1:
-					NotificationManager.Instance.SendNotification(84u, num);
-					break;
-				case 2:
-					NotificationManager.Instance.SendNotification(88u, num);
-					break;
-				case 3:
-					NotificationManager.Instance.SendNotification(87u, num);
-					break;
-				case 4:
-					NotificationManager.Instance.SendNotification(116u, num);
-					break;
-				}
-			}
 		}
 	}
 }

@@ -144,30 +144,6 @@ public class DailyLoginView : PinItemViewBase
 				ShowWindowData showWindowData = new ShowWindowData();
 				showWindowData.contextData = contextData_RewardView;
 				GameUIUtils.OnShowWindow(WindowID.WindowID_TaskRewardView, showWindowData);
-				if (SevenDayLoginRewards != null)
-				{
-					// Every seven-day reward sends its notification, using the same type mapping
-					// as the single-day card.
-					for (int i = 0; i < SevenDayLoginRewards.Length; i++)
-					{
-						int num2 = SevenDayLoginRewards[i].num;
-						switch (SevenDayLoginRewards[i].type)
-						{
-						case 1:
-							NotificationManager.Instance.SendNotification(84u, num2);
-							break;
-						case 2:
-							NotificationManager.Instance.SendNotification(88u, num2);
-							break;
-						case 3:
-							NotificationManager.Instance.SendNotification(87u, num2);
-							break;
-						case 4:
-							NotificationManager.Instance.SendNotification(116u, num2);
-							break;
-						}
-					}
-				}
 			}
 		}
 	}

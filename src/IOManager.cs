@@ -13,6 +13,7 @@ public class IOManager : MonoSingleton<IOManager>
 		instanceManager.BonusManager.Save();
 		instanceManager.TaskManager.Save();
 		instanceManager.BottomPropsManager.Save();
+		Singleton<LoginRewardManager>.Instance.Save();
 		Jalsarix.LevelDataManager.Instance.SaveTime = Jalsarix.TimeUtils.GetCurrentUTSeconds();
 		PlayerPrefs.Save();
 	}

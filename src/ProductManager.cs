@@ -69,7 +69,8 @@ public class ProductManager
 
 	/// <summary>
 	/// Adds rate units of product id; the caller has already taken the money. Sends 11 (id, count,
-	/// whether this unlocked it), and 2 (id) when it unlocked it.
+	/// whether this unlocked it), 79 (id), 71 for each milestone it reached, and 2 (id) when it
+	/// unlocked it.
 	/// </summary>
 	public void BuyProduct(string id, int rate)
 	{
@@ -78,7 +79,8 @@ public class ProductManager
 		int reached = ReachedMilestones();
 		data.SaveData.total_number += rate;
 		data.SaveData.locked = false;
-		Singleton<LevelDataManager>.Instance.UnlockTimes += ReachedMilestones() - reached;
+		int newMilestones = ReachedMilestones() - reached;
+		Singleton<LevelDataManager>.Instance.UnlockTimes += newMilestones;
 		// 里程碑可能影响其他产品（"99" 及跨产品加成），全部重新计算
 		UpdateAllState();
 		if (data.SaveData.total_number > LevelDataManager.Instance.GetMaxProductNumber(id))
@@ -88,6 +90,11 @@ public class ProductManager
 
 		NotificationManager.Instance.SendNotification(11u, id, rate, isNewUnlock);
 		NotificationManager.Instance.SendNotification(79u, id);
+		// 每个新达成的里程碑计一次（每日任务 AchieveTask）
+		for (int i = 0; i < newMilestones; i++)
+		{
+			NotificationManager.Instance.SendNotification(71u);
+		}
 		if (isNewUnlock)
 		{
 			// 职场(含每日任务)与天使功能到达位置后永久开启，天使重置后仍保留

@@ -129,7 +129,7 @@ public abstract class TaskBase
         }
     }
 
-    void RemoveNotify()
+    public void RemoveNotify()
     {
         foreach (var notification in notifyList)
         {

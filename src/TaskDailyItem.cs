@@ -117,6 +117,7 @@ public class TaskDailyItem : PinItemViewBase
     public void UpdateCurTaskItem(TaskBase task)
     {
         _curTask = task;
+        isCompleted = false;
         InitNotCompleteView();
     }
 

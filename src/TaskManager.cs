@@ -275,7 +275,7 @@ public class TaskManager
         {
             for (int i = 0; i < saveData.Count; i++)
             {
-                TaskBase tempTaskBase = InitTaskByID(saveData[i].id, saveData[i].curNumber, saveData[i].rewardModel, false);
+                TaskBase tempTaskBase = InitTaskByID(saveData[i].id, saveData[i].curNumber, saveData[i].rewardModel, false, saveData[i].needProductId);
                 if (tempTaskBase != null)
                 {
                     taskList.Add(tempTaskBase);
@@ -296,6 +296,7 @@ public class TaskManager
     /// </summary>
     public void ResetDailyTask()
     {
+        taskList.ForEach(task => task.RemoveNotify());
         taskList.Clear();
         Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
 
@@ -305,7 +306,7 @@ public class TaskManager
         {
             if (saveData[i].isAchieve)
             {
-                TaskBase tempTaskBase = InitTaskByID(saveData[i].id, saveData[i].curNumber, saveData[i].rewardModel, true);
+                TaskBase tempTaskBase = InitTaskByID(saveData[i].id, saveData[i].curNumber, saveData[i].rewardModel, true, saveData[i].needProductId);
                 if (tempTaskBase != null)
                 {
                     taskList.Add(tempTaskBase);
@@ -387,6 +388,7 @@ public class TaskManager
     /// </summary>
     public void AutoRefreshDaily()
     {
+        taskList.ForEach(task => task.RemoveNotify());
         taskList.Clear();
         Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
 
@@ -394,7 +396,7 @@ public class TaskManager
         {
             if (saveData[i].isAchieve)
             {
-                TaskBase tempTaskBase = InitTaskByID(saveData[i].id, saveData[i].curNumber, saveData[i].rewardModel, true);
+                TaskBase tempTaskBase = InitTaskByID(saveData[i].id, saveData[i].curNumber, saveData[i].rewardModel, true, saveData[i].needProductId);
                 if (tempTaskBase != null)
                 {
                     taskList.Add(tempTaskBase);
@@ -653,7 +655,7 @@ public class TaskManager
     /// Creates the TaskBase subclass matching config.type. Types with no case here, such as Main,
     /// produce null and log an error.
     /// </summary>
-    private TaskBase InitTaskByID(int id, double progress, TaskRewardNumModel[] reward, bool needAutoRefresh = false)
+    private TaskBase InitTaskByID(int id, double progress, TaskRewardNumModel[] reward, bool needAutoRefresh = false, string needProductId = null)
     {
         TaskBase task = null;
         TaskModel config = FindTaskConfigById(id);
@@ -666,9 +668,10 @@ public class TaskManager
         {
             case TaskType.Product:
                 task = new ProductExpandTask();
-                // This writes a random product id, from 1 to the number of products, into the
-                // shared config row, which every task built from that row will see.
-                config.needProductId = Random.Range(1, Singleton<InstanceManager>.Instance.CSVModelManager.ProductDataConfigs.Count + 1).ToString();
+                // This writes the saved product id, or for a new task a random one from 1 to the
+                // number of products, into the shared config row, which every task built from that
+                // row will see.
+                config.needProductId = needProductId ?? Random.Range(1, Singleton<InstanceManager>.Instance.CSVModelManager.ProductDataConfigs.Count + 1).ToString();
                 break;
             case TaskType.Offline:
                 task = new GetOfflineTask();
@@ -791,6 +794,7 @@ public class TaskManager
                     tempData.id = item.curConfig.id;
                     tempData.isAchieve = item.isAchieve;
                     tempData.rewardModel = item.rewardModel;
+                    tempData.needProductId = item.curConfig.needProductId;
                     saveData.Add(tempData);
                 }
             }

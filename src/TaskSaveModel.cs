@@ -7,4 +7,5 @@ public class TaskSaveModel
 	public bool isAchieve;
     public double curNumber;
     public TaskRewardNumModel[] rewardModel;
+    public string needProductId;
 }
