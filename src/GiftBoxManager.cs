@@ -122,7 +122,8 @@ public class GiftBoxManager
     }
 
     /// <summary>
-    /// Gives each reward as a task reward is given, then shows them in the gift box reward window.
+    /// Gives each reward as a task reward is given, counted for the challenge window's effects at its
+    /// close as the task reward window counts them, then shows them in the gift box reward window.
     /// </summary>
     private void ClaimReward(GiftBoxViewModel viewModel, GiftType type)
     {
@@ -133,15 +134,19 @@ public class GiftBoxManager
             {
                 case 1:
                     CurrencyManager.Instance.AddUserDiamond("gift_box", number);
+                    NotificationManager.Instance.SendNotification(NotifyTypes.UpdateShowDiamondNumber, number);
                     break;
                 case 2:
                     Singleton<CashExpressManager>.Instance.AddFrequency(number);
+                    NotificationManager.Instance.SendNotification(NotifyTypes.UpdateCashExpressNumber, number);
                     break;
                 case 3:
                     InstanceManager.Instance.BottomPropsManager.AddBottomProp(number, 1);
+                    NotificationManager.Instance.SendNotification(NotifyTypes.UpdateSkipItemNumber, number);
                     break;
                 case 4:
                     InstanceManager.Instance.GildManager.AddGildNumber(number);
+                    NotificationManager.Instance.SendNotification(NotifyTypes.UpdateGuildNumber, number);
                     break;
                 case 5:
                     ChangeAchieventPoint(number);

@@ -53,6 +53,11 @@ namespace Game.Tests
 			Assert.Equal((diamonds + 5, 1), (Diamonds, Gild));
 			Assert.False(TestGame.Shows(Boxes + "Giftbox_Time/box_open_label"));
 			Assert.Matches("^(01:00:00|00:59:5.)$", TestGame.Label(Boxes + "Giftbox_Time/satte_progress/time_label"));
+
+			// The top bar's counters, held while the challenge window is open, take them as it closes.
+			game.Click(TestGame.PopUps + "ChallengeView/WindowAnima/CloseBtn");
+			game.StepUntil(() => TestGame.Label(TestGame.Main + "MainTopView/Diamond_Num_Label") == (diamonds + 5).ToString()
+				&& TestGame.Label(TestGame.Main + "MainTopView/_GildRoot/GildDisplay/Number") == "1", 10f);
 		}
 
 		[Fact]
