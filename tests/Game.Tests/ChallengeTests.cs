@@ -64,6 +64,26 @@ namespace Game.Tests
 				game.Click(Reward + "_MaskObj", 1f);
 		}
 
+		private static int Gild => Singleton<InstanceManager>.Instance.GildManager.CurrentGildNumber;
+
+		/// <summary>Quits with days 1-6 claimed in the save and starts on the next day (check-in number
+		/// checkIns + 1): the window open on the login tab, day 7 to claim.</summary>
+		private static TestGame ToDaySeven(TestGame game, TestServer server, string user, int checkIns)
+		{
+			GameHost.Quit();
+			LoginRewardProgressRate rate = LitJson.JsonMapper.ToObject<LoginRewardProgressRate>(CommonDataManager.Instance.LoginRewardProgressRate);
+			for (int day = 1; day < 7; day++)
+				rate.OnReceivedReward(day, 0);
+			CommonDataManager.Instance.LoginRewardProgressRate = LitJson.JsonMapper.ToJson(rate);
+			PlayerPrefs.Save();
+			server.State.UserAction(user, new JsonObject { ["action"] = "update_personal_info", ["info"] = new JsonObject { ["check_in_day"] = "2000-01-01" } });
+			game = new TestGame(game.SaveFolder);
+			game.StepUntil(() => (int)server.State.GetUserRecord(user).Body["check_in_count"] == checkIns + 1, 30f, TestServer.Pause);
+			Enter(game);
+			game.Click(View + "DialyLoginBtn", 0.5f);
+			return game;
+		}
+
 		private static string Business(string id) => Singleton<InstanceManager>.Instance.ProductManager.GetRuntimeProductDataByID(id).DataConfig.name;
 
 		[Fact]
@@ -189,6 +209,33 @@ namespace Game.Tests
 				game.Click(Login + "Grid/LoginDayItem#2", 0.5f);
 				Assert.Equal(express + 1, Singleton<CashExpressManager>.Instance.CashExpressFrequency);
 				Assert.Equal("x1", TestGame.Label(Reward + "_NumberLabel"));
+
+				// Day 7 grants and shows both its rewards.
+				game = ToDaySeven(game, server, user, 2);
+				int gild = Gild;
+				diamonds = Diamonds;
+				game.Click(Login + "SevenDayRewardRoot", 0.5f);
+				Assert.Equal(diamonds + 50, Diamonds);
+				Assert.Equal(gild + 5, Gild);
+				Assert.Equal("x50", TestGame.Label(Reward + "_NumberLabel"));
+				game.Click(Reward + "_MaskObj", 1f);
+				Assert.Equal("x5", TestGame.Label(Reward + "_NumberLabel"));
+			}
+		}
+
+		[Fact]
+		public void ADaySevenCardClaimsTheDayAndShowsItsReward()
+		{
+			using (TestServer server = new TestServer())
+			{
+				TestGame game = Open(server);
+				string user = CommonDataManager.Instance.UserID;
+				game.StepUntil(() => (int)server.State.GetUserRecord(user).Body["check_in_count"] == 1, 30f, TestServer.Pause);
+				game = ToDaySeven(game, server, user, 1);
+				int gild = Gild;
+				game.Click(Login + "SevenDayRewardRoot/Reward2", 0.5f);
+				Assert.Equal(gild + 5, Gild);
+				Assert.Equal("x5", TestGame.Label(Reward + "_NumberLabel"));
 			}
 		}
 	}
