@@ -56,7 +56,7 @@ namespace Game.Tests
 			Dismiss(game);
 		}
 
-		/// <summary>Taps away reward views that came meanwhile (a business unlocked can bring the map's star).</summary>
+		/// <summary>Taps away reward views that came meanwhile (the earnings reaching a map level bring its star).</summary>
 		private static void Dismiss(TestGame game)
 		{
 			game.Wait(1f);
