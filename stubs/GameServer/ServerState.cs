@@ -152,7 +152,10 @@ namespace GameServer
 						user["appsflyer"] = body["info"] == null ? null : body["info"].DeepClone();
 						break;
 					case "update_user":
-						return new JsonObject { ["remote_config"] = _remoteConfig.DeepClone(), ["user"] = user.DeepClone() };
+						// The Christmas look (and the Christmas offer) is switched on while the Christmas festival runs.
+						JsonNode config = _remoteConfig.DeepClone();
+						config["switchers_config"]["function_option"]["xmas_ui_enable"] = (string)EventFeeds().Body["current_event"]["title"] == "Christmas Festival";
+						return new JsonObject { ["remote_config"] = config, ["user"] = user.DeepClone() };
 					default:
 						return Answer.Error(400, "unknown action");
 				}

@@ -25,6 +25,9 @@ public class UnityPurchase : MonoBehaviour, IStoreListener
 	private Action<eIapResult, Product> m_onResult;
 	private Action<bool> m_onInit;
 
+	/// <summary>The billing component stays for the whole run, across scene loads.</summary>
+	private void Awake() => DontDestroyOnLoad(gameObject);
+
 	public void Init(List<IapUnit> units, Action<eIapResult, Product> onResult, Action<bool> onInit)
 	{
 		m_onResult = onResult;

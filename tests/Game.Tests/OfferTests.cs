@@ -108,29 +108,35 @@ namespace Game.Tests
 		}
 
 		/// <summary>
-		/// The Christmas offer item belongs to the event map titled "Christmas Festival" (maps and events are
-		/// other issues'); here the main map's column is given its checker directly.
+		/// The server runs the "Christmas Festival" and switches the Christmas look on; the player enters the
+		/// event map from the maps window, where the column holds the Christmas offer.
 		/// </summary>
 		[Fact]
-		public void TheChristmasItemCountsDownAndItsWindowSellsTheFestivalOffer()
+		public void InTheChristmasEventMapTheOfferItemCountsDownAndItsWindowShowsTheNoticeOnBuying()
 		{
-			using (new TestServer())
+			using (new TestServer("Christmas Festival"))
 			{
 				TestGame game = TestGame.StartToMainView();
-				game.StepUntil(() => Singleton<RemoteDataManager>.Instance.FestivalProducts != null, 30f, TestServer.Pause);
-				CommonDataManager.Instance.XmasUIEnable = true;
-				MainActivityFactory column = Object.FindObjectOfType<MainActivityFactory>();
-				((System.Collections.Generic.List<IActivityChecker>)typeof(BaseActivityFactory).GetField("_ActivityCheckers", BindingFlags.Instance | BindingFlags.NonPublic)
-					.GetValue(column)).Add(new XmasOfferChecker());
-				NotificationManager.Instance.SendNotification(NotificationDefine.UPDATE_ACTIVITY);
+				Singleton<GuideManager>.Instance.OnGuideEnd(102);
+				Singleton<InstanceManager>.Instance.MoneyManager.AddUserMoney(new BigNumber().SetNumber(100));
 				game.Wait(0.5f);
+				game.Click(TestGame.Rows + "2/_LockBtn", 0.5f);
+				game.StepUntil(() => GameUIUtils.IsShowWindow(WindowID.WindowID_NewStoryView), 30f, TestServer.Pause);
+				Assert.True(CommonDataManager.Instance.XmasUIEnable);
+				game.Click(TestGame.PopUps + "NewStoryView/CloseBtn", 1f);
+				game.Click(TestGame.Main + "MainBottomView/_MapBtn", 1f);
+				game.Click(TestGame.PopUps + "AdventureView/_EventTab", 0.5f);
+				game.Click(TestGame.PopUps + "AdventureView/_EventPanel/_EventLaunchBtn");
+				game.StepUntil(() => LevelManager.Instance.isEventMap && GameHost.Find(TestGame.Main + "MainTopView") != null);
+				game.Wait(0.5f);
+
 				XmasOfferItemView item = Object.FindObjectOfType<XmasOfferItemView>();
 				Assert.NotNull(item);
-				string countdown = TestGame.Label(TestGame.Main + "Activity/_Grid/" + item.name + "/CutDownLabel");
+				string itemPath = TestGame.Main + "Activity/_Grid/" + item.name;
+				string countdown = TestGame.Label(itemPath + "/CutDownLabel");
 				game.Wait(2f);
-				Assert.NotEqual(countdown, TestGame.Label(TestGame.Main + "Activity/_Grid/" + item.name + "/CutDownLabel"));
-
-				game.Click(TestGame.Main + "Activity/_Grid/" + item.name, 0.5f);
+				Assert.NotEqual(countdown, TestGame.Label(itemPath + "/CutDownLabel"));
+				game.Click(itemPath, 0.5f);
 				Assert.Equal("$4.99", TestGame.Label(TestGame.PopUps + "XmasOfferView/_PriceLabel"));
 				int diamonds = Diamonds;
 				game.Click(TestGame.PopUps + "XmasOfferView/_BuyBtn", 0.5f);

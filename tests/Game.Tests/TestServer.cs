@@ -21,10 +21,12 @@ namespace Game.Tests
 		private readonly WebApplication _app;
 		private readonly object _gameDomain;
 
-		public ServerState State { get; } = new ServerState(new[] { "Carnival" }, 2);
+		public ServerState State { get; }
 
-		public TestServer()
+		/// <summary>The server with its events titled in turn from the titles ("Carnival" when none).</summary>
+		public TestServer(params string[] eventTitles)
 		{
+			State = new ServerState(eventTitles.Length > 0 ? eventTitles : new[] { "Carnival" }, 2);
 			_app = Program.Build(0, State);
 			_app.Start();
 			_gameDomain = Domain.GetValue(Client.Config);
