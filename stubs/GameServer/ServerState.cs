@@ -111,7 +111,8 @@ namespace GameServer
 
 		/// <summary>
 		/// Applies the posted action to the user and answers {"user": record}; "update_user" (the
-		/// game's start) gets {"remote_config": ..., "user": record}. A second check-in on the same
+		/// game's start) gets {"remote_config": ..., "user": record}, the config's xmas_ui_enable on
+		/// while the running event is the "Christmas Festival". A second check-in on the same
 		/// UTC day is refused with 409.
 		/// </summary>
 		public Answer UserAction(string userId, JsonObject body)
@@ -152,7 +153,6 @@ namespace GameServer
 						user["appsflyer"] = body["info"] == null ? null : body["info"].DeepClone();
 						break;
 					case "update_user":
-						// The Christmas look (and the Christmas offer) is switched on while the Christmas festival runs.
 						JsonNode config = _remoteConfig.DeepClone();
 						config["switchers_config"]["function_option"]["xmas_ui_enable"] = (string)EventFeeds().Body["current_event"]["title"] == "Christmas Festival";
 						return new JsonObject { ["remote_config"] = config, ["user"] = user.DeepClone() };
