@@ -18,6 +18,7 @@ public class FreeBonusChecker : IActivityChecker
         int canBuy = 0;
         foreach (RuntimeProductData data in Singleton<InstanceManager>.Instance.ProductManager.ProductDatas)
         {
+            data.UpdateState();
             if (data.currentCost <= money)
             {
                 canBuy++;

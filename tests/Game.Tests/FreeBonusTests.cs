@@ -86,6 +86,12 @@ namespace Game.Tests
 			Assert.Equal(diamonds + 5, Currency.DiamondCount);
 			Assert.Equal(2, task.curProgress);
 			Assert.Equal("cash", Bonus.FreeBonusViewModel_NormalMode.name);
+
+			// With no money after a restart no business is affordable: the entry waits.
+			EmptyMoney();
+			GameHost.Quit();
+			TestGame.StartToMainView(game.SaveFolder).Wait(1f);
+			Assert.False(TestGame.Shows(Entry));
 		}
 
 		[Fact]

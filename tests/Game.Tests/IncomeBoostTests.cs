@@ -86,6 +86,13 @@ namespace Game.Tests
 			Group("C");
 			game.Click(Display, 0.5f);
 			Assert.Equal(new[] { true, false, false }, Items().Select(item => item.Find("_BuyButton").gameObject.activeSelf).ToArray());
+			// Buying the first unlocks the second: its buy button shows and its lock text goes.
+			MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", 500);
+			game.Click(Boosts + "_Grid/IncomeBoostItem/_BuyButton", 0.5f);
+			game.Click(TestGame.PopUps + "GoldCostRemindDialog/WindowAnima/ConfirmBtn", 1f);
+			Assert.Equal(new[] { true, true, false }, Items().Select(item => item.Find("_BuyButton").gameObject.activeSelf).ToArray());
+			Assert.False(TestGame.Shows(Boosts + "_Grid/IncomeBoostItem#2/_LockTag/_LockLabel"));
+			Assert.True(TestGame.Shows(Boosts + "_Grid/IncomeBoostItem#3/_LockTag/_LockLabel"));
 			GameUIUtils.OnCloseWindow(WindowID.WindowID_IncomeBoostView, false);
 			game.Wait(0.5f);
 
