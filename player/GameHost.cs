@@ -11,15 +11,17 @@ namespace Player
 	{
 		public const string LoadingScene = "LoadingScene";
 		public const string MainScene = "MainScene";
+		public const string DemoScene = "Demo";
 
-		/// <summary>Registers the scenes and loads the loading scene, saving under saveFolder.</summary>
-		public static void Start(string saveFolder)
+		/// <summary>Registers the scenes and loads the first one (the loading scene, or the GDPR plug-in's demo), saving under saveFolder.</summary>
+		public static void Start(string saveFolder, string firstScene = LoadingScene)
 		{
 			EngineLoop.Reset();
 			Application.persistentDataPath = saveFolder;
 			SceneManager.RegisterScene(LoadingScene, () => Prefabs.Spawn("InitView", typeof(InitView)));
 			SceneManager.RegisterScene(MainScene, () => Prefabs.Spawn("GameManager", typeof(GameManager)));
-			SceneManager.LoadScene(LoadingScene);
+			SceneManager.RegisterScene(DemoScene, () => Prefabs.Spawn("Demo", typeof(Demo)));
+			SceneManager.LoadScene(firstScene);
 			EngineLoop.Frame(0f);
 		}
 

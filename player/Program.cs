@@ -1,4 +1,4 @@
-// The start: runs the game in real time and reads typed commands (screen, click <path>, type <path>=<text>, wait <seconds>, quit).
+// The start: runs the game (or a scene whose name follows the save folder) in real time and reads typed commands (screen, click <path>, type <path>=<text>, wait <seconds>, quit).
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -23,7 +23,7 @@ namespace Player
 					commands.Add(line);
 				commands.Add("quit");
 			}) { IsBackground = true };
-			GameHost.Start(save);
+			GameHost.Start(save, args.Length > 1 ? args[1] : GameHost.LoadingScene);
 			reader.Start();
 			Stopwatch clock = Stopwatch.StartNew();
 			double last = 0;

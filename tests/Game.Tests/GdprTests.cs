@@ -10,13 +10,12 @@ namespace Game.Tests
 		[Fact]
 		public void TheDemoShowsTheDialogWhoseConfirmAndCancelRaiseTheirEventsAndCloseIt()
 		{
-			TestGame game = TestGame.StartToMainView();
+			TestGame game = new TestGame(scene: GameHost.DemoScene);
 			List<string> logs = new List<string>();
 			System.Action<string, string, LogType> log = (message, stack, type) => logs.Add(message);
 			Application.logMessageReceived += log;
 			try
 			{
-				Prefabs.Spawn("Demo", typeof(Demo));
 				game.Wait(0.1f);
 				foreach (string button in new[] { "_ConfirmBtn", "_CancelBtn" })
 				{

@@ -17,12 +17,12 @@ namespace Game.Tests
 
 		public string SaveFolder { get; }
 
-		public TestGame(string saveFolder = null)
+		public TestGame(string saveFolder = null, string scene = GameHost.LoadingScene)
 		{
 			SaveFolder = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 			Debug.Verbose = false;
 			ClearSingletons();
-			GameHost.Start(SaveFolder);
+			GameHost.Start(SaveFolder, scene);
 		}
 
 		/// <summary>Steps frames until the condition holds; fails after the given seconds of game time.</summary>
