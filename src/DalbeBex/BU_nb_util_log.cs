@@ -14,14 +14,21 @@ namespace DalbeBex
        
         public void Update()
         {
+            int count;
             lock (_executionQueue)
             {
-                // Actions run while the lock is held. An action that enqueues on this same thread
-                // re-enters the lock, and its new item is drained in the same Update.
-                while (_executionQueue.Count > 0)
+                count = _executionQueue.Count;
+            }
+            // Only the actions queued before this Update run, each after the lock is released. An
+            // action that enqueues more work has it run in the next Update.
+            for (int i = 0; i < count; i++)
+            {
+                System.Action action;
+                lock (_executionQueue)
                 {
-                    _executionQueue.Dequeue().Invoke();
+                    action = _executionQueue.Dequeue();
                 }
+                action.Invoke();
             }
         }    
 

@@ -133,9 +133,10 @@ namespace DalbeBex
             rewardedVideoAd.RewardedVideoRewardVerify = RewardedVideoRewardVerifyCallback;
 
             // A second load for the same placement replaces the map entry. The earlier instance is
-            // not disposed here.
+            // disposed first, so its native handle is released and it raises no more events.
             if (_rewardedVideoAds.ContainsKey(placementId))
             {
+                _rewardedVideoAds[placementId].Dispose();
                 _rewardedVideoAds[placementId] = rewardedVideoAd;
             }
             else

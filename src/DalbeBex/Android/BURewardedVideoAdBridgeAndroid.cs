@@ -127,6 +127,11 @@ namespace DalbeBex.Android
 		{
 			BURewardedVideoAdContainer rewardedVideoAdContainer = rewardedVideoAdContainerForUniqueId(uniqueId);
 			AndroidJavaObject rewardedVideoAd = rewardedVideoAdForUniqueId(uniqueId);
+			// Unknown or released ids show nothing.
+			if (rewardedVideoAdContainer == null)
+			{
+				return false;
+			}
 			// The show call is queued through the ad's main-thread dispatcher, so true is returned
 			// before the native show runs and says nothing about whether it succeeded.
 			rewardedVideoAdContainer.rewardedVideoAd.executeOnMainThread(() =>

@@ -70,7 +70,7 @@ namespace DalbeBex.Android
 
             for (int i = 0; i < values.Count<int>(); ++i)
             {
-                arrayClass.CallStatic("set", arrayObject, i, new AndroidJavaObject(temp, values[i]));
+                arrayClass.CallStatic("set", arrayObject, i, new AndroidJavaObject(temp, values[i].ToString()));
             }
 
             return arrayObject;
