@@ -30,7 +30,16 @@ namespace Jalsarix.Network
         }
         public string ClientName
         {
-            get { return AndroidClientName; }
+            get
+            {
+#if UNITY_EDITOR
+                return EditorClientName;
+#elif UNITY_IOS
+                return iOSClientName;
+#else
+                return AndroidClientName;
+#endif
+            }
         }
 
         public int RequestTimeout = 30;
