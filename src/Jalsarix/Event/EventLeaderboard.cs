@@ -436,6 +436,7 @@ namespace Jalsarix.Event
             Order = 0;
             FloorRank = 0;
             UpperRank = 0;
+            rewardDetailBadge = string.Empty;
             if (RewardList != null && RewardList.Count > 0)
             {
                 for (int i = 0; i < RewardList.Count; i++)

@@ -414,7 +414,7 @@ namespace Jalsarix.Event
                 eventLeaderboard = JsonMapper.ToObject<EventLeaderboard>(lbStr);
             }
 
-            _userName = Singleton<CommonDataManager>.Instance.UserID;
+            _userName = Singleton<CommonDataManager>.Instance.UserName;
         }
 
         /// <summary>
