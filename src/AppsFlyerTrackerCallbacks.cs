@@ -38,6 +38,10 @@ public class AppsFlyerTrackerCallbacks: MonoBehaviour {
         // Only successful conversion data reaches the manager; the other callbacks just pass text
         // to printCallback.
         Singleton<AppsFlyerManager>.Instance.onConversionDataReceived(conversionData);
+        if (ReceiveConversion != null)
+        {
+            ReceiveConversion(conversionData);
+        }
     }
     //handler required for AppsFlyer
     public void didReceiveConversionDataWithError(string error) {
