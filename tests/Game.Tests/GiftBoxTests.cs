@@ -89,5 +89,16 @@ namespace Game.Tests
 			Assert.Equal((diamonds + 10, 2, 0), (Diamonds, Gild, GiftBoxes.AchievementPoint));
 			Assert.Equal("0/300", TestGame.Label(bar + "progress_label"));
 		}
+
+		[Fact]
+		public void ABoxWithPointsFirstRevealsEachCardAndItsTimeCardCountsOne()
+		{
+			TestGame game = TestGame.StartToMainView();
+			game.UnlockPoultryFarm();
+			GiftBoxes.AchievemntGiftBoxViewModel.config.rewards = "5-10|1-5|3-3";
+			GiftBoxes.ChangeAchieventPoint(100);
+			OpenChallenges(game);
+			OpenBox(game, "Giftbox_Achievement", ("RewardItem_Gold", "x5"), ("RewardItem_Time", "x1"));
+		}
 	}
 }

@@ -43,7 +43,7 @@ namespace View.Feature.GiftBox
             }
 
             // 这里做一个不一样的操作 cash直接打中文
-            if (RewardConfig.rewardType==2 && _rewardContent)
+            else if (RewardConfig.rewardType==2 && _rewardContent)
             {
                 _rewardInfo.text = $"x{RewardConfig.num}";
                 _rewardContent.text=LocalizationManager.Instance.GetLocalizationValue("RewardItem_Cash/Desc/CashExpress:455");
@@ -188,6 +188,7 @@ namespace View.Feature.GiftBox
             yield return new WaitForSeconds(_boxFropAnimaDuration);
 
             List<GiftBoxRewardConfig> giftBoxRewardConfigs = giftBoxViewModel.config.RewardConfig;
+            int cellIndex = 0;
             for (int i = 0; i < giftBoxRewardConfigs.Count; i++)
             {
                 var giftBoxRewardConfig = giftBoxRewardConfigs[i];
@@ -219,9 +220,10 @@ namespace View.Feature.GiftBox
                 instntiatedItem.transform.localScale = new Vector2(0, 0);
                 instntiatedItem.transform.localPosition = _cellStartPositon;
 
-                // i indexes all configs, skipped ones included, but end positions only exist for
-                // counted cards; the layout stays in step only when skipped types come last.
-                yield return Fly(instntiatedItem.gameObject, i, i == giftBoxRewardConfigs.Count - 1);
+                // Only the cards counted for the layout take end positions, so skipped types
+                // leave no gap and the last card is the last position.
+                yield return Fly(instntiatedItem.gameObject, cellIndex, cellIndex == _cellEndPosition.Length - 1);
+                cellIndex++;
             }
 
             if (onFinished != null)
