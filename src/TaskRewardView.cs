@@ -31,7 +31,7 @@ public class TaskRewardView : PinWindowBase
         // 119 instead of opening a second window.
         if (GameUIUtils.IsShowWindow(WindowID.WindowID_TaskRewardView))
         {
-            NotificationManager.Instance.SendNotification(119u, new object[] { rewardModel.ToList() });
+            NotificationManager.Instance.SendNotification(119u, new object[] { rewardModel?.ToList() });
             Debugger.Log("add reward");
         }
         else
@@ -76,7 +76,8 @@ public class TaskRewardView : PinWindowBase
     {
         index++;
         // The current reward fades out first, and the next one loads after _Delay seconds so the
-        // fade can finish.
+        // fade can finish; taps meanwhile are ignored until it has loaded.
+        UIEventListener.Get(_MaskObj).onClick = null;
         AnimateDisapper();
         if (mRewardNumModel != null && index < mRewardNumModel.Count)
         {
@@ -96,6 +97,7 @@ public class TaskRewardView : PinWindowBase
         yield return new WaitForSeconds(delay);
         AnimateShow();
         LoadNextView();
+        UIEventListener.Get(_MaskObj).onClick = OnClickMask;
     }
     private System.Collections.IEnumerator delayClose(float delay)
     {
@@ -127,6 +129,7 @@ public class TaskRewardView : PinWindowBase
         _PropSprite.gameObject.SetActive(false);
         _GoldSprite.gameObject.SetActive(false);
         _ExpressSprite.gameObject.SetActive(false);
+        _equipItem.gameObject.SetActive(false);
         _GildSprite.gameObject.SetActive(false);
         _AchievementSprite.gameObject.SetActive(false);
         _MapStarSprite.gameObject.SetActive(false);

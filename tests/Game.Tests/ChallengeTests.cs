@@ -149,6 +149,18 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASecondTapWhileTheNextRewardLoadsSkipsNoReward()
+		{
+			TestGame game = Open();
+			Singleton<InstanceManager>.Instance.ProductManager.BuyProduct("1", 24);
+			Reopen(game);
+			game.Click(MainTask + "ClaimBtn", 0.5f);
+			game.Click(Reward + "_MaskObj");
+			game.Click(Reward + "_MaskObj", 1f);
+			Assert.Equal("x10", TestGame.Label(Reward + "_NumberLabel"));
+		}
+
+		[Fact]
 		public void OnANewUtcDayTheDailyTasksStartOverAndTheFormerOnesNoLongerCount()
 		{
 			TestGame game = Open();
