@@ -118,6 +118,7 @@ public class AchiementGiftBoxView : BaseGiftBox
                             if (fly != null)
                             {
                                 fly.SetActive(false);
+                                Destroy(fly);
                             }
 
                             NotificationManager.Instance.SendNotification(128u, ProgressType.BoxProgressInTaskView);
