@@ -725,6 +725,7 @@ public class BonusManager
 		public void Reset()
 		{
 			InitPersistentBonus();		
+			isDirty = true;
 			Save();
 		}
 
