@@ -272,14 +272,10 @@ public class BottomPropsManager
     public void AddBottomProp(int id, int num)
     {
 
-        // Returns before updating the saved count when the view list was never built, so items
-        // added before GetBottomPropsList are lost.
-        if (propsViewModelList == null)
-        {
-            return;
-        }
+        // Before GetBottomPropsList has built the view list only the saved count changes; the
+        // list takes it from there when it is built.
         BottomPropsViewModel viewModel = null;
-        for (int j = 0; j < propsViewModelList.Count; j++)
+        for (int j = 0; propsViewModelList != null && j < propsViewModelList.Count; j++)
         {
             if (propsViewModelList[j] != null && propsViewModelList[j].id == id)
             {

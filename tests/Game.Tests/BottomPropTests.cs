@@ -32,7 +32,7 @@ namespace Game.Tests
 		}
 
 		[Fact]
-		public void BeforeTheRemotePropListAPropIsNotKept()
+		public void BeforeTheRemotePropListAPropIsKept()
 		{
 			using (TestServer server = new TestServer())
 			{
@@ -40,7 +40,7 @@ namespace Game.Tests
 				TestGame game = TestGame.StartToMainView();
 				TestServer.WaitReal(game, 0.5);
 				WinPropOnTheWheel(1);
-				Assert.Equal(0, Props.GetPropCount(1));
+				Assert.Equal(1, Props.GetPropCount(1));
 			}
 		}
 	}
