@@ -116,10 +116,8 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
                 if (diamondChangeActionsCache != null && diamondChangeActionsCache.change_list != null && diamondChangeActionsCache.change_list.Count > 0)
                 {
                     uploadDiamondCacheList.AddRange(diamondChangeActionsCache.change_list);
-                    // The persisted log is cleared as soon as entries move to the upload batch, so
-                    // until the request finishes they exist only in memory.
-                    diamondChangeActionsCache.change_list.Clear();
-                    SaveDiamondCache();
+                    // The entries stay in the persisted log until the server takes them, so a batch
+                    // cut off by a closed app is sent again after the next start.
                     syncingDiamond = true;
 
                     Client.DiamondUpdate(CommonDataManager.Instance.UserID, uploadDiamondCacheList,
@@ -144,16 +142,15 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
     void UpdateDiamondFail(NetworkError error)
     {
         syncingDiamond = false;
-        // Failed entries are put back after anything logged during the request, so their order is
-        // no longer by time.
-        diamondChangeActionsCache.change_list.AddRange(uploadDiamondCacheList);
-        SaveDiamondCache();
+        // Failed entries never left the log, so the next tick sends them again.
         uploadDiamondCacheList.Clear();
     }
 
     void OnSuccess(DiamondUpdateOutput output)
     {
         syncingDiamond = false;
+        diamondChangeActionsCache.change_list.RemoveAll(uploadDiamondCacheList.Contains);
+        SaveDiamondCache();
         uploadDiamondCacheList.Clear();
     }
 

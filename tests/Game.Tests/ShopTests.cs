@@ -1,4 +1,6 @@
 using System.Linq;
+using System.Reflection;
+using System.Threading;
 using Jalsarix;
 using Player;
 using UnityEngine;
@@ -79,7 +81,33 @@ namespace Game.Tests
 				MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", 42);
 				string user = CommonDataManager.Instance.UserID;
 				game.StepUntil(() => (int?)server.State.GetUserRecord(user).Body["diamond"] == Diamonds, 40f, TestServer.Pause);
-				Assert.DoesNotContain("\"test\"", CommonDataManager.Instance.DiamondChangeCache);
+				// The log lets the entry go once the server's answer is in.
+				game.StepUntil(() => !CommonDataManager.Instance.DiamondChangeCache.Contains("\"test\""), 5f, TestServer.Pause);
+			}
+		}
+
+		[Fact]
+		public void ADiamondLogStillUnansweredWhenTheGameClosesIsKeptForTheNextStart()
+		{
+			using (TestServer server = new TestServer())
+			{
+				TestGame game = TestGame.StartToMainView();
+				game.StepUntil(() => !string.IsNullOrEmpty(CommonDataManager.Instance.UserID), 30f, TestServer.Pause);
+				MonoSingleton<CurrencyManager>.Instance.AddUserDiamond("test", 42);
+				// The server holds its answers while the log's next upload is sent and the game closes.
+				object answering = typeof(GameServer.ServerState).GetField("_lock", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(server.State);
+				Monitor.Enter(answering);
+				try
+				{
+					game.Wait(31f);
+					game = game.Restart();
+					Assert.Contains("\"test\"", CommonDataManager.Instance.DiamondChangeCache);
+				}
+				finally
+				{
+					Monitor.Exit(answering);
+				}
+				TestServer.WaitReal(game, 1);
 			}
 		}
 	}
