@@ -89,11 +89,12 @@ public class MainTask : TaskBase
 			SaveModel.isComplete = false;
 		}
 		// A targetNumber of -1 means no baseline yet. Once it is set, later loads keep the saved
-		// values.
+		// values. Progress counts from the baseline, as needNumber does; for a reborn task the
+		// target is the claim count at which it completes.
 		if (SaveModel.targetNumber < 0) {
 			if (type == TYPE_REBORN) {
 				SaveModel.targetNumber = LevelDataManager.Instance.ClaimTimes + (int)mainTaskConfig.needNumber;
-				SaveModel.currentProgress = LevelDataManager.Instance.ClaimTimes;
+				SaveModel.currentProgress = 0;
 			}
 			if (type == TYPE_EXPEND) {
 				SaveModel.targetNumber = (int)mainTaskConfig.needNumber;

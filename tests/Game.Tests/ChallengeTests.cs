@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.Json.Nodes;
 using Jalsarix;
 using Player;
@@ -146,6 +147,21 @@ namespace Game.Tests
 			Assert.Equal("x5", TestGame.Label(Reward + "_NumberLabel"));
 			Assert.Equal("Own 10 " + Business("2"), TestGame.Label(MainTask + "Des"));
 			Assert.Equal("1/10", TestGame.Label(MainTask + "ProgressBar/Label"));
+		}
+
+		[Fact]
+		public void AnAngelClaimMainTaskFirstMetAfterAClaimWaitsForTheNextClaim()
+		{
+			TestGame game = SlotMachineTests.StartWithBusinesses(2, "01_Task");
+			GameHost.Quit();
+			LevelDataManager.Instance.ClaimTimes = 1;
+			LevelDataManager.Instance.MainTaskSaveData = LitJson.JsonMapper.ToJson(new[] { 1, 2, 3, 4, 5 }.Select(id => new MainTaskSaveModel { id = id, isComplete = true }).ToList());
+			PlayerPrefs.Save();
+			game = new TestGame(game.SaveFolder);
+			Enter(game);
+			Assert.Equal("Claim your angels 1 time", TestGame.Label(MainTask + "Des"));
+			Assert.Equal("0/1", TestGame.Label(MainTask + "ProgressBar/Label"));
+			Assert.Equal("Task_Card_BG", Sprite(MainTask + "ClaimBtn"));
 		}
 
 		[Fact]
