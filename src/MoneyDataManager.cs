@@ -308,6 +308,11 @@ public class MoneyDataManager
 					}
 				}
 			}
+			// With every target already reached there is no next goal.
+			if (nextLevelTarget.isZero())
+			{
+				nextLevelTarget = null;
+			}
 
 			LevelDataManager.Instance.MapLevel = curMapLevel;
 		}

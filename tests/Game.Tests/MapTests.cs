@@ -234,6 +234,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ALifetimeTotalPastEveryTargetWithNoSavedLevelStartsAtTheLastLevelWithNoGoalLeft()
+		{
+			TestGame game = TestGame.StartToMainView();
+			// A claim of 1.5 million angels sets the lifetime total to 10^23.
+			Money.CheckAndResetTotalMoney(new BigNumber().SetNumber(1.5e6));
+			game = game.Restart();
+			int goals = 0;
+			NotificationManager.Instance.RegisterListener(NotificationType.ON_PLAYER_REACH_GOAL, n => goals++);
+			game.StepUntil(() => GameHost.Find(TestGame.Main + "MainTopView") != null);
+			Give(1);
+			game.Wait(0.5f);
+			Assert.Equal(10, Money.CurMapLevel);
+			Assert.Equal(0, goals);
+		}
+
+		[Fact]
 		public void TheNewStoryWindowOpensAndItsCloseButtonClosesIt()
 		{
 			TestGame game = TestGame.StartToMainView();
