@@ -33,10 +33,11 @@ public class CSVLoader
 		CSVTable t_csv_table = new CSVTable();
 
 		// Lines are unified on '\r'. On Unix, NewLine is "\n", so "a\r\nb" becomes "a\r\rb", and
-		// the next step turns that into "a\rb".
+		// the next step turns that into "a\rb"; it repeats until blank lines are gone too.
 		string t_replaced_enter_string = csvContent.Replace(System.Environment.NewLine, "\r");
 		t_replaced_enter_string = t_replaced_enter_string.Trim('\r');
-		t_replaced_enter_string = t_replaced_enter_string.Replace("\r\r", "\r");
+		while (t_replaced_enter_string.Contains("\r\r"))
+			t_replaced_enter_string = t_replaced_enter_string.Replace("\r\r", "\r");
 
 		string[] t_line_data = t_replaced_enter_string.Split('\r');
 		List<string> t_line_list = new List<string>(t_line_data);
