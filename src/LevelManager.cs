@@ -164,8 +164,8 @@ public class LevelManager : MonoSingleton<LevelManager> {
     #endregion
     
     /// <summary>
-    /// Ignored while a load is in progress. It saves and switches only when the target differs from
-    /// CurrentLevel.
+    /// Ignored while a load is in progress. It saves and switches when the target differs from
+    /// CurrentLevel, and always from a map level, where CurrentLevel names the map and is no LevelId.
     /// </summary>
     public void SwitchLevel(LevelId level) {
         if (IsInLoading)
@@ -182,7 +182,7 @@ public class LevelManager : MonoSingleton<LevelManager> {
 
         LevelId curLevel = (LevelId) CurrentLevel;
 
-        if (curLevel != level) {
+        if (curLevel != level || IsMapLevel) {
             // Progress is saved before the current scene is left.
             MonoSingleton<IOManager>.Instance.SaveLevelData(); //保存现在游戏存档
             GotoNextSences(level);
