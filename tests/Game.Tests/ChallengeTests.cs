@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.Json.Nodes;
 using Jalsarix;
 using Player;
@@ -158,6 +159,21 @@ namespace Game.Tests
 			game.Click(Reward + "_MaskObj");
 			game.Click(Reward + "_MaskObj", 1f);
 			Assert.Equal("x10", TestGame.Label(Reward + "_NumberLabel"));
+		}
+
+		[Fact]
+		public void AnAngelClaimMainTaskFirstMetAfterAClaimWaitsForTheNextClaim()
+		{
+			TestGame game = SlotMachineTests.StartWithBusinesses(2, "01_Task");
+			GameHost.Quit();
+			LevelDataManager.Instance.ClaimTimes = 1;
+			LevelDataManager.Instance.MainTaskSaveData = LitJson.JsonMapper.ToJson(new[] { 1, 2, 3, 4, 5 }.Select(id => new MainTaskSaveModel { id = id, isComplete = true }).ToList());
+			PlayerPrefs.Save();
+			game = new TestGame(game.SaveFolder);
+			Enter(game);
+			Assert.Equal("Claim your angels 1 time", TestGame.Label(MainTask + "Des"));
+			Assert.Equal("0/1", TestGame.Label(MainTask + "ProgressBar/Label"));
+			Assert.Equal("Task_Card_BG", Sprite(MainTask + "ClaimBtn"));
 		}
 
 		[Fact]
