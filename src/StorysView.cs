@@ -159,11 +159,10 @@ public class StorysView : PinItemViewBase
                 break;
 
             case 144:
-                // canTryEnterMap blocks re-entry while the enter coroutine runs. If no enterable
-                // item is found, the flag stays false and later enter requests are ignored.
+                // canTryEnterMap blocks re-entry while the enter coroutine runs; it turns false only
+                // as the coroutine starts, so a request with no enterable item blocks nothing.
                 if (notification.param != null && notification.param.Length > 0 && canTryEnterMap)
                 {
-                    canTryEnterMap = false;
                     int canEnterMapId = (int)notification.param[0];
                     StoryItemView curStoryItem = null;
                     StoryItemView enterStoryItem = null;
@@ -186,6 +185,7 @@ public class StorysView : PinItemViewBase
                     }
                     if (enterStoryItem != null && enterStoryItem.CanEnter())
                     {
+                        canTryEnterMap = false;
                         StartCoroutine(OnTryEnterMap(curStoryItem, enterStoryItem));
                     }
                 }

@@ -234,6 +234,17 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMapTapAfterARequestForAMapThatCannotBeEnteredStillEntersIt()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Events.UnlockPersistenceMap(EventManager.AncientTimesMapId);
+			OpenMaps(game);
+			// The request a map tap sends, here for the map being played.
+			NotificationManager.Instance.SendNotification(144u, EventManager.MainPersistenceMapId);
+			Enter(game, "Map1", EventManager.AncientTimesMapId);
+		}
+
+		[Fact]
 		public void TheNewStoryWindowOpensAndItsCloseButtonClosesIt()
 		{
 			TestGame game = TestGame.StartToMainView();
