@@ -72,6 +72,9 @@ public class MapEventItemView : PinItemViewBase {
 	protected override void OnItemStart () {
 		_EventCenterOnChild.ScrollView = _EventUIScrollView;
 		_EventCenterOnChild.InitDelagate ();
+		// Items are ordered by the number in their names; as text "-2" would follow "-1".
+		_EventMapUIGrid.sorting = UIGrid.Sorting.Custom;
+		_EventMapUIGrid.onCustomSort = (Transform x, Transform y) => int.Parse (x.name).CompareTo (int.Parse (y.name));
 
 		InitEvent ();
 		InitEventView ();
@@ -112,6 +115,9 @@ public class MapEventItemView : PinItemViewBase {
 	/// </summary>
 	private void OnLastEventBtnClicked(GameObject go) {
 		GameObject current = _EventCenterOnChild.centeredObject;
+		if (current == null) {
+			return;
+		}
 		float currentx = current.transform.localPosition.x;
 
 		Transform target = null;
@@ -139,6 +145,9 @@ public class MapEventItemView : PinItemViewBase {
 
 	private void OnNextEventBtnClicked(GameObject go) {
 		GameObject current = _EventCenterOnChild.centeredObject;
+		if (current == null) {
+			return;
+		}
 		float currentx = current.transform.localPosition.x;
 
 		Transform target = null;
@@ -315,8 +324,8 @@ public class MapEventItemView : PinItemViewBase {
 		bool ismodify = false;
 		Transform modifyTr = null;
 		// At the left end, the rightmost item takes the name current - 1. Reposition then places
-		// it on the left, since the grid orders items by name, and the view is re-centered at once
-		// on the same item. For example, with current "0" the rightmost item is renamed "-1".
+		// it on the left, since the grid orders items by that number, and the view is re-centered
+		// at once on the same item. For example, with current "0" the rightmost item is renamed "-1".
 		if (IsEventLeftBorder ()) {
 			Transform tr = GetRightBorder (_EventMapUIGrid.transform);
 			if (tr != null) {

@@ -18,7 +18,8 @@ public class UIGrid : MonoBehaviour
 		None,
 		Alphabetic,
 		Horizontal,
-		Vertical
+		Vertical,
+		Custom
 	}
 
 	public Arrangement arrangement = Arrangement.Horizontal;
@@ -34,6 +35,9 @@ public class UIGrid : MonoBehaviour
 	public bool hideInactive = true;
 
 	public OnReposition onReposition;
+
+	/// <summary>The order of the children when sorting is Custom.</summary>
+	public System.Comparison<Transform> onCustomSort;
 
 	void Start()
 	{
@@ -55,6 +59,8 @@ public class UIGrid : MonoBehaviour
 			list.Sort((a, b) => a.localPosition.x.CompareTo(b.localPosition.x));
 		else if (order == Sorting.Vertical)
 			list.Sort((a, b) => b.localPosition.y.CompareTo(a.localPosition.y));
+		else if (order == Sorting.Custom && onCustomSort != null)
+			list.Sort(onCustomSort);
 		return list;
 	}
 

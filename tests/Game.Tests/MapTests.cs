@@ -245,6 +245,22 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void TheEventMapsGoRoundLeftwardsPastTheFirst()
+		{
+			TestGame game = TestGame.StartToMainView();
+			OpenMaps(game);
+			string panel = TestGame.PopUps + "AdventureView/_EventPanel/";
+			game.Click(TestGame.PopUps + "AdventureView/_EventTab", 0.5f);
+			UICenterOnChild center = GameHost.Find(panel + "_EventUIScrollView/Grid").GetComponent<UICenterOnChild>();
+			game.Click(panel + "_nextEventBtn", 0.5f);
+			foreach (string map in new[] { "Christmas", "Halloween", "Carnival" })
+			{
+				game.Click(panel + "_lastEventBtn", 0.5f);
+				Assert.Equal("Event_" + map + "_Islands", center.centeredObject.transform.Find("MapItemBg").GetComponent<UISprite>().spriteName);
+			}
+		}
+
+		[Fact]
 		public void TheNewStoryWindowOpensAndItsCloseButtonClosesIt()
 		{
 			TestGame game = TestGame.StartToMainView();
