@@ -306,7 +306,7 @@ public class CareerView : PinWindowBase
 
     /// <summary>
     /// Each tab handler returns early for the current tab, so no sound plays and nothing reloads on
-    /// a repeat click.
+    /// a repeat click; only a request carrying a bundle reloads the inventory tab it is on.
     /// </summary>
     private void OnSwagBtnClick(GameObject go)
     {
@@ -320,12 +320,12 @@ public class CareerView : PinWindowBase
 
     private void OnInventoryBtnClick(GameObject go, Dictionary<string, string> bundle = null)
     {
-        if (curCareerTab == CareerMenuTab.Inventory)
+        if (curCareerTab == CareerMenuTab.Inventory && bundle == null)
         {
             return;
         }
         Singleton<SoundManager>.Instance.playButtonClip();
-        SwitchPanel(CareerMenuTab.Inventory, false, bundle);
+        SwitchPanel(CareerMenuTab.Inventory, bundle != null, bundle);
         // Entering the inventory tab clears both the stored update flag and the tab red dot.
         Singleton<InstanceManager>.Instance.SuitManager.ResetInventoryReddot();
         _RedDot.SetActive(false);

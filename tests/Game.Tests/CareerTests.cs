@@ -203,6 +203,21 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void ASwapListsTheSlotsSuitsThoughTheInventoryTabWasTappedMeanwhile()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Win("suit_1_1");
+			SuitModel jacket = Win("suit_2_1");
+			Suits.EquipModel(Suits.SuitEquipPosition(jacket), jacket);
+			game.Click(Top + "PlayerHeadBtn", 1f);
+			game.Click(Swag + "EquipSlots/1/Item/ItemBg", 0.5f);
+			game.Click(Detail + "SwapBtn", 0.1f);
+			game.Click(Career + "InventoryBtn", 1f);
+			Assert.Equal(SuitConst.GetFilterKeyViewingEquip(SuitConst.FILTER_KEY_JAKETS), GameHost.Find(Inventory + "Viewing").GetComponent<UIPopupListPro>().value);
+			Assert.False(TestGame.Shows(Card("Suit_Icon_1")));
+		}
+
+		[Fact]
 		public void ASuitWonAgainAddsACopyToItsShownCardAndIsKept()
 		{
 			TestGame game = TestGame.StartToMainView();
