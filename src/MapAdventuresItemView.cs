@@ -57,6 +57,9 @@ public class MapAdventuresItemView : PinItemViewBase
     {
         InitEvent();
         buyAdventuresBtnSprite = _BuyAdventuresBtn.GetComponent<UISprite>();
+        // Children are ordered by the number in their names; as text "-2" would follow "-1".
+        _AdventuresUIGrid.sorting = UIGrid.Sorting.Custom;
+        _AdventuresUIGrid.onCustomSort = (x, y) => int.Parse(x.name).CompareTo(int.Parse(y.name));
         InitAdventuresView();
         _AdventuresCenterOnChild.ScrollView = _AdventuresUIScrollView;
         _AdventuresCenterOnChild.InitDelagate();
@@ -248,8 +251,8 @@ public class MapAdventuresItemView : PinItemViewBase
 
     /// <summary>
     /// Slot "-1" holds a copy of the last persistence map and slot "0" the home map, then slots
-    /// 1..N hold maps 0..N-1. With 3 maps the names are -1,0,1,2,3. An empty list throws at the
-    /// "-1" item.
+    /// 1..N hold maps 0..N-1. With 3 maps the names are -1,0,1,2,3. An empty list leaves only the
+    /// home map.
     /// </summary>
     void InitAdventuresView()
     {
@@ -257,10 +260,13 @@ public class MapAdventuresItemView : PinItemViewBase
             Jalsarix.MonoSingleton<EventManager>.Instance.PersistenceDecorationModels;
 
         GameObject child;
-        child = child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
-        child.name = "-1";
-        child.GetComponent<MapItem>().InitMapItem(persistenceDecorationModels[persistenceDecorationModels.Count - 1]);
-        child.GetComponent<UIDragScrollView>().scrollView= _AdventuresUIScrollView;
+        if (persistenceDecorationModels != null && persistenceDecorationModels.Count > 0)
+        {
+            child = child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
+            child.name = "-1";
+            child.GetComponent<MapItem>().InitMapItem(persistenceDecorationModels[persistenceDecorationModels.Count - 1]);
+            child.GetComponent<UIDragScrollView>().scrollView= _AdventuresUIScrollView;
+        }
         
         
         child = child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
@@ -416,8 +422,9 @@ public class MapAdventuresItemView : PinItemViewBase
     }
 
     /// <summary>
-    /// Walks children in order and stops at the first persistence map that isn't lower. This
-    /// assumes map ids rise in child order, and it returns the closest lower one.
+    /// Walks children in order and stops at the first persistence map that is higher; copies of
+    /// the current map (slot -1 holds one of the last) are passed over. This assumes map ids rise
+    /// in child order, and it returns the closest lower one.
     /// </summary>
     Transform GetLastAdventure(Transform current)
     {
@@ -458,7 +465,7 @@ public class MapAdventuresItemView : PinItemViewBase
                         targetId = childItem.MapId;
                         target = child;
                     }
-                    else
+                    else if (childItem.MapId > mapId)
                     {
                         break;
                     }
@@ -588,7 +595,7 @@ public class MapAdventuresItemView : PinItemViewBase
     /// <summary>
     /// Makes the carousel wrap. At the left end the rightmost child is renamed to the centered slot
     /// minus one. At the right end the leftmost child becomes plus one. Reposition re-sorts by
-    /// name, and centering again keeps the view still.
+    /// that number, and centering again keeps the view still.
     /// </summary>
     void BorderRefresh()
     {
@@ -814,8 +821,8 @@ public class MapAdventuresItemView : PinItemViewBase
     }
 
     /// <summary>
-    /// Returns the last item whose MapId is above 0. An empty grid, or all ids 0 or below, leaves
-    /// target null and throws here.
+    /// Returns the first item with the highest MapId above 0. An empty grid, or all ids 0 or below,
+    /// leaves target null and throws here.
     /// </summary>
     Transform GetMaxIdMapAdventures()
     {
@@ -834,6 +841,7 @@ public class MapAdventuresItemView : PinItemViewBase
                 {
                     if (item.MapId > maxId)
                     {
+                        maxId = item.MapId;
                         target = item;
                     }
                 }
