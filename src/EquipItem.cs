@@ -184,7 +184,7 @@ public class EquipItem : PinItemViewBase
         this._allowEquip = allowEquip;
         this._canSwap = canSwap;
         RefreshEquipItem();
-        // allowEquip is passed in here; RefreshItemView later refreshes with the default true.
+        // allowEquip is passed in here; RefreshItemView later refreshes with the stored flag.
         this.RefreshRedDot(model, allowEquip);
 
         this._hasInited = true;
@@ -194,7 +194,7 @@ public class EquipItem : PinItemViewBase
     {
         _suitViewModel = Singleton<InstanceManager>.Instance.SuitManager.GetSuitViewModel(_suitModel);
         RefreshEquipItem();
-        RefreshRedDot(_suitModel);
+        RefreshRedDot(_suitModel, _allowEquip);
     }
 
     private void RefreshRedDot(SuitModel model, bool allowEquip = true)

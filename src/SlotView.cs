@@ -316,9 +316,8 @@ public class SlotView : PinWindowBase
 		currentSlotsType = SlotsType.GoldType;
 		_FreeSlotView.SetActive (false);
 		_GoldSlotView.SetActive (true);
-		// Counts free slots but writes gold labels, so both lists must have the same length or
-		// this throws or leaves labels unset.
-		for (int i=0; i < freeSlotsList.Count;i++) {
+		// Gold slot i uses the label "gold_slots_(i+1)_label".
+		for (int i=0; i < goldSlotsList.Count;i++) {
 			var goldNumLabel = "gold_slots_" + (i + 1) + "_label";
 			var goldNumLab = allObjects [goldNumLabel].GetComponent<UILabel>();
 			goldNumLab.text = "x" + goldSlotsList [i].num;

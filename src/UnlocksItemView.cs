@@ -96,9 +96,8 @@ public class UnlocksItemView : PinItemViewBase
             ExpendClear.SetActive(false);
             ItemName.transform.localPosition = NormalLocation;
 
-            // Speed takes priority when it is not 1; a fractional profit is truncated, e.g. 1.5
-            // shows as x1.
-            int multiple = bonus.speed != 1 ? bonus.speed : (int)bonus.profit;
+            // Speed takes priority when it is not 1; a fractional profit shows in full, e.g. x1.5.
+            double multiple = bonus.speed != 1 ? bonus.speed : bonus.profit;
             string typeStr = bonus.speed != 1 ? MonoSingleton<LocalizationManager>.Instance.GetLocalizationValue("milestone:999") : MonoSingleton<LocalizationManager>.Instance.GetLocalizationValue("milestone:1000");
             ItemProfit.text = string.Format("{0} x{1}", typeStr, multiple);
             string bussinesID = bonus.effectBussinessId;
