@@ -588,6 +588,7 @@ public class MainTopView : PinItemViewBase
             if (data.lastTime > 0 && !isCostOff)
             {
                 isCostOff = true;
+                CancelInvoke("CancelCostOff");
                 Cost_Off.SetActive(true);
                 OffAnimator.SetTrigger("on");
                 Cost_Off_Label.text = TimeUtils.GetRemainTimeString(data.lastTime);
@@ -599,7 +600,7 @@ public class MainTopView : PinItemViewBase
             else if (data.lastTime <= 0 && isCostOff)
             {
                 // Hiding is delayed half a second; the flag is cleared at once so a new bonus in
-                // that gap starts the badge again.
+                // that gap starts the badge again and drops the pending hide.
                 Invoke("CancelCostOff", 0.5f);
                 isCostOff = false;
             }

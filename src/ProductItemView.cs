@@ -737,6 +737,7 @@ public class ProductItemView : PinItemViewBase
 				break;
 			case 63:
                 isCostoff = false;
+                UpdateCostAndReven(true);
 				break;
 			case 62:
 				isCostoff = true;
@@ -1118,8 +1119,8 @@ public class ProductItemView : PinItemViewBase
 		{
 			// Skips the redraw when neither the cost nor the can-afford state changed since the
 			// last call; this is what keeps the 0.3 second poll in Update cheap. Passing force
-			// bypasses it, which a skin change needs because the atlas has to switch even though
-			// cost and money are the same.
+			// bypasses it, which a skin change or the end of a cost-off needs because the look has
+			// to switch even though cost and money are the same.
 			if (this.lastCostNumber == null || (this.tempCostNumber.ExactEquals(this.lastCostNumber) && tHasEnoughMoney == this.lastHasEnoughState))
 			{
 				return;
@@ -1142,7 +1143,7 @@ public class ProductItemView : PinItemViewBase
 		{	
 			lastHasEnoughState = true;
 			// While a cost-off notification (62) is active, the affordable look is replaced by the
-			// cost-off look; notification 63 clears the flag again.
+			// cost-off look; notification 63 clears the flag again and redraws.
 			if (!isCostoff)
 			{
 				//金色产品的购买按钮的金色纹理设置
