@@ -33,8 +33,9 @@ public class ManagerGuideItemView : PinItemViewBase
 		{
 			_moveTween.Play(true);
 			// DelayDisable finishes the hire after a 0.6 second wait, which gives the move tween
-			// time to play. Without a tween assigned, only the sound and the first notification
-			// happen.
+			// time to play; the button takes no more taps until InitView hooks it again. Without a
+			// tween assigned, only the sound and the first notification happen.
+			UIEventListener.Get(_hireButton).onClick = null;
 			StartCoroutine(DelayDisable());
 		}
 	}

@@ -118,7 +118,7 @@ public class NewStoryView : PinWindowBase {
 	}
 
 	private void OnLaunchBtnClicked(GameObject go) {
-		Singleton<EventLogger>.Instance.LogEventTotal("show_new_stroy", "action", "show", false);
+		Singleton<EventLogger>.Instance.LogEventTotal("show_new_stroy", "action", "click", false);
 		GameUIUtils.OnCloseWindow (WindowID.WindowID_NewStoryView, true);
 		// Switches to the event level only when not already on a map level.
 		if (!MonoSingleton<LevelManager>.Instance.IsMapLevel)
