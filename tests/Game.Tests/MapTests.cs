@@ -250,6 +250,33 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AMapTapAfterARequestForAMapThatCannotBeEnteredStillEntersIt()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Events.UnlockPersistenceMap(EventManager.AncientTimesMapId);
+			OpenMaps(game);
+			// The request a map tap sends, here for the map being played.
+			NotificationManager.Instance.SendNotification(144u, EventManager.MainPersistenceMapId);
+			Enter(game, "Map1", EventManager.AncientTimesMapId);
+		}
+
+		[Fact]
+		public void TheEventMapsGoRoundLeftwardsPastTheFirst()
+		{
+			TestGame game = TestGame.StartToMainView();
+			OpenMaps(game);
+			string panel = TestGame.PopUps + "AdventureView/_EventPanel/";
+			game.Click(TestGame.PopUps + "AdventureView/_EventTab", 0.5f);
+			UICenterOnChild center = GameHost.Find(panel + "_EventUIScrollView/Grid").GetComponent<UICenterOnChild>();
+			game.Click(panel + "_nextEventBtn", 0.5f);
+			foreach (string map in new[] { "Christmas", "Halloween", "Carnival" })
+			{
+				game.Click(panel + "_lastEventBtn", 0.5f);
+				Assert.Equal("Event_" + map + "_Islands", center.centeredObject.transform.Find("MapItemBg").GetComponent<UISprite>().spriteName);
+			}
+		}
+
+		[Fact]
 		public void TheNewStoryWindowOpensAndItsCloseButtonClosesIt()
 		{
 			TestGame game = TestGame.StartToMainView();
