@@ -145,9 +145,11 @@ public class GuideView : PinWindowBase
         {
             string windowMsg = notification.param[0] as string;
             // A chosen window reporting "Double_Cash" completes the current step as if it had been
-            // clicked.
+            // clicked: the hidden original shows again and the handlers are cleared, as a tap does.
             if (windowMsg != null && windowMsg == "Double_Cash" && _curGuideStepModel != null)
             {
+                RefreshOriGuideObj(true);
+                ClearClickEvent();
                 AfterGuideClicked();
             }
         }
@@ -215,9 +217,11 @@ public class GuideView : PinWindowBase
             }
 
             // For any other window switch, the guide ends if the current step no longer passes its
-            // check.
+            // check; a clone step first shows the real object again, which it had hidden.
             if (_curGuideStepModel != null && !GuideCheckManager.Instance.CheckGuide(_curGuideStepModel))
             {
+                if (_curGuideStepModel.mask_type == MaskType.Clone)
+                    RefreshOriGuideObj(true);
                 Singleton<GuideManager>.Instance.OnGuideEnd(_curGuideStepModel.id);
                 return;
             }
@@ -478,7 +482,9 @@ public class GuideView : PinWindowBase
         }
 
         // Decides here whether the step leads on or ends the guide. The unlock status and
-        // kGuideStepDone below still run afterwards, even if the delay is zero.
+        // kGuideStepDone below still run afterwards, even if the delay is zero, and as that may
+        // already have shown the next step, they take the finished step kept here.
+        GuideModel finishedStep = _curGuideStepModel;
         if (HasNextGuide())
         {
             DelayDoNextGuide(_curGuideStepModel.delay_next);
@@ -488,13 +494,13 @@ public class GuideView : PinWindowBase
             DelayEndGuide(_curGuideStepModel.delay_next);
         }
 
-        if (_curGuideStepModel.check_type == GuideCheckType.UnlockFirstOpenView)
+        if (finishedStep.check_type == GuideCheckType.UnlockFirstOpenView)
         {
-            int unlockId = GuideCheckUnlockFirstOpenView.TryGetParseTriggerCondition(_curGuideStepModel.trigger_condition);
+            int unlockId = GuideCheckUnlockFirstOpenView.TryGetParseTriggerCondition(finishedStep.trigger_condition);
             Jalsarix.Singleton<Jalsarix.CommonDataManager>.Instance.setActivityGuideStatus(unlockId, false);
         }
 
-        NotificationManager.Instance.SendNotification(NotificationDefine.kGuideStepDone, _curGuideStepModel.stepid);
+        NotificationManager.Instance.SendNotification(NotificationDefine.kGuideStepDone, finishedStep.stepid);
     }
 
     void DelayEndGuide(float delayIime = 0)

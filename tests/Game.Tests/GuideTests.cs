@@ -173,6 +173,47 @@ namespace Game.Tests
 			Assert.False(GuideShows);
 		}
 	
+		[Fact]
+		public void AStepThatLeadsOnAtOnceReportsItselfAsDoneNotTheNextStep()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			GuideModel first = MenuGuide(902, GuideCheckType.OpenView);
+			GuideModel second = MenuGuide(902, GuideCheckType.OpenView);
+			first.click_event_type = ClickEventType.Next;
+			first.next_step_id = second.stepid = 902002;
+			System.Collections.Generic.List<int> done = new System.Collections.Generic.List<int>();
+			NotificationManager.Instance.RegisterListener(NotificationDefine.kGuideStepDone, n => done.Add((int)n.param[0]));
+			game.Wait(0.5f);
+
+			OpenMenu(game);
+			StepUntilStep(game, 3, "Close the menu 902");
+			game.Click(Guide + "GuideClickArea");
+			Assert.Equal(new[] { 902001 }, done);
+			Assert.Equal(902002, GameHost.Find(Guide.TrimEnd('/')).GetComponent<GuideView>().curStepGuideId);
+		}
+
+		[Fact]
+		public void AGuideEndedByAWindowSwitchShowsTheObjectItsCloneStepHid()
+		{
+			TestGame game = TestGame.StartToMainView();
+			Guides.OnGuideEnd(102);
+			Guides.OnGuideEnd(110);
+			GuideModel step = MenuGuide(903, GuideCheckType.OpenView);
+			step.mask_type = MaskType.Clone;
+			step.guide_obj_path = TestGame.Main + "MainTopView/Expand_Btn";
+			game.Wait(0.5f);
+
+			OpenMenu(game);
+			StepUntilStep(game, 3, "Close the menu 903");
+			Assert.False(TestGame.Shows(TestGame.Main + "MainTopView/Expand_Btn"));
+			// The menu closes by its own button, and the career window opens: the step's check fails.
+			game.Click(TestGame.PopUps + "BottomMenuView/CloseButton", 0.5f);
+			game.Click(TestGame.Main + "MainTopView/CareerBtn", 0.5f);
+			Assert.False(GuideShows);
+			Assert.True(TestGame.Shows(TestGame.Main + "MainTopView/Expand_Btn"));
+		}
+
 		/// <summary>A new process has no record of the windows opened (the tests share one).</summary>
 		private static void ForgetOpenedWindows() =>
 			typeof(GameUIUtils).GetField("firstOpenWindowDic", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
