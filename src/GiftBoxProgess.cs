@@ -125,9 +125,7 @@ public class GiftBoxProgess : MonoBehaviour
 
     private void Update()
     {
-        // This guard also stops a decreasing animation as soon as it starts, because curValue is
-        // then already at or above toValue.
-        if (!isChanging || curValue >= toValue)
+        if (!isChanging || curValue == toValue)
         {
             isChanging = false;
             return;
@@ -140,9 +138,9 @@ public class GiftBoxProgess : MonoBehaviour
         {
             curValue -= changeSpeed;
         }
-        // Clamps overshoot when adding, e.g. curValue 9, speed 2, target 10 stops at 10 instead of
-        // 11.
-        if (curValue >= toValue)
+        // Clamps overshoot either way, e.g. adding with curValue 9, speed 2, target 10 stops at 10
+        // instead of 11.
+        if (isAdd ? curValue >= toValue : curValue <= toValue)
         {
             curValue = toValue;
         }

@@ -89,5 +89,17 @@ namespace Game.Tests
 			Assert.Equal((diamonds + 10, 2, 0), (Diamonds, Gild, GiftBoxes.AchievementPoint));
 			Assert.Equal("0/300", TestGame.Label(bar + "progress_label"));
 		}
+
+		[Fact]
+		public void TheAchievementBarAnimatesDownToALowerValueToo()
+		{
+			TestGame game = TestGame.StartToMainView();
+			game.UnlockPoultryFarm();
+			GiftBoxes.ChangeAchieventPoint(90);
+			OpenChallenges(game);
+			string bar = Boxes + "Giftbox_Achievement/satte_progress/GiftBoxProgess";
+			GameHost.Find(bar).GetComponent<GiftBoxProgess>().SetValueAnim(40);
+			game.StepUntil(() => TestGame.Label(bar + "/progress_label") == "40/100", 2f);
+		}
 	}
 }
