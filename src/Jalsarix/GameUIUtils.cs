@@ -279,18 +279,21 @@ namespace Jalsarix
 				GameUIUtils.windowDataQueue.Enqueue(showWindowData);
 			}
 			// Shows at once only when no queued window is current. Otherwise the window waits for
-			// CheckViewQueue.
+			// CheckViewQueue. A window that the show check refuses opens nothing, so no close would
+			// come for it: it is passed over at once.
 			if (GameUIUtils.currentQueueViewID == WindowID.WindowID_Invaild)
 			{
 				GameUIUtils.OnShowWindow(windowID, showWindowData);
 				GameUIUtils.currentQueueViewID = windowID;
+				if (!GameUIUtils.IsShowWindow(windowID))
+					GameUIUtils.CheckViewQueue(windowID);
 			}
 		}
 
 		/// <summary>
 		/// Runs on every close, but acts only when the closed id is the current queued window. It
 		/// dequeues that window and shows the next, or resets the current id once the queue is
-		/// empty.
+		/// empty. A next window that does not open is passed over in the same way.
 		/// </summary>
 		private static void CheckViewQueue(WindowID windowID)
 		{
@@ -317,6 +320,8 @@ namespace Jalsarix
 					WindowID windowID2 = GameUIUtils.viewQueue.Peek();
 					GameUIUtils.OnShowWindow(windowID2, GameUIUtils.windowDataQueue.Peek());
 					GameUIUtils.currentQueueViewID = windowID2;
+					if (!GameUIUtils.IsShowWindow(windowID2))
+						GameUIUtils.CheckViewQueue(windowID2);
 				}
 			}
 		}

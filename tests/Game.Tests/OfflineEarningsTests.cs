@@ -137,5 +137,18 @@ namespace Game.Tests
 			Assert.Equal(0, Instances.BonusManager.Double_Cash_TimeLength);
 			Assert.InRange(Instances.BonusManager.SpeedUpLeftTimeLength, 7200 - away - 2, 7200 - away);
 		}
+
+		[Fact]
+		public void AnOfflineViewQueuedOverTheGuideIsPassedOverAndTheNextQueuedWindowShows()
+		{
+			TestGame game = TestGame.StartToMainView();
+			game.StepUntil(() => GameUIUtils.IsShowWindow(WindowID.WindowID_GuideView));
+			WindowContextData_Offline offline = new WindowContextData_Offline { offlineRevenue = new BigNumber().SetNumber(60), offlineTime = 60 };
+			GameUIUtils.OnShowWindowToQueue(WindowID.WindowID_OfflineView, new ShowWindowData { contextData = offline });
+			GameUIUtils.OnShowWindowToQueue(WindowID.WindowID_OptionsView);
+			Assert.False(GameUIUtils.IsShowWindow(WindowID.WindowID_OfflineView));
+			Assert.True(GameUIUtils.IsShowWindow(WindowID.WindowID_OptionsView));
+			GameUIUtils.OnCloseWindow(WindowID.WindowID_OptionsView);
+		}
 	}
 }
