@@ -150,9 +150,9 @@ namespace Jalsarix
 
         /// <summary>
         /// Both destroy types destroy the window and then call OnDestroyWindow. HideWindow only
-        /// hides it and leaves its listeners registered.
+        /// hides it, leaves its listeners registered and then runs the hide's callback.
         /// </summary>
-        private void CloseWindow(CloseWindowType closeType)
+        private void CloseWindow(CloseWindowType closeType, Action action = null)
         {
             switch (closeType)
             {
@@ -162,7 +162,7 @@ namespace Jalsarix
                     OnDestroyWindow();
                     break;
                 case CloseWindowType.HideWindow:
-                    base.HideWindow(null);
+                    base.HideWindow(action);
                     break;
             }
         }
@@ -177,7 +177,7 @@ namespace Jalsarix
         {
             // Hiding does not remove listeners, so a hidden window still receives its
             // notifications.
-            QuitAnimation(CloseWindowType.HideWindow);
+            QuitAnimation(CloseWindowType.HideWindow, action);
         }
 
 
@@ -269,7 +269,7 @@ namespace Jalsarix
             _windowAnimController.OnEnterAnimationEnd = new EventDelegate.Callback(OnEnterAnimationEnd);
         }
 
-        void QuitAnimation(CloseWindowType closeType)
+        void QuitAnimation(CloseWindowType closeType, Action action = null)
         {
             // Before the first show, _animTarget is null, so closing never touches the controller,
             // which has not been created yet.
@@ -277,11 +277,11 @@ namespace Jalsarix
             {
                 // The close is deferred until the controller reports that the quit animation has
                 // ended.
-                _windowAnimController.QuitAnimation(() => CloseWindow(closeType));
+                _windowAnimController.QuitAnimation(() => CloseWindow(closeType, action));
             }
             else
             {
-                CloseWindow(closeType);
+                CloseWindow(closeType, action);
             }
         }
     }

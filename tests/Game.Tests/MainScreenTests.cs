@@ -38,6 +38,16 @@ namespace Game.Tests
 		}
 
 		[Fact]
+		public void AWindowHiddenWithAFollowUpRunsItOnceHidden()
+		{
+			TestGame game = TestGame.StartToMainView();
+			game.Click(TestGame.Main + "MainBottomView/_MenuBtn", 1f);
+			bool followedUp = false;
+			UICenterMasterManager.Instance.HideWindow(WindowID.WindowID_BottomMenuView, () => followedUp = !GameUIUtils.IsShowWindow(WindowID.WindowID_BottomMenuView));
+			game.StepUntil(() => followedUp, 1f);
+		}
+
+		[Fact]
 		public void AnAffordableManagerPutsARedDotOnTheMenu()
 		{
 			TestGame game = TestGame.StartToMainView();
