@@ -46,8 +46,7 @@ public class ManyMoneyManager : Singleton<ManyMoneyManager>
         model.moneyType = ManyMoneyType.Gild;
         model.addProfit = addProfit;
         model.useDefaultPos = false;
-        // The move argument is not used here; moveType is always MoveToExchangeView.
-        model.moveType = ManyMoneyMoveType.MoveToExchangeView;
+        model.moveType = move;
         model.showMask = showMask;
         // With enterEnqueue false and the window already open, the model is sent by notification
         // and never enters the queue.

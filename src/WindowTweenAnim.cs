@@ -54,10 +54,11 @@ public class WindowTweenAnim : MonoBehaviour
 
     private void SetAndPlayAnim(TweenScale tween, WindowTweenModel model, Action callback = null)
     {
-        model.tweenObj.transform.localScale = model.scaleFrom;
+        // The two-component scales keep z at 1; a zero z scale would flatten the object.
+        model.tweenObj.transform.localScale = new Vector3(model.scaleFrom.x, model.scaleFrom.y, 1f);
         SetAnim(tween, model, callback);
-        tween.from = model.scaleFrom;
-        tween.to = model.scaleTo;
+        tween.from = new Vector3(model.scaleFrom.x, model.scaleFrom.y, 1f);
+        tween.to = new Vector3(model.scaleTo.x, model.scaleTo.y, 1f);
         tween.PlayForward();
     }
 
