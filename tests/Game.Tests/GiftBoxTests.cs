@@ -100,5 +100,17 @@ namespace Game.Tests
 			OpenChallenges(game);
 			OpenBox(game, "Giftbox_Achievement", ("RewardItem_Gold", "x5"), ("RewardItem_Time", "x1"));
 		}
+
+		[Fact]
+		public void TheAchievementBarAnimatesDownToALowerValueToo()
+		{
+			TestGame game = TestGame.StartToMainView();
+			game.UnlockPoultryFarm();
+			GiftBoxes.ChangeAchieventPoint(90);
+			OpenChallenges(game);
+			string bar = Boxes + "Giftbox_Achievement/satte_progress/GiftBoxProgess";
+			GameHost.Find(bar).GetComponent<GiftBoxProgess>().SetValueAnim(40);
+			game.StepUntil(() => TestGame.Label(bar + "/progress_label") == "40/100", 2f);
+		}
 	}
 }
