@@ -118,7 +118,7 @@ namespace Player
 			UIInput input = go.GetComponent<UIInput>();
 			if (input != null)
 				line.Append(" input=\"").Append(input.value).Append('"');
-			if (go.GetComponents<MonoBehaviour>().Any(mb => EngineLoopHelpers.TakesClick(mb)))
+			if (go.GetComponents<MonoBehaviour>().Any(mb => ClickReceivers.TakesClick(mb)))
 				line.Append(" [click]");
 			if (line.Length > 0 || go.transform.parent == null)
 				sb.Append(path).Append(line).Append('\n');
@@ -127,7 +127,7 @@ namespace Player
 		}
 	}
 
-	internal static class EngineLoopHelpers
+	internal static class ClickReceivers
 	{
 		public static bool TakesClick(MonoBehaviour mb) =>
 			mb.GetType().GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic) != null;
