@@ -91,10 +91,10 @@ namespace UnityEngine
 			{
 				foreach (JsonElement child in children.EnumerateArray())
 				{
-					GameObject c = new GameObject(child.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
-					c.transform.m_parent = go.transform;
-					go.transform.m_children.Add(c.transform);
-					Build(c, child);
+					GameObject childObject = new GameObject(child.TryGetProperty("name", out JsonElement n) ? n.GetString() : "GameObject", true);
+					childObject.transform.m_parent = go.transform;
+					go.transform.m_children.Add(childObject.transform);
+					Build(childObject, child);
 				}
 			}
 			if (desc.TryGetProperty("fields", out JsonElement fields))
@@ -321,16 +321,16 @@ namespace UnityEngine
 			{
 				if (c is Transform || c.m_destroyed)
 					continue;
-				Component nc = go.AddComponentSilently(c.GetType());
+				Component componentCopy = go.AddComponentSilently(c.GetType());
 				if (c is Behaviour b)
-					((Behaviour)nc).m_enabled = b.m_enabled;
-				map[c] = nc;
+					((Behaviour)componentCopy).m_enabled = b.m_enabled;
+				map[c] = componentCopy;
 			}
 			foreach (Transform child in src.transform.m_children)
 			{
-				GameObject cc = CopyTree(child.gameObject, map);
-				cc.transform.m_parent = go.transform;
-				go.transform.m_children.Add(cc.transform);
+				GameObject childCopy = CopyTree(child.gameObject, map);
+				childCopy.transform.m_parent = go.transform;
+				go.transform.m_children.Add(childCopy.transform);
 			}
 			return go;
 		}
