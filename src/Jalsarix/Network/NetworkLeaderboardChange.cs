@@ -41,12 +41,12 @@ namespace Jalsarix.Network
                     // the new entries.
                     RewardList.Clear();
 
-                    foreach (Network_EventRewardConfigModel uselessName in network_EventOutputModel.reward_config.reward_list)
+                    foreach (Network_EventRewardConfigModel rewardConfig in network_EventOutputModel.reward_config.reward_list)
                     {
                         EventRewardConfigModel eventRewardConfigModel = new EventRewardConfigModel();
-                        eventRewardConfigModel.FloorRank = uselessName.floor_rank;
-                        eventRewardConfigModel.UpperRank = uselessName.upper_rank;
-                        eventRewardConfigModel.SetRewardList(uselessName.reward);
+                        eventRewardConfigModel.FloorRank = rewardConfig.floor_rank;
+                        eventRewardConfigModel.UpperRank = rewardConfig.upper_rank;
+                        eventRewardConfigModel.SetRewardList(rewardConfig.reward);
                         RewardList.Add(eventRewardConfigModel);
                     }
                 }
@@ -179,17 +179,17 @@ namespace Jalsarix.Network
                 TopList.Clear();
                 // The same field mapping runs again for nearby_list below; keep the two in step
                 // when adding fields.
-                foreach (Network_UserInfo uselessName in userLeaderboard.top_list)
+                foreach (Network_UserInfo userInfo in userLeaderboard.top_list)
                 {
                     LeaderboardUserInfo leaderboardUserInfo = new LeaderboardUserInfo();
-                    leaderboardUserInfo.UserID = uselessName.user_id;
-                    leaderboardUserInfo.UserName = uselessName.user_name;
-                    leaderboardUserInfo.PictureUrl = uselessName.picture_url;
-                    leaderboardUserInfo.Rank = uselessName.rank;
-                    leaderboardUserInfo.ScoreNumber = uselessName.score_number_part;
-                    leaderboardUserInfo.ScoreUnit = uselessName.score_unit_part;
-                    leaderboardUserInfo.SnsId = uselessName.sns_id;
-                    leaderboardUserInfo.VipLevel = uselessName.vip_user;
+                    leaderboardUserInfo.UserID = userInfo.user_id;
+                    leaderboardUserInfo.UserName = userInfo.user_name;
+                    leaderboardUserInfo.PictureUrl = userInfo.picture_url;
+                    leaderboardUserInfo.Rank = userInfo.rank;
+                    leaderboardUserInfo.ScoreNumber = userInfo.score_number_part;
+                    leaderboardUserInfo.ScoreUnit = userInfo.score_unit_part;
+                    leaderboardUserInfo.SnsId = userInfo.sns_id;
+                    leaderboardUserInfo.VipLevel = userInfo.vip_user;
                     TopList.Add(leaderboardUserInfo);
                 }
             }
@@ -198,17 +198,17 @@ namespace Jalsarix.Network
             {
                 NearbyList.Clear();
 
-                foreach (var uselessName in userLeaderboard.nearby_list)
+                foreach (var userInfo in userLeaderboard.nearby_list)
                 {
                     LeaderboardUserInfo leaderboardUserInfo = new LeaderboardUserInfo();
-                    leaderboardUserInfo.UserID = uselessName.user_id;
-                    leaderboardUserInfo.UserName = uselessName.user_name;
-                    leaderboardUserInfo.PictureUrl = uselessName.picture_url;
-                    leaderboardUserInfo.Rank = uselessName.rank;
-                    leaderboardUserInfo.ScoreNumber = uselessName.score_number_part;
-                    leaderboardUserInfo.ScoreUnit = uselessName.score_unit_part;
-                    leaderboardUserInfo.SnsId = uselessName.sns_id;
-                    leaderboardUserInfo.VipLevel = uselessName.vip_user;
+                    leaderboardUserInfo.UserID = userInfo.user_id;
+                    leaderboardUserInfo.UserName = userInfo.user_name;
+                    leaderboardUserInfo.PictureUrl = userInfo.picture_url;
+                    leaderboardUserInfo.Rank = userInfo.rank;
+                    leaderboardUserInfo.ScoreNumber = userInfo.score_number_part;
+                    leaderboardUserInfo.ScoreUnit = userInfo.score_unit_part;
+                    leaderboardUserInfo.SnsId = userInfo.sns_id;
+                    leaderboardUserInfo.VipLevel = userInfo.vip_user;
                     NearbyList.Add(leaderboardUserInfo);
                 }
             }
@@ -334,11 +334,11 @@ namespace Jalsarix.Network
             if (rewardOutputModel.reward != null)
             {
                 RewardModelList.Clear();
-                foreach (Network_RewardModel uselessName in rewardOutputModel.reward)
+                foreach (Network_RewardModel reward in rewardOutputModel.reward)
                 {
                     RewardModel rewardModel = new RewardModel();
-                    rewardModel.RewardDetail = uselessName.reward_detail;
-                    rewardModel.RewardType = uselessName.reward_type;
+                    rewardModel.RewardDetail = reward.reward_detail;
+                    rewardModel.RewardType = reward.reward_type;
                     RewardModelList.Add(rewardModel);
                 }
 
