@@ -264,7 +264,7 @@ namespace Jalsarix.Event
             }
         }
 
-        public AdventureEventModel PocastEventModel { get; private set; }
+        public AdventureEventModel NextEventModel { get; private set; }
         public List<EventRewardConfigModel> CurrentActiveEventRewardList
         {
             get
@@ -480,7 +480,7 @@ namespace Jalsarix.Event
 
         /// <summary>
         /// A null result is ignored. The current-event model goes to the active event when it is
-        /// ongoing and to PocastEventModel otherwise.
+        /// ongoing and to NextEventModel otherwise.
         /// </summary>
         public void OnQueryEventSucc(EventUpdateOutput outPut)
         {
@@ -523,13 +523,13 @@ namespace Jalsarix.Event
                 //下次活动
                 else
                 {
-                    if (PocastEventModel == null)
+                    if (NextEventModel == null)
                     {
-                        PocastEventModel = new AdventureEventModel(outPut.Network_currentEventOutputModel);
+                        NextEventModel = new AdventureEventModel(outPut.Network_currentEventOutputModel);
                     }
                     else
                     {
-                        PocastEventModel.SetModel(outPut.Network_currentEventOutputModel);
+                        NextEventModel.SetModel(outPut.Network_currentEventOutputModel);
                     }
                 }
             }
