@@ -484,7 +484,7 @@ namespace Jalsarix.Event
         /// </summary>
         public void OnQueryEventSucc(EventUpdateOutput outPut)
         {
-            bool currentOnfoingEventId = false;
+            bool currentEventOngoing = false;
             if (outPut == null)
             {
                 return;
@@ -508,7 +508,7 @@ namespace Jalsarix.Event
             {
                 if (outPut.IsCurrentEventOnGoing())
                 {
-                    currentOnfoingEventId = true;
+                    currentEventOngoing = true;
                     if (currentActiveEventModel == null)
                     {
                         currentActiveEventModel = new AdventureEventModel(outPut.Network_currentEventOutputModel);
@@ -548,7 +548,7 @@ namespace Jalsarix.Event
 
 
             //如果查询到活动,并且此事件活动未处理过的话，那么检测下是否标红点
-            if (currentOnfoingEventId && currentActiveEventModel != null && !string.IsNullOrEmpty(currentActiveEventModel.EventID))
+            if (currentEventOngoing && currentActiveEventModel != null && !string.IsNullOrEmpty(currentActiveEventModel.EventID))
             {
                 activeEventID = currentActiveEventModel.EventID;
 
