@@ -916,7 +916,7 @@ namespace Jalsarix.Event
         {
             // Converts a map id into the 1-based event map number used in the "open_map" log name.
             // For example, 100 gives 1, 101 gives 2 and 102 gives 3.
-            get { return CurrentPersistenceMapId - 100 + 1; }
+            get { return CurrentPersistenceMapId - MainPersistenceMapId + 1; }
         }
 
         public DecorationModel CurrentPersistenceDecorationModel { get; private set; }
