@@ -1103,19 +1103,19 @@ namespace Jalsarix.Event
                             option.unlock_cost_unit = map.enter_map_cost.units;
                             option.currency_type = map.enter_cost_type;
                         }
-                        bool b = false;
+                        bool canAfford = false;
                         if (option.currency_type == 0)
                         {
                             BigNumber cost = new BigNumber();
                             cost.SetNumber(option.unlock_cost_num, option.unlock_cost_unit);
-                            b = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
+                            canAfford = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
                         }
                         else if (option.currency_type == 1)
                         {
-                            b = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
+                            canAfford = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
                         }
 
-                        if (b && !GuideManager.Instance.CheckHasFinishedStepGuide(map.unlock_guide_id))
+                        if (canAfford && !GuideManager.Instance.CheckHasFinishedStepGuide(map.unlock_guide_id))
                         {
                             // 第一个时间地图
                             if (i == 0)
@@ -1171,22 +1171,22 @@ namespace Jalsarix.Event
                             option.unlock_cost_unit = map.enter_map_cost.units;
                             option.currency_type = map.enter_cost_type;
                         }
-                        bool b = false;
+                        bool canAfford = false;
                         if (option.currency_type == 0)
                         {
                             BigNumber cost = new BigNumber();
                             cost.SetNumber(option.unlock_cost_num, option.unlock_cost_unit);
-                            b = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
+                            canAfford = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
                         }
                         else if (option.currency_type == 1)
                         {
-                            b = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
+                            canAfford = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
                         }
 
                         // lastMapId is still 0 for the first non-null map, so the first map is
                         // never returned here. Only a map whose predecessor is unlocked and which
                         // the player can afford is returned, and the first such map wins.
-                        if (b && lastMapId != 0 && IsPersistenceUnlock(lastMapId))
+                        if (canAfford && lastMapId != 0 && IsPersistenceUnlock(lastMapId))
                         {
                             return map.id;
                         }
