@@ -193,8 +193,7 @@ namespace Jalsarix.Network
         }
         public string Token(string body)
         {
-            string hmac = _javaObject.Call<string>("Token", body);
-			return hmac;
+            return _javaObject.Call<string>("Token", body);
         }
     }
 }
@@ -263,8 +262,7 @@ namespace Jalsarix.Network
 
         public int TimeZone()
         {
-            int timezone = 0;
-            return timezone = current_timezone();
+            return current_timezone();
         }
 
         public string DeviceId()
