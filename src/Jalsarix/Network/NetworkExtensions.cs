@@ -46,8 +46,8 @@ namespace Jalsarix.Network
         public static string LocalGroup(this string input)
         {
             byte[] result = input.CalculateMD5Hash().GetUtfBytes();
-            byte num = result[result.Length - 1];
-            return "group_" + num % 4;
+            byte lastByte = result[result.Length - 1];
+            return "group_" + lastByte % 4;
         }
     }
 }
