@@ -93,7 +93,7 @@ namespace DalbeBex
         /// <summary>
         /// The explicit path and the finalizer path run the same release. The flag is not read.
         /// </summary>
-        private void Dispose(bool iAmBeingCalledFromDisposeAndNotFinalize)
+        private void Dispose(bool fromFinalizer)
         { 
                 BURewardedVideoAdBridge.Instance.Release(this.uniqueId);
                 UnityEngine.Debug.Log("RewardedVideo Ad Disposed.");
