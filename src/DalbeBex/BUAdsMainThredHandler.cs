@@ -53,7 +53,7 @@ namespace DalbeBex
             Enqueue(ActionWrapper(action));
         }
 
-        System.Collections.IEnumerator ActionWrapper1(System.Action a)
+        System.Collections.IEnumerator EndOfFrameActionWrapper(System.Action a)
         {
             yield return new WaitForEndOfFrame();
             a();
