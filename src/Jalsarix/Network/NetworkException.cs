@@ -22,8 +22,8 @@ namespace Jalsarix.Network
 		public string message;
 
 		/// <summary>
-		/// A default NetworkError has state ParamError (value 0), code 0 and a null message, which
-		/// prints as "Req State:ParamError, Code:0, msg:".
+		/// A default NetworkError has state Unknown (value 0), code 0 and a null message, which
+		/// prints as "Req State:Unknown, Code:0, msg:".
 		/// </summary>
 		public override string ToString ()
 		{
