@@ -56,11 +56,11 @@ namespace DalbeBex
             {
                 return null;
             }
-            BURewardedVideoAd demo = null;
-            // TryGetValue leaves demo null when the placement was never loaded or its instance was
-            // already disposed.
-            _rewardedVideoAds.TryGetValue(slotId, out demo);
-            return demo;
+            BURewardedVideoAd rewardedVideoAd = null;
+            // TryGetValue leaves rewardedVideoAd null when the placement was never loaded or its
+            // instance was already disposed.
+            _rewardedVideoAds.TryGetValue(slotId, out rewardedVideoAd);
+            return rewardedVideoAd;
         }
         #region BUADS
         /// <summary>
