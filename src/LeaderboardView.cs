@@ -349,7 +349,7 @@ public class LeaderboardView : PinWindowBase
 	/// </summary>
 	private bool IsShowNoScoreTag()
 	{
-		EventLeaderboardItem selfPlayer = MonoSingleton<EventManager>.Instance.IsSelfInNearbyList();
+		EventLeaderboardItem selfPlayer = MonoSingleton<EventManager>.Instance.FindSelfInNearbyList();
 		if (null != selfPlayer && selfPlayer.rank > 0 && selfPlayer.score != null && !selfPlayer.score.isZero())
 		{
 			return false;

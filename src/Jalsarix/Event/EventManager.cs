@@ -75,7 +75,7 @@ namespace Jalsarix.Event
         /// Null entries are skipped, and the first entry that belongs to the local player is
         /// returned. This returns the same result as GetSelfEventLeaderboardItem.
         /// </summary>
-        public EventLeaderboardItem IsSelfInNearbyList()
+        public EventLeaderboardItem FindSelfInNearbyList()
         {
             if (NearbyList != null)
             {
@@ -90,7 +90,7 @@ namespace Jalsarix.Event
             return null;
         }
 
-        public EventLeaderboardItem IsSelfInTopList()
+        public EventLeaderboardItem FindSelfInTopList()
         {
             if (TopList != null)
             {
