@@ -75,7 +75,7 @@ namespace Jalsarix.Event
         /// Null entries are skipped, and the first entry that belongs to the local player is
         /// returned. This returns the same result as GetSelfEventLeaderboardItem.
         /// </summary>
-        public EventLeaderboardItem IsSelfInNearbyList()
+        public EventLeaderboardItem FindSelfInNearbyList()
         {
             if (NearbyList != null)
             {
@@ -90,7 +90,7 @@ namespace Jalsarix.Event
             return null;
         }
 
-        public EventLeaderboardItem IsSelfInTopList()
+        public EventLeaderboardItem FindSelfInTopList()
         {
             if (TopList != null)
             {
@@ -264,7 +264,7 @@ namespace Jalsarix.Event
             }
         }
 
-        public AdventureEventModel PocastEventModel { get; private set; }
+        public AdventureEventModel NextEventModel { get; private set; }
         public List<EventRewardConfigModel> CurrentActiveEventRewardList
         {
             get
@@ -480,11 +480,11 @@ namespace Jalsarix.Event
 
         /// <summary>
         /// A null result is ignored. The current-event model goes to the active event when it is
-        /// ongoing and to PocastEventModel otherwise.
+        /// ongoing and to NextEventModel otherwise.
         /// </summary>
         public void OnQueryEventSucc(EventUpdateOutput outPut)
         {
-            bool currentOnfoingEventId = false;
+            bool currentEventOngoing = false;
             if (outPut == null)
             {
                 return;
@@ -508,7 +508,7 @@ namespace Jalsarix.Event
             {
                 if (outPut.IsCurrentEventOnGoing())
                 {
-                    currentOnfoingEventId = true;
+                    currentEventOngoing = true;
                     if (currentActiveEventModel == null)
                     {
                         currentActiveEventModel = new AdventureEventModel(outPut.Network_currentEventOutputModel);
@@ -523,13 +523,13 @@ namespace Jalsarix.Event
                 //下次活动
                 else
                 {
-                    if (PocastEventModel == null)
+                    if (NextEventModel == null)
                     {
-                        PocastEventModel = new AdventureEventModel(outPut.Network_currentEventOutputModel);
+                        NextEventModel = new AdventureEventModel(outPut.Network_currentEventOutputModel);
                     }
                     else
                     {
-                        PocastEventModel.SetModel(outPut.Network_currentEventOutputModel);
+                        NextEventModel.SetModel(outPut.Network_currentEventOutputModel);
                     }
                 }
             }
@@ -548,7 +548,7 @@ namespace Jalsarix.Event
 
 
             //如果查询到活动,并且此事件活动未处理过的话，那么检测下是否标红点
-            if (currentOnfoingEventId && currentActiveEventModel != null && !string.IsNullOrEmpty(currentActiveEventModel.EventID))
+            if (currentEventOngoing && currentActiveEventModel != null && !string.IsNullOrEmpty(currentActiveEventModel.EventID))
             {
                 activeEventID = currentActiveEventModel.EventID;
 
@@ -916,7 +916,7 @@ namespace Jalsarix.Event
         {
             // Converts a map id into the 1-based event map number used in the "open_map" log name.
             // For example, 100 gives 1, 101 gives 2 and 102 gives 3.
-            get { return CurrentPersistenceMapId - 100 + 1; }
+            get { return CurrentPersistenceMapId - MainPersistenceMapId + 1; }
         }
 
         public DecorationModel CurrentPersistenceDecorationModel { get; private set; }
@@ -1103,19 +1103,19 @@ namespace Jalsarix.Event
                             option.unlock_cost_unit = map.enter_map_cost.units;
                             option.currency_type = map.enter_cost_type;
                         }
-                        bool b = false;
+                        bool canAfford = false;
                         if (option.currency_type == 0)
                         {
                             BigNumber cost = new BigNumber();
                             cost.SetNumber(option.unlock_cost_num, option.unlock_cost_unit);
-                            b = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
+                            canAfford = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
                         }
                         else if (option.currency_type == 1)
                         {
-                            b = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
+                            canAfford = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
                         }
 
-                        if (b && !GuideManager.Instance.CheckHasFinishedStepGuide(map.unlock_guide_id))
+                        if (canAfford && !GuideManager.Instance.CheckHasFinishedStepGuide(map.unlock_guide_id))
                         {
                             // 第一个时间地图
                             if (i == 0)
@@ -1171,22 +1171,22 @@ namespace Jalsarix.Event
                             option.unlock_cost_unit = map.enter_map_cost.units;
                             option.currency_type = map.enter_cost_type;
                         }
-                        bool b = false;
+                        bool canAfford = false;
                         if (option.currency_type == 0)
                         {
                             BigNumber cost = new BigNumber();
                             cost.SetNumber(option.unlock_cost_num, option.unlock_cost_unit);
-                            b = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
+                            canAfford = InstanceManager.Instance.MoneyManager.currentUserMoney >= cost;
                         }
                         else if (option.currency_type == 1)
                         {
-                            b = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
+                            canAfford = InstanceManager.Instance.GildManager.IsEnoughGildNumber((int)option.unlock_cost_num);
                         }
 
                         // lastMapId is still 0 for the first non-null map, so the first map is
                         // never returned here. Only a map whose predecessor is unlocked and which
                         // the player can afford is returned, and the first such map wins.
-                        if (b && lastMapId != 0 && IsPersistenceUnlock(lastMapId))
+                        if (canAfford && lastMapId != 0 && IsPersistenceUnlock(lastMapId))
                         {
                             return map.id;
                         }
