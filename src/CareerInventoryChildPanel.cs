@@ -143,9 +143,9 @@ public class CareerInventoryChildPanel : InventoryItemBase
 
     protected override List<uint> AddNotify()
     {
-        notifyList.Add(133u);
+        notifyList.Add(NotificationName.EQUIP_STATU_CHANGE);
         notifyList.Add(138u);
-        notifyList.Add(140u);
+        notifyList.Add(NotificationName.SWITCH_CAREER_PANEL_COMPLETED);
         notifyList.Add(142u);
         return base.AddNotify();
     }
@@ -155,7 +155,7 @@ public class CareerInventoryChildPanel : InventoryItemBase
         base.HandleNoti(notification);
         switch (notification.name)
         {
-            case 133:
+            case NotificationName.EQUIP_STATU_CHANGE:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     // The resort is deferred to the next RefreshAllEquipItems, which is why it is
@@ -177,7 +177,7 @@ public class CareerInventoryChildPanel : InventoryItemBase
                     }
                 }
                 break;
-            case 140:
+            case NotificationName.SWITCH_CAREER_PANEL_COMPLETED:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     CareerMenuTab state = (CareerMenuTab)notification.param[0];

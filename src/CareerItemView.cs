@@ -51,7 +51,7 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 	{
 		// Registers for notification 100 before the base class subscribes to the list, so the
 		// selection broadcast reaches this item.
-		notifyList.Add(100u);
+		notifyList.Add(Jalsarix.NotificationName.BUY_SUIT_SUCCESS);
 		return base.AddNotify();
 	}
 
@@ -60,7 +60,7 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 		base.HandleNoti(notification);
 		switch (notification.name)
 		{
-		case 100u:
+		case Jalsarix.NotificationName.BUY_SUIT_SUCCESS:
 			// A missing or wrongly typed first parameter falls back to Suit, so a malformed
 			// broadcast can clear the selection of suit entries.
 			CareerType careerType = notification.param[0] is CareerType ? (CareerType)notification.param[0] : CareerType.Suit;
@@ -169,7 +169,7 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 		// when this broadcast reaches them.
 		if (!isSelect) {
 			isSelect = true;
-			Jalsarix.NotificationManager.Instance.SendNotification(100u, mCareerType, content );
+			Jalsarix.NotificationManager.Instance.SendNotification(Jalsarix.NotificationName.BUY_SUIT_SUCCESS, mCareerType, content );
 		}
 	}
 

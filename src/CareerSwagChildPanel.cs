@@ -127,10 +127,10 @@ public class CareerSwagChildPanel : PinItemViewBase
 
     protected override System.Collections.Generic.List<uint> AddNotify()
     {
-        notifyList.Add(133u);
+        notifyList.Add(NotificationName.EQUIP_STATU_CHANGE);
         notifyList.Add(138u);
-        notifyList.Add(139u);
-        notifyList.Add(140u);
+        notifyList.Add(NotificationName.SWITCH_CAREER_PANEL_TO);
+        notifyList.Add(NotificationName.SWITCH_CAREER_PANEL_COMPLETED);
         return base.AddNotify();
     }
 
@@ -140,7 +140,7 @@ public class CareerSwagChildPanel : PinItemViewBase
         switch (notification.name)
         {
             case 138u:
-            case 133u:
+            case NotificationName.EQUIP_STATU_CHANGE:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     var suit = notification.param[0] as SuitModel;
@@ -152,7 +152,7 @@ public class CareerSwagChildPanel : PinItemViewBase
                 }
                 RefreshBonus();
                 break;
-            case 139u:
+            case NotificationName.SWITCH_CAREER_PANEL_TO:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     var tab = (CareerMenuTab)notification.param[0];
@@ -166,7 +166,7 @@ public class CareerSwagChildPanel : PinItemViewBase
                 // notification 139 arrives.
                 DestroyTempColourPar();
                 break;
-            case 140u:
+            case NotificationName.SWITCH_CAREER_PANEL_COMPLETED:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     var tab = (CareerMenuTab)notification.param[0];
