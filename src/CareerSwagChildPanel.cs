@@ -204,7 +204,7 @@ public class CareerSwagChildPanel : PinItemViewBase
         // The Unity object comparison also catches slots that were destroyed but are still in the
         // list.
         if (_EquipSlots != null && position >= 0 && position < _EquipSlots.Count
-            && (UnityEngine.Object)_EquipSlots[position] != (UnityEngine.Object)null)
+            && _EquipSlots[position] != null)
         {
             SuitManager suitManager = Singleton<InstanceManager>.Instance.SuitManager;
 

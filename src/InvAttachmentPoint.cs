@@ -33,7 +33,7 @@ public class InvAttachmentPoint : MonoBehaviour
 			if (mPrefab != null)
 			{
 				Transform t = transform;
-				mChild = (GameObject)Instantiate(mPrefab, t.position, t.rotation);
+				mChild = Instantiate(mPrefab, t.position, t.rotation);
 				Transform c = mChild.transform;
 				// Reset the local transform so the child sits exactly on the point, unrotated and
 				// at unit local scale.

@@ -49,7 +49,7 @@ public class NewStoryView : PinWindowBase {
 		InitEvent ();
 
 		// Sends the task-over notification as soon as the popup is set up.
-		NotificationManager.Instance.SendNotification ((uint)NotiID.EVENT_TASK_OVER_2);
+		NotificationManager.Instance.SendNotification (NotiID.EVENT_TASK_OVER_2);
 
 		if (moveTween != null) {
 			moveTween.SetOnFinished (moveFinishCallback);
@@ -68,7 +68,7 @@ public class NewStoryView : PinWindowBase {
 	}
 
 	protected override void HandleNoti (Notification notification) {
-		if (notification.name == (uint)NotiID.EVENT_COIN_MOVE_START) {
+		if (notification.name == NotiID.EVENT_COIN_MOVE_START) {
 			ActivityType actvityType = (ActivityType)notification.param [0];
 			bool frommap = (bool)notification.param [1];
 
@@ -76,12 +76,12 @@ public class NewStoryView : PinWindowBase {
 				// When opened from the map, it sends the move data back and waits for a reset with
 				// the target position. Otherwise it closes straight away.
 				if (frommap == true) {
-					NotificationManager.Instance.SendNotification ((uint)NotiID.EVENT_COIN_MOVE_DATA, actvityType);
+					NotificationManager.Instance.SendNotification (NotiID.EVENT_COIN_MOVE_DATA, actvityType);
 				} else {
 					GameUIUtils.OnCloseWindow (WindowID.WindowID_NewStoryView, true);
 				}
 			}
-		} else if (notification.name == (uint)NotiID.EVENT_COIN_MOVE_RESET_DATA) {
+		} else if (notification.name == NotiID.EVENT_COIN_MOVE_RESET_DATA) {
 			ActivityType actvityType = (ActivityType)notification.param [0];
 			if (actvityType == ActivityType.Event) {
 				Vector3 targetPos = (Vector3)notification.param [1];
@@ -103,8 +103,8 @@ public class NewStoryView : PinWindowBase {
 	}
 
 	protected override List<uint> AddNotify () {
-		notifyList.Add ((uint)NotiID.EVENT_COIN_MOVE_START);
-		notifyList.Add ((uint)NotiID.EVENT_COIN_MOVE_RESET_DATA);
+		notifyList.Add (NotiID.EVENT_COIN_MOVE_START);
+		notifyList.Add (NotiID.EVENT_COIN_MOVE_RESET_DATA);
 		return notifyList;
 	}
 
@@ -114,7 +114,7 @@ public class NewStoryView : PinWindowBase {
 	}
 
 	private void OnCloseBtnClicked(GameObject go) {
-		NotificationManager.Instance.SendNotification((uint)NotiID.EVENT_COIN_MOVE, ActivityType.Event);
+		NotificationManager.Instance.SendNotification(NotiID.EVENT_COIN_MOVE, ActivityType.Event);
 	}
 
 	private void OnLaunchBtnClicked(GameObject go) {

@@ -47,7 +47,7 @@ public class StorysView : PinItemViewBase
     /// </summary>
     private void InitStoryItemsCenterPos()
     {
-        ScreenModel screen = Resources.Load<ScreenModel>("Config/AndroidScreenConfig") as ScreenModel;
+        ScreenModel screen = Resources.Load<ScreenModel>("Config/AndroidScreenConfig");
         float configScreenRate = (float)screen.ScreenHeight / (float)screen.ScreenWidth;
         float currentScreenRate = (float)Screen.height / (float)Screen.width;
         // 1920 is the design height. For example, with a 16:9 config and a 2:1 screen,
@@ -400,7 +400,7 @@ public class StorysView : PinItemViewBase
         {
             // Each unlock spawns a new copy beside the template. Copies are collected so they can
             // be destroyed when the view closes or switches to the event state.
-            GameObject colorfulParticle = Object.Instantiate(unlockMapEffect.gameObject, unlockMapEffect.transform.position, unlockMapEffect.transform.rotation, unlockMapEffect.transform.parent) as GameObject;
+            GameObject colorfulParticle = Object.Instantiate(unlockMapEffect.gameObject, unlockMapEffect.transform.position, unlockMapEffect.transform.rotation, unlockMapEffect.transform.parent);
             colorfulParticle.SetActive(true);
             if (tempColourParticle == null)
             {
