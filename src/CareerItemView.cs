@@ -176,7 +176,7 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 	void LoadSuit(string content)
 	{
 		string iconName;
-		if (string.IsNullOrEmpty(content) || content == "suit_default") {
+		if (string.IsNullOrEmpty(content) || content == GameConst.DEFAULT_SUIT) {
 			iconName = "Default_Dress";
 		} else {
 			iconName = Jalsarix.Event.EventResourceHelper.GetSuitName(content);

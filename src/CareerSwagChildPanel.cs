@@ -193,7 +193,7 @@ public class CareerSwagChildPanel : PinItemViewBase
         SuitManager suitManager = Singleton<InstanceManager>.Instance.SuitManager;
         // Refreshes positions 0 to 5; RefreshEquipSlot skips any position beyond the number of
         // slots built.
-        for(int i = 0; i<= 5; i++)
+        for(int i = 0; i<= SuitConst.KEY_EQUIP_LOCATION_TROPHY_3; i++)
         {
             RefreshEquipSlot(i);
         }
@@ -326,9 +326,9 @@ public class CareerSwagChildPanel : PinItemViewBase
         SuitManager suitManager = Singleton<InstanceManager>.Instance.SuitManager;
 
         // Nude sprites are used for any head, body or leg position that has no suit view model.
-        string TopCloth = "Nude_Body_0";
-        string Hat = "Nude_Head_0";
-        string Bottom = "Nude_Leg_0";
+        string TopCloth = SuitConst.EMPTY_BODY;
+        string Hat = SuitConst.EMPTY_HEAD;
+        string Bottom = SuitConst.EMPTY_LEG;
 
         for (int i = (int)SuitType.SuitTypeHead; i <= (int)SuitType.SuitTypeCount - 1; i++)
         {

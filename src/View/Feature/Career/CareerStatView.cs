@@ -139,15 +139,15 @@ namespace View.Feature.Career
 
             // Map ids 100, 101 and 102 are Modern Times, Ancient Times and Old West; any other
             // current map opens on the event tab.
-            if (curMapId == 100)
+            if (curMapId == Jalsarix.Event.EventManager.MainPersistenceMapId)
             {
                 curMapName = _VIEWING_TAB_MODERN_TIMES;
             }
-            else if (curMapId == 101)
+            else if (curMapId == Jalsarix.Event.EventManager.AncientTimesMapId)
             {
                 curMapName = _VIEWING_TAB_ANCIENT_TIMES;
             }
-            else if (curMapId == 102)
+            else if (curMapId == Jalsarix.Event.EventManager.OldWestMapId)
             {
                 curMapName = _VIEWING_TAB_OLD_WEST;
             }
@@ -177,14 +177,14 @@ namespace View.Feature.Career
                 return;
             }
             // Any tab text that does not match falls back to map 100.
-            int mapId = 100;
+            int mapId = Jalsarix.Event.EventManager.MainPersistenceMapId;
             if (type == _VIEWING_TAB_ANCIENT_TIMES)
             {
-                mapId = 101;
+                mapId = Jalsarix.Event.EventManager.AncientTimesMapId;
             }
             else if (type == _VIEWING_TAB_OLD_WEST)
             {
-                mapId = 102;
+                mapId = Jalsarix.Event.EventManager.OldWestMapId;
             }
             var isLock = !Jalsarix.MonoSingleton<Jalsarix.Event.EventManager>.Instance.IsPersistenceUnlock(mapId);
             if (isLock == false)
@@ -213,14 +213,14 @@ namespace View.Feature.Career
         {
             // Same tab-to-map mapping as in ShowStatItemByType; both places must be changed
             // together.
-            var curMapId = 100;
+            var curMapId = Jalsarix.Event.EventManager.MainPersistenceMapId;
             if (mapName == _VIEWING_TAB_ANCIENT_TIMES)
             {
-                curMapId = 101;
+                curMapId = Jalsarix.Event.EventManager.AncientTimesMapId;
             }
             else if (mapName == _VIEWING_TAB_OLD_WEST)
             {
-                curMapId = 102;
+                curMapId = Jalsarix.Event.EventManager.OldWestMapId;
             }
 
             _unlockedView.SetActive(false);
@@ -243,7 +243,7 @@ namespace View.Feature.Career
             NGUITools.DestroyChildren(_uiGrid.transform);
             // The map-level block is only shown for map ids 100 and above, never on the event tab
             // (id 0).
-            bool shouldShowMapLevelGrid = Singleton<InstanceManager>.Instance.MoneyManager.MapLevelModeOn && mapid >= 100;
+            bool shouldShowMapLevelGrid = Singleton<InstanceManager>.Instance.MoneyManager.MapLevelModeOn && mapid >= Jalsarix.Event.EventManager.MainPersistenceMapId;
             if (shouldShowMapLevelGrid)
             {
                 GameObject mapLevelObj = NGUITools.AddChild(_uiGrid.gameObject, _mapLevelItemPrefab);
