@@ -262,14 +262,14 @@ public class MapAdventuresItemView : PinItemViewBase
         GameObject child;
         if (persistenceDecorationModels != null && persistenceDecorationModels.Count > 0)
         {
-            child = child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
+            child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
             child.name = "-1";
             child.GetComponent<MapItem>().InitMapItem(persistenceDecorationModels[persistenceDecorationModels.Count - 1]);
             child.GetComponent<UIDragScrollView>().scrollView= _AdventuresUIScrollView;
         }
         
         
-        child = child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
+        child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
         child.name = "0";
         child.GetComponent<MapItem>().InitHomeMapItem();
         child.GetComponent<UIDragScrollView>().scrollView= _AdventuresUIScrollView;
@@ -279,7 +279,7 @@ public class MapAdventuresItemView : PinItemViewBase
         {
             for (int i = 0; i < persistenceDecorationModels.Count; i++)
             {
-                child = child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
+                child = NGUITools.AddChild(_AdventuresUIGrid.gameObject, _MapItemPrefab);
                 child.name = (i + 1).ToString();
                 child.GetComponent<MapItem>().InitMapItem(persistenceDecorationModels[i]);
                 child.GetComponent<UIDragScrollView>().scrollView= _AdventuresUIScrollView;

@@ -170,7 +170,7 @@ namespace View.Feature.GiftBox
             }
             else if (cellCount == 3)
             {
-                return new Vector2[] { new Vector2(-1 * CellWidth, CellHight), new Vector2(0, CellHight), new Vector2(CellWidth, CellHight) }; ;
+                return new Vector2[] { new Vector2(-1 * CellWidth, CellHight), new Vector2(0, CellHight), new Vector2(CellWidth, CellHight) };
             }
 
             // More than three cards gets no positions, and Fly would then fail when indexing the
