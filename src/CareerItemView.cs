@@ -64,11 +64,11 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 			// A missing or wrongly typed first parameter falls back to Suit, so a malformed
 			// broadcast can clear the selection of suit entries.
 			CareerType careerType = notification.param[0] is CareerType ? (CareerType)notification.param[0] : CareerType.Suit;
-			string pre = notification.param[1] as string;
+			string selectedContent = notification.param[1] as string;
 			// A null content argument leaves the current state untouched; otherwise the item is
 			// selected exactly when its content matches the broadcast.
-			if (pre != null && careerType == mCareerType) {
-				isSelect = pre == content;
+			if (selectedContent != null && careerType == mCareerType) {
+				isSelect = selectedContent == content;
 				UpdateSelectState();
 			}
 			break;

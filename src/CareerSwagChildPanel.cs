@@ -109,13 +109,13 @@ public class CareerSwagChildPanel : PinItemViewBase
             SuitViewModel suitDefinition = suit != null ? suitManager.GetSuitViewModel(suit) : null;
 
             itemSoltGo.name = i.ToString();
-            EquipItem sprits = itemSoltGo.GetComponent<EquipItem>();
+            EquipItem equipSlot = itemSoltGo.GetComponent<EquipItem>();
             
             //can upgrade the suit only when it isn't defult suit
-            sprits.Init(suit, suitDefinition, false, true);
-            sprits.SlotPos = i;
-            sprits.SetEmptyEquipPos(SuitConst.GetEquipSlotPosName(i));
-            _EquipSlots.Add(sprits);
+            equipSlot.Init(suit, suitDefinition, false, true);
+            equipSlot.SlotPos = i;
+            equipSlot.SetEmptyEquipPos(SuitConst.GetEquipSlotPosName(i));
+            _EquipSlots.Add(equipSlot);
         }
 
         RefreshBadge();

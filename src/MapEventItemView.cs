@@ -321,7 +321,7 @@ public class MapEventItemView : PinItemViewBase {
 		}
 
 		bool ismove = false;
-		bool ismodify = false;
+		bool isNext = false;
 		Transform modifyTr = null;
 		// At the left end, the rightmost item takes the name current - 1. Reposition then places
 		// it on the left, since the grid orders items by that number, and the view is re-centered
@@ -344,7 +344,7 @@ public class MapEventItemView : PinItemViewBase {
 				_EventMapUIGrid.Reposition ();
 				_EventCenterOnChild.CenterOnImmediately (current.transform);
 				ismove = true;
-				ismodify = true;
+				isNext = true;
 				modifyTr = tr;
 			}
 		}
@@ -357,7 +357,7 @@ public class MapEventItemView : PinItemViewBase {
 			// falls back to the neighbours of model 0.
 			int idx = GetEventMapIndex (item);
 			int targetIdx = 0;
-			if (ismodify) {
+			if (isNext) {
 				targetIdx = (idx + 1) % decorationModels.Count;
 			} else {
 				targetIdx = (idx - 1 + decorationModels.Count) % decorationModels.Count;
@@ -419,12 +419,12 @@ public class MapEventItemView : PinItemViewBase {
 	/// </summary>
 	/// <returns>The active event map.</returns>
 	private Transform GetActiveEventMap() {
-		List<Transform> mainMaps = _EventMapUIGrid.GetChildList ();
-		if(mainMaps != null && mainMaps.Count>0) {
-			for (int i = 0; i < mainMaps.Count; i++) {
-				MapItem eventItem = mainMaps [i].GetComponent<MapItem> ();
+		List<Transform> eventMaps = _EventMapUIGrid.GetChildList ();
+		if(eventMaps != null && eventMaps.Count>0) {
+			for (int i = 0; i < eventMaps.Count; i++) {
+				MapItem eventItem = eventMaps [i].GetComponent<MapItem> ();
 				if (eventItem != null && eventItem.IsActiveEventMap() == true) {
-					return mainMaps [i];
+					return eventMaps [i];
 				}
 			}
 		}
@@ -577,12 +577,12 @@ public class MapEventItemView : PinItemViewBase {
 	/// to the real copy.
 	/// </summary>
 	private bool CenterMapEvent(int mapid) {
-		List<Transform> mainMaps = _EventMapUIGrid.GetChildList ();
+		List<Transform> eventMaps = _EventMapUIGrid.GetChildList ();
 
 		Transform targetGo = null;
-		if(mainMaps != null && mainMaps.Count>0) {
-			for (int i = 0; i < mainMaps.Count; i++) {
-				MapItem mapItem = mainMaps [i].GetComponent<MapItem> ();
+		if(eventMaps != null && eventMaps.Count>0) {
+			for (int i = 0; i < eventMaps.Count; i++) {
+				MapItem mapItem = eventMaps [i].GetComponent<MapItem> ();
 				if (mapItem != null && mapItem.MapId == mapid) { 
 					targetGo = mapItem.transform;
 				}
