@@ -319,7 +319,7 @@ namespace View.Feature.Career
 
         private List<CareerStatInfo> GetEventStatInfos()
         {
-            var result = new List<CareerStatInfo>()
+            return new List<CareerStatInfo>()
             {
                 new CareerStatInfo()
                 {
@@ -344,12 +344,11 @@ namespace View.Feature.Career
                     CareerStatCount = Singleton<CrossDataManager>.Instance.TotalCopperTrophyObtainedTimes.ToString(),
                 }
             };
-            return result;
         }
 
         private List<CareerStatInfo> GetMapStatInfos(int mapId)
         {
-            var result = new List<CareerStatInfo>()
+            return new List<CareerStatInfo>()
             {
                 new CareerStatInfo()
                 {
@@ -387,7 +386,6 @@ namespace View.Feature.Career
                     CareerStatCount = Singleton<CrossDataManager>.Instance.TotalUnlockTimesAtLevel(mapId).ToString(),
                 }
             };
-            return result;
         }
     }
 }
