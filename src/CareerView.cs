@@ -76,7 +76,7 @@ public class CareerView : PinWindowBase
     private GameObject InventoryPanel;
     private GameObject StatisticsPanel;
 
-    private View.Feature.Career.CareerStatView mStateView;
+    private View.Feature.Career.CareerStatView mStatView;
 
     private const string EVENT_LOG_TAB_NAME_SWAG = "swag";
     private const string EVENT_LOG_TAB_NAME_INVENTORY = "inventory";
@@ -91,7 +91,7 @@ public class CareerView : PinWindowBase
         SwagPanel = NGUITools.AddChild(ChildPanelContent, SwagPanelPrefab);
         InventoryPanel = NGUITools.AddChild(ChildPanelContent, InventoryPanelPrefab);
         StatisticsPanel = NGUITools.AddChild(ChildPanelContent, StatisticsPanelPrefab);
-        mStateView = StatisticsPanel.GetComponent<View.Feature.Career.CareerStatView>();
+        mStatView = StatisticsPanel.GetComponent<View.Feature.Career.CareerStatView>();
         this.InitData();
         Singleton<EventLogger>.Instance.LogEventTotal("show_career", "action", "show");
 
@@ -370,11 +370,11 @@ public class CareerView : PinWindowBase
         {
             var isDisplay = curCareerTab == CareerMenuTab.Statistics;
             StatisticsPanel.SetActive(isDisplay);
-            if (isDisplay && mStateView != null)
+            if (isDisplay && mStatView != null)
             {
                 // The statistics view is set up again on every switch to it, not only the first
                 // time.
-                mStateView.Setup();
+                mStatView.Setup();
             }
         }
         // The scroll view must be enabled for ResetPosition to take effect and is disabled again
