@@ -51,7 +51,7 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 	{
 		// Registers for notification 100 before the base class subscribes to the list, so the
 		// selection broadcast reaches this item.
-		notifyList.Add(100u);
+		notifyList.Add(Jalsarix.NotificationName.BUY_SUIT_SUCCESS);
 		return base.AddNotify();
 	}
 
@@ -60,15 +60,15 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 		base.HandleNoti(notification);
 		switch (notification.name)
 		{
-		case 100u:
+		case Jalsarix.NotificationName.BUY_SUIT_SUCCESS:
 			// A missing or wrongly typed first parameter falls back to Suit, so a malformed
 			// broadcast can clear the selection of suit entries.
 			CareerType careerType = notification.param[0] is CareerType ? (CareerType)notification.param[0] : CareerType.Suit;
-			string pre = notification.param[1] as string;
+			string selectedContent = notification.param[1] as string;
 			// A null content argument leaves the current state untouched; otherwise the item is
 			// selected exactly when its content matches the broadcast.
-			if (pre != null && careerType == mCareerType) {
-				isSelect = pre == content;
+			if (selectedContent != null && careerType == mCareerType) {
+				isSelect = selectedContent == content;
 				UpdateSelectState();
 			}
 			break;
@@ -169,14 +169,14 @@ public class CareerItemView : Jalsarix.PinItemViewBase {
 		// when this broadcast reaches them.
 		if (!isSelect) {
 			isSelect = true;
-			Jalsarix.NotificationManager.Instance.SendNotification(100u, mCareerType, content );
+			Jalsarix.NotificationManager.Instance.SendNotification(Jalsarix.NotificationName.BUY_SUIT_SUCCESS, mCareerType, content );
 		}
 	}
 
 	void LoadSuit(string content)
 	{
 		string iconName;
-		if (string.IsNullOrEmpty(content) || content == "suit_default") {
+		if (string.IsNullOrEmpty(content) || content == GameConst.DEFAULT_SUIT) {
 			iconName = "Default_Dress";
 		} else {
 			iconName = Jalsarix.Event.EventResourceHelper.GetSuitName(content);

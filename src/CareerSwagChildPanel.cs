@@ -109,13 +109,13 @@ public class CareerSwagChildPanel : PinItemViewBase
             SuitViewModel suitDefinition = suit != null ? suitManager.GetSuitViewModel(suit) : null;
 
             itemSoltGo.name = i.ToString();
-            EquipItem sprits = itemSoltGo.GetComponent<EquipItem>();
+            EquipItem equipSlot = itemSoltGo.GetComponent<EquipItem>();
             
             //can upgrade the suit only when it isn't defult suit
-            sprits.Init(suit, suitDefinition, false, true);
-            sprits.SlotPos = i;
-            sprits.SetEmptyEquipPos(SuitConst.GetEquipSlotPosName(i));
-            _EquipSlots.Add(sprits);
+            equipSlot.Init(suit, suitDefinition, false, true);
+            equipSlot.SlotPos = i;
+            equipSlot.SetEmptyEquipPos(SuitConst.GetEquipSlotPosName(i));
+            _EquipSlots.Add(equipSlot);
         }
 
         RefreshBadge();
@@ -127,10 +127,10 @@ public class CareerSwagChildPanel : PinItemViewBase
 
     protected override System.Collections.Generic.List<uint> AddNotify()
     {
-        notifyList.Add(133u);
+        notifyList.Add(NotificationName.EQUIP_STATU_CHANGE);
         notifyList.Add(138u);
-        notifyList.Add(139u);
-        notifyList.Add(140u);
+        notifyList.Add(NotificationName.SWITCH_CAREER_PANEL_TO);
+        notifyList.Add(NotificationName.SWITCH_CAREER_PANEL_COMPLETED);
         return base.AddNotify();
     }
 
@@ -140,7 +140,7 @@ public class CareerSwagChildPanel : PinItemViewBase
         switch (notification.name)
         {
             case 138u:
-            case 133u:
+            case NotificationName.EQUIP_STATU_CHANGE:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     var suit = notification.param[0] as SuitModel;
@@ -152,7 +152,7 @@ public class CareerSwagChildPanel : PinItemViewBase
                 }
                 RefreshBonus();
                 break;
-            case 139u:
+            case NotificationName.SWITCH_CAREER_PANEL_TO:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     var tab = (CareerMenuTab)notification.param[0];
@@ -166,7 +166,7 @@ public class CareerSwagChildPanel : PinItemViewBase
                 // notification 139 arrives.
                 DestroyTempColourPar();
                 break;
-            case 140u:
+            case NotificationName.SWITCH_CAREER_PANEL_COMPLETED:
                 if (notification.param != null && notification.param.Length > 0)
                 {
                     var tab = (CareerMenuTab)notification.param[0];
@@ -193,7 +193,7 @@ public class CareerSwagChildPanel : PinItemViewBase
         SuitManager suitManager = Singleton<InstanceManager>.Instance.SuitManager;
         // Refreshes positions 0 to 5; RefreshEquipSlot skips any position beyond the number of
         // slots built.
-        for(int i = 0; i<= 5; i++)
+        for(int i = 0; i<= SuitConst.KEY_EQUIP_LOCATION_TROPHY_3; i++)
         {
             RefreshEquipSlot(i);
         }
@@ -204,7 +204,7 @@ public class CareerSwagChildPanel : PinItemViewBase
         // The Unity object comparison also catches slots that were destroyed but are still in the
         // list.
         if (_EquipSlots != null && position >= 0 && position < _EquipSlots.Count
-            && (UnityEngine.Object)_EquipSlots[position] != (UnityEngine.Object)null)
+            && _EquipSlots[position] != null)
         {
             SuitManager suitManager = Singleton<InstanceManager>.Instance.SuitManager;
 
@@ -326,9 +326,9 @@ public class CareerSwagChildPanel : PinItemViewBase
         SuitManager suitManager = Singleton<InstanceManager>.Instance.SuitManager;
 
         // Nude sprites are used for any head, body or leg position that has no suit view model.
-        string TopCloth = "Nude_Body_0";
-        string Hat = "Nude_Head_0";
-        string Bottom = "Nude_Leg_0";
+        string TopCloth = SuitConst.EMPTY_BODY;
+        string Hat = SuitConst.EMPTY_HEAD;
+        string Bottom = SuitConst.EMPTY_LEG;
 
         for (int i = (int)SuitType.SuitTypeHead; i <= (int)SuitType.SuitTypeCount - 1; i++)
         {
