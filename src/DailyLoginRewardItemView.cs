@@ -75,7 +75,7 @@ public class DailyLoginRewardItemView : PinItemViewBase
 			day = reward.LoginRewardsConfig.day;
 			if (dayLabel != null)
 			{
-				LocalizationUtil.ApplyLocalizationFormat(dayLabel, "LoginView/SevenDayRewardRoot/SevenDay/Label:198", reward.LoginRewardsConfig.dayStr);
+				LocalizationUtil.ApplyLocalizationFormat(dayLabel, DAY_FORMAT_KEY, reward.LoginRewardsConfig.dayStr);
 			}
 			if (reward.LoginRewardsConfig.rewards != null && reward.LoginRewardsConfig.rewards.Length >= 1)
 			{
@@ -92,7 +92,7 @@ public class DailyLoginRewardItemView : PinItemViewBase
 		if (reward != null)
 		{
 			// Type 3 shows a localized text instead of an amount.
-			if (reward.type == 3)
+			if (reward.type == LoginRewardManager.TYPE_INSTANT_MONEY)
 			{
 				num.text = MonoSingleton<LocalizationManager>.Instance.GetLocalizationValue("ShopView/WindowAnima/Top/FreeReward/1day:257");
 			}
@@ -109,17 +109,17 @@ public class DailyLoginRewardItemView : PinItemViewBase
 		// Unknown types leave the current icon unchanged.
 		switch (type)
 		{
-		case 1:
-			Icon.spriteName = "Congratulations_Icon_5";
+		case LoginRewardManager.TYPE_GOLD:
+			Icon.spriteName = GOLD;
 			break;
-		case 2:
-			Icon.spriteName = "Congratulations_Icon_4";
+		case LoginRewardManager.TYPE_CASH_EXPRESS:
+			Icon.spriteName = CASHEXPRESS;
 			break;
-		case 3:
-			Icon.spriteName = "Congratulations_Icon_1";
+		case LoginRewardManager.TYPE_INSTANT_MONEY:
+			Icon.spriteName = BOTTOMPROP;
 			break;
-		case 4:
-			Icon.spriteName = "Congratulations_Icon_6";
+		case LoginRewardManager.TYPE_GILD_CURRENY:
+			Icon.spriteName = GILD;
 			break;
 		}
 	}
@@ -139,16 +139,16 @@ public class DailyLoginRewardItemView : PinItemViewBase
 			// The last login day uses the seven-day card backgrounds.
 			if (day == LoginRewardManager.LOGIN_DAY_NUM)
 			{
-				ItemBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? "Task_SevenDay_4" : "Task_SevenDay_2");
+				ItemBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? SevenCanReceivedItemBg : SevenNoReceivedItemBg);
 			}
 			else
 			{
-				ItemBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? "Task_Card_Today1" : "Task_Card_Other1");
+				ItemBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? CanReceivedItemBg : NoReceivedItemBg);
 			}
 		}
 		if (IconBg != null)
 		{
-			IconBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? "Task_Card_Today2" : "Task_Card_Other2");
+			IconBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? CanReceivedIconBg : NoReceivedIconBg);
 		}
 		if (CanReceivedEffect != null)
 		{
@@ -160,8 +160,8 @@ public class DailyLoginRewardItemView : PinItemViewBase
 	{
 		// The manager decides whether the reward can be claimed. When it refuses, nothing on the
 		// card changes.
-		bool flag = Singleton<LoginRewardManager>.Instance.TryReceivedLoginReward(day);
-		if (flag)
+		bool received = Singleton<LoginRewardManager>.Instance.TryReceivedLoginReward(day);
+		if (received)
 		{
 			Singleton<EventLogger>.Instance.LogEventTotal("daily_login", "action", day.ToString(), false);
 			Singleton<SoundManager>.Instance.playAchieveClip();

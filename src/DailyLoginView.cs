@@ -52,10 +52,10 @@ public class DailyLoginView : PinItemViewBase
 			loginItemViews = new List<DailyLoginRewardItemView>(dayLoginModel.Count - 1);
 			for (int i = 0; i < dayLoginModel.Count - 1; i++)
 			{
-				GameObject gameObject = NGUITools.AddChild(LoginItemGrid.gameObject, LoginItemPrefab);
-				DailyLoginRewardItemView component = gameObject.GetComponent<DailyLoginRewardItemView>();
-				component.Init(dayLoginModel[i]);
-				loginItemViews.Add(component);
+				GameObject item = NGUITools.AddChild(LoginItemGrid.gameObject, LoginItemPrefab);
+				DailyLoginRewardItemView itemView = item.GetComponent<DailyLoginRewardItemView>();
+				itemView.Init(dayLoginModel[i]);
+				loginItemViews.Add(itemView);
 			}
 			sevenDayLoginModel = dayLoginModel[dayLoginModel.Count - 1];
 			InitSevenDayItem();
@@ -130,8 +130,8 @@ public class DailyLoginView : PinItemViewBase
 		if (sevenDayLoginModel != null)
 		{
 			// The claim here uses the config's day, while the two cards use the day 7 set above.
-			bool num = Singleton<LoginRewardManager>.Instance.TryReceivedLoginReward(sevenDayLoginModel.LoginRewardsConfig.day);
-			if (num)
+			bool received = Singleton<LoginRewardManager>.Instance.TryReceivedLoginReward(sevenDayLoginModel.LoginRewardsConfig.day);
+			if (received)
 			{
 				Singleton<EventLogger>.Instance.LogEventTotal("daily_login", "action", sevenDayLoginModel.LoginRewardsConfig.day.ToString(), false);
 				Singleton<SoundManager>.Instance.playAchieveClip();
@@ -152,7 +152,7 @@ public class DailyLoginView : PinItemViewBase
 	{
 		if (ItemBg != null)
 		{
-			ItemBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? "Task_SevenDay_3" : "Task_SevenDay_1");
+			ItemBg.spriteName = ((state == LoginRewardReceivedState.CanReceived) ? CanReceivedItemBg : NoReceivedItemBg);
 		}
 		if (SevenDayRewardMask != null)
 		{
