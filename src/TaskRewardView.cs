@@ -143,19 +143,19 @@ public class TaskRewardView : PinWindowBase
                 _NumberLabel.text = "x" + number;
                 // Granting gold, parcels, items, gold leaf and stars happens through these
                 // notifications when each reward is shown, not when the window opens.
-                NotificationManager.Instance.SendNotification(84u, new object[] { (int)number });
+                NotificationManager.Instance.SendNotification(NotifyTypes.UpdateShowDiamondNumber, new object[] { (int)number });
                 break;
             case (int)RewardType.EXPRESS://快递
                 _ExpressSprite.gameObject.SetActive(true);
                 _NumberLabel.text = "x" + number;
-                NotificationManager.Instance.SendNotification(88u, new object[] { (int)number });
+                NotificationManager.Instance.SendNotification(NotifyTypes.UpdateCashExpressNumber, new object[] { (int)number });
                 break;
             case (int)RewardType.PROP://道具
                 _PropSprite.gameObject.SetActive(true);
                 _NumberLabel.text = "x1";
                 // For item rewards the number selects the icon, and the label always reads x1.
-                int musicNote = (int)model.number;
-                switch (musicNote)
+                int propIcon = (int)model.number;
+                switch (propIcon)
                 {
                     case 2:
                         _PropSprite.spriteName = "Congratulations_Icon_1";
@@ -169,12 +169,12 @@ public class TaskRewardView : PinWindowBase
                     default:
                         break;
                 }
-                NotificationManager.Instance.SendNotification(87u, new object[] { (int)number });
+                NotificationManager.Instance.SendNotification(NotifyTypes.UpdateSkipItemNumber, new object[] { (int)number });
                 break;
             case (int)RewardType.GILD://金箔
                 _GildSprite.gameObject.SetActive(true);
                 _NumberLabel.text = "x" + number;
-                NotificationManager.Instance.SendNotification(116u, new object[] { (int)number });
+                NotificationManager.Instance.SendNotification(NotifyTypes.UpdateGuildNumber, new object[] { (int)number });
                 break;
             case (int)RewardType.ACHIEVEMENT://成就
                 _AchievementSprite.gameObject.SetActive(true);
@@ -188,7 +188,7 @@ public class TaskRewardView : PinWindowBase
             case (int)RewardType.MAP_STAR://地图星星
                 _MapStarSprite.gameObject.SetActive(true);
                 _NumberLabel.text = "x" + number;
-                NotificationManager.Instance.SendNotification(149u, new object[] { (int)number });
+                NotificationManager.Instance.SendNotification(NotificationDefine.NOTI_MAP_LEVEL_ADDED, new object[] { (int)number });
                 break;
             default:
                 break;
