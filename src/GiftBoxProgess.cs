@@ -35,19 +35,19 @@ public class GiftBoxProgess : MonoBehaviour
     {
         // Removal must match the registration in Awake, or the manager keeps calling into a
         // destroyed object.
-        NotificationManager.Instance.RemoveListener((uint)Notify.BoxProfressIconScale, OnBoxProfressIconScale);
+        NotificationManager.Instance.RemoveListener(Notify.BoxProfressIconScale, OnBoxProfressIconScale);
     }
     /// <summary>
     /// 后台任务数据变化，通知界面改变
     /// </summary> 
     void RegisterNotify()
     {
-        NotificationManager.Instance.RegisterListener((uint)Notify.BoxProfressIconScale, OnBoxProfressIconScale);
+        NotificationManager.Instance.RegisterListener(Notify.BoxProfressIconScale, OnBoxProfressIconScale);
     }
 
     private void OnBoxProfressIconScale(Notification notific)
     {
-        if (notific.name==(uint)Notify.BoxProfressIconScale)
+        if (notific.name==Notify.BoxProfressIconScale)
         {
             ProgressType  type = (ProgressType)notific.param[0];
             // Only the task view's box progress pulses the icon; other progress types are ignored.

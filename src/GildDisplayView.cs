@@ -41,11 +41,11 @@ public class GildDisplayView : PinItemViewBase
 
     protected override System.Collections.Generic.List<uint> AddNotify()
     {
-        notifyList.Add((uint)Notify.UpdateGild);
-        notifyList.Add((uint)Notify.OnCoinReward);
-        notifyList.Add((uint)Notify.OnCoinConsume);
-        notifyList.Add((uint)Notify.HandleGildGuide);
-        notifyList.Add((uint)Notify.NotifyEnableTableSwitch);
+        notifyList.Add(Notify.UpdateGild);
+        notifyList.Add(Notify.OnCoinReward);
+        notifyList.Add(Notify.OnCoinConsume);
+        notifyList.Add(Notify.HandleGildGuide);
+        notifyList.Add(Notify.NotifyEnableTableSwitch);
 
         return base.AddNotify();
     }
@@ -55,7 +55,7 @@ public class GildDisplayView : PinItemViewBase
         base.HandleNoti(notification);
         switch (notification.name)
         {
-            case (uint)Notify.UpdateGild:
+            case Notify.UpdateGild:
                 if (!isGildAddAnimPause)
                 {
                     // Refreshes at once when the shown count is not below the manager's count,
@@ -63,7 +63,7 @@ public class GildDisplayView : PinItemViewBase
                     UpdateGildNumber(curOwnGildNumer >= Singleton<InstanceManager>.Instance.GildManager.CurrentGildNumber);
                 }
                 break;
-            case (uint)Notify.OnCoinReward:
+            case Notify.OnCoinReward:
                 ManyMoneyType type = (ManyMoneyType)notification.param[0];
                 if (type == ManyMoneyType.Gild)
                 {
@@ -75,7 +75,7 @@ public class GildDisplayView : PinItemViewBase
                 }
                 break;
             //Mgild数量发生变化的动画
-            case (uint)Notify.OnCoinConsume:
+            case Notify.OnCoinConsume:
                 ManyMoneyType type1 = (ManyMoneyType)notification.param[0];
                 ManyMoneyMoveType moveType = (ManyMoneyMoveType)notification.param[3];
                 if (type1 == ManyMoneyType.Gild)
@@ -87,7 +87,7 @@ public class GildDisplayView : PinItemViewBase
 
                 }
                 break;
-            case (uint)Notify.HandleGildGuide:
+            case Notify.HandleGildGuide:
                 int step = (int)notification.param[0];
                 if (step ==(int)GuideBatchID.GuideOnclickGildBar)
                 {
@@ -95,7 +95,7 @@ public class GildDisplayView : PinItemViewBase
                     isGildAddAnimPause = false;
                 }
                 break;
-            case (uint)Notify.NotifyEnableTableSwitch:
+            case Notify.NotifyEnableTableSwitch:
                 if (notification.param != null && notification.param.Length == 1)
                 {
                     WindowID windowID = (WindowID)notification.param[0];

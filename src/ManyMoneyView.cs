@@ -38,7 +38,7 @@ public class ManyMoneyView : PinWindowBase
 
     protected override List<uint> AddNotify()
     {
-        notifyList.Add((uint) NotifyID.NotifyID_ShowManyMoneyView);
+        notifyList.Add(NotifyID.NotifyID_ShowManyMoneyView);
         return notifyList;
     }
 
@@ -46,7 +46,7 @@ public class ManyMoneyView : PinWindowBase
     {
         switch (notification.name)
         {
-            case (uint) NotifyID.NotifyID_ShowManyMoneyView:
+            case NotifyID.NotifyID_ShowManyMoneyView:
 
                 var model = notification.param[0] as ManyMoneyViewModel;
 
