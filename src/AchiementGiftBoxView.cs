@@ -121,7 +121,7 @@ public class AchiementGiftBoxView : BaseGiftBox
                                 Destroy(fly);
                             }
 
-                            NotificationManager.Instance.SendNotification(128u, ProgressType.BoxProgressInTaskView);
+                            NotificationManager.Instance.SendNotification(Jalsarix.Notify.BoxProfressIconScale, ProgressType.BoxProgressInTaskView);
 
                             // Zero resets the bar directly rather than animating down to it.
                             if (fakeAchievementPoint == 0)

@@ -146,14 +146,14 @@ public class FreeBonusView : PinWindowBase
 
     protected override System.Collections.Generic.List<uint> AddNotify()
     {
-        notifyList.Add(27u);
+        notifyList.Add(NotificationNames.CloseWaitADView);
         return base.AddNotify();
     }
 
     protected override void HandleNoti(Notification notification)
     {
         base.HandleNoti(notification);
-        if (notification.name == 27u)
+        if (notification.name == NotificationNames.CloseWaitADView)
         {
             // This broadcast is also sent by other ad placements, so only these two tags pay out
             // here.
@@ -232,7 +232,7 @@ public class FreeBonusView : PinWindowBase
 
     private void CloseWindows()
     {
-        NotificationManager.Instance.SendNotification(29u);
+        NotificationManager.Instance.SendNotification(NotificationDefine.SLOT_FREE_BONUS_COMPLETE);
         // Every close path advances the bonus ID, so a dismissed offer does not come back.
         mFreeBonusManager.UpdateCurrentID();
         GameUIUtils.OnCloseWindow(WindowID.WindowID_FreeBonus, true);

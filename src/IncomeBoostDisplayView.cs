@@ -31,16 +31,16 @@ public class IncomeBoostDisplayView : PinItemViewBase
 
 	protected override List<uint> AddNotify()
 	{
-		// 18 is added before the base list is returned so that the base registers it. UpdateView
+		// The id is added before the base list is returned so that the base registers it. UpdateView
 		// runs whenever it arrives.
-		notifyList.Add(18u);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.PROPCOUNT_CHANGED);
 		return base.AddNotify();
 	}
 
 	protected override void HandleNoti(Notification notification)
 	{
 		base.HandleNoti(notification);
-		if (notification.name == 18)
+		if (notification.name == UINotifyCenter.UIMessageIdConstants.PROPCOUNT_CHANGED)
 		{
 			UpdateView();
 		}

@@ -86,14 +86,14 @@ public class IncomeBoostView : PinWindowBase
 
 	protected override List<uint> AddNotify()
 	{
-		notifyList.Add(18u);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.PROPCOUNT_CHANGED);
 		return base.AddNotify();
 	}
 
 	protected override void HandleNoti(Notification notification)
 	{
 		base.HandleNoti(notification);
-		if (notification.name == 18)
+		if (notification.name == UINotifyCenter.UIMessageIdConstants.PROPCOUNT_CHANGED)
 		{
 			RefreshMultiplier();
 		}

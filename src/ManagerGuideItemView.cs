@@ -28,7 +28,7 @@ public class ManagerGuideItemView : PinItemViewBase
 	private void OnClickItem(GameObject go)
 	{
 		Singleton<SoundManager>.Instance.playShopClip();
-		NotificationManager.Instance.SendNotification(151u);
+		NotificationManager.Instance.SendNotification(NotificationDefine.kSpecialGuidePlayCircleMask);
 		if (null != _moveTween)
 		{
 			_moveTween.Play(true);
@@ -44,9 +44,9 @@ public class ManagerGuideItemView : PinItemViewBase
 	{
 		yield return new WaitForSeconds(0.6f);
 		base.gameObject.SetActive(false);
-		NotificationManager.Instance.SendNotification(9u, 1.ToString());
-		NotificationManager.Instance.SendNotification(152u);
-		Singleton<InstanceManager>.Instance.DirectorManager.AddManagerRecord(1);
+		NotificationManager.Instance.SendNotification(NotificationName.MANAGER_BUSINESS_DIRECTOR, 1.ToString());
+		NotificationManager.Instance.SendNotification(NotificationDefine.kSpecialGuideEnableClick);
+		Singleton<InstanceManager>.Instance.DirectorManager.AddManagerRecord(MANAGERID);
 	}
 
 	public void SetTweenTarget(Transform target)

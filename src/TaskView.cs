@@ -40,7 +40,7 @@ public class TaskView : PinItemViewBase
 
     override protected List<uint> AddNotify()
     {
-        notifyList.Add(81u);
+        notifyList.Add(NotificationEnum.ON_MAINTASK_REFRESH);
         return notifyList;
     }
 
@@ -49,7 +49,7 @@ public class TaskView : PinItemViewBase
         switch (notification.name)
         {
 
-            case 81u:
+            case NotificationEnum.ON_MAINTASK_REFRESH:
                 // When there is no current main task left, the existing main task item is cleared
                 // instead of being rebuilt.
                 if (Singleton<InstanceManager>.Instance.TaskManager.CurrentMainTask == null &&  mainTaskItem)

@@ -98,14 +98,14 @@ public abstract class TimedBonusWindow : PinWindowBase
 
 	protected override List<uint> AddNotify()
 	{
-		notifyList.Add(27u);
+		notifyList.Add(NotificationNames.CloseWaitADView);
 		return base.AddNotify();
 	}
 
 	protected override void HandleNoti(Notification notification)
 	{
 		base.HandleNoti(notification);
-		if (notification.name == 27u && notification.param[0] as string == VideoTag)
+		if (notification.name == NotificationNames.CloseWaitADView && notification.param[0] as string == VideoTag)
 		{
 			OnBonusPaid();
 		}

@@ -1,7 +1,7 @@
 namespace Jalsarix
 {
     /// <summary>
-    /// Task refresh notification ids, heard as 85u by TaskDailyItem and 81u by TaskView.
+    /// Task refresh notification ids; TaskDailyItem hears the big task one as 85u.
     /// </summary>
     public static class NotificationEnum
     {
