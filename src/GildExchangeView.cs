@@ -288,7 +288,7 @@ public class GildExchangeView : PinWindowBase
             _ExchangeAddSprite.material = _GreyMaterial;
             _ExchangeAddIcon.material = _GreyMaterial;
         }
-        else if (_ExchangeCount <= 1)
+        else if (_ExchangeCount <= MIN_EXCHANGE_NUMBER)
         {
             _ExchangeMinusSprite.material = _GreyMaterial;
             _ExchangeMinusIcon.material = _GreyMaterial;

@@ -207,11 +207,11 @@ public class GuideView : PinWindowBase
         }
         else if (notification.name == NotificationDefine.kGuideReqChickenSwitch)
         {
-            int testGuideType = (int)notification.param[0];
+            int windowType = (int)notification.param[0];
 
             // Step 110001 ignores this check for the gallery view, so the guide keeps running
             // there.
-            if (_curGuideStepModel != null && _curGuideStepModel.stepid == 110001 && testGuideType == (int)UIWindowDefine.kErosGalleryView)
+            if (_curGuideStepModel != null && _curGuideStepModel.stepid == 110001 && windowType == (int)UIWindowDefine.kErosGalleryView)
             {
                 return;
             }
@@ -711,19 +711,19 @@ public class GuideView : PinWindowBase
         // mid-animation.
         if ((playCircleMaskAnim && _maskMaterial != null) && _curGuideStepModel != null)
         {
-            float testRadius = _maskMaterial.GetFloat("_Slider");
-            if (testRadius <= _curGuideStepModel.min_mask_radius)
+            float curRadius = _maskMaterial.GetFloat("_Slider");
+            if (curRadius <= _curGuideStepModel.min_mask_radius)
             {
                 playCircleMaskAnim = false;
             }
             else
             {
-                testRadius = testRadius - (circleMaskRadiusAddSpeed * Time.deltaTime);
-                if (testRadius < _curGuideStepModel.min_mask_radius)
+                curRadius = curRadius - (circleMaskRadiusAddSpeed * Time.deltaTime);
+                if (curRadius < _curGuideStepModel.min_mask_radius)
                 {
-                    testRadius = _curGuideStepModel.min_mask_radius;
+                    curRadius = _curGuideStepModel.min_mask_radius;
                 }
-                _maskMaterial.SetFloat("_Slider", testRadius);
+                _maskMaterial.SetFloat("_Slider", curRadius);
                 if (null != _guideCirCleMask)
                 {
                     // Toggling enabled off and on makes the widget redraw so the changed material

@@ -23,7 +23,7 @@ public class IncomeBoostSuccView : PinWindowBase
 			// The parameter is expected to be the PropViewModel just bought. Its rate fills the
 			// placeholder of the format key.
 			model = ((WindowContextData_Params)baseWindowContextData).param as PropViewModel;
-			LocalizationUtil.ApplyLocalizationFormat(lable, "IncomeBoostSuccView/windowAnima/Panel/ProfitText/ProfitLabel:180", model.rate);
+			LocalizationUtil.ApplyLocalizationFormat(lable, Boost_Format_Key, model.rate);
 		}
 	}
 

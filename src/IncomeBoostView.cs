@@ -41,25 +41,25 @@ public class IncomeBoostView : PinWindowBase
 		RefreshDescription();
 		int count = Singleton<ShopManager>.Instance.IncomeBoostViewList.Count;
 		int maxIncomeBoostBuyNum = Jalsarix.Singleton<LevelDataManager>.Instance.MaxIncomeBoostBuyNum;
-		bool flag = Singleton<GroupCategroyHelper>.Instance.IsNewVersionIncomeBoost();
+		bool isNewVersion = Singleton<GroupCategroyHelper>.Instance.IsNewVersionIncomeBoost();
 		for (int i = 0; i < count; i++)
 		{
 			PropViewModel model = Singleton<ShopManager>.Instance.IncomeBoostViewList[i];
 			// Items are added in list order, so index i also selects the icon
 			// IncomeBoost_Icon{i+1}.
-			GameObject gameObject = NGUITools.AddChild(_Grid.gameObject, _ItemPrefab);
+			GameObject item = NGUITools.AddChild(_Grid.gameObject, _ItemPrefab);
 			bool unlock = true;
 			// In the new version only the last two boosts can start locked, each until the boost
 			// before it is bought. For example, a bought max of 5 with a previous rate of 5 leaves
 			// the item unlocked.
-			if (flag && i > 0 && i >= count - 2)
+			if (isNewVersion && i > 0 && i >= count - 2)
 			{
 				PropViewModel propViewModel = Singleton<ShopManager>.Instance.IncomeBoostViewList[i - 1];
 				unlock = (maxIncomeBoostBuyNum >= propViewModel.rate);
 			}
 			// A locked item shows the previous boost's rate as the one to buy first.
 			int unlockRate = unlock ? 0 : Singleton<ShopManager>.Instance.IncomeBoostViewList[i - 1].rate;
-			gameObject.GetComponent<IncomeBoostItemView>().Init(model, i, unlock, unlockRate);
+			item.GetComponent<IncomeBoostItemView>().Init(model, i, unlock, unlockRate);
 		}
 		RefreshMultiplier();
 		Singleton<EventLogger>.Instance.LogEventTotal("show_income_boost", "action", "show", false);

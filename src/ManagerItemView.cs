@@ -131,7 +131,7 @@ public class ManagerItemView : PinItemViewBase
         UpdateManagerLockState(false);
 
         // Animation callback index 1 destroys this item when the removal animation ends.
-        _EndAnim.SetAnimaCallBakcByIndex(1, OnRemoveAnimationEnd); ;
+        _EndAnim.SetAnimaCallBakcByIndex(1, OnRemoveAnimationEnd);
     }
 
     /// <summary>
@@ -278,7 +278,7 @@ public class ManagerItemView : PinItemViewBase
                 //crate drop
                 NotificationManager.Instance.SendNotification(NotificationName.MANAGER_CRATE_DIRECTOR, managerViewModel);
                 break;
-            case 4:
+            case allupgrade_type:
                 //allupgrade
                 Jalsarix.Singleton<LevelDataManager>.Instance.AllUpgradeEnable = true;
                 Singleton<InstanceManager>.Instance.ProductUpgradeManager.RefreshAllUpgradeState();

@@ -484,7 +484,7 @@ public class SlotView : PinWindowBase
 	/// </summary>
 	private float GetRotation(List<SlotsModel> currenSlotsList,SlotsType currentType)
 	{
-		var mL = 60f;
+		var degreesPerSlot = 60f;
 		var randomList = new List<RandomUtil.RandomObject>();
 		foreach (var item in currenSlotsList)
 		{
@@ -499,7 +499,7 @@ public class SlotView : PinWindowBase
 		{
 			currentGoldBonusId = randomId;
 		}
-		var calculateRotation = mL * (randomId - 1);
+		var calculateRotation = degreesPerSlot * (randomId - 1);
 		return calculateRotation;
 	}
 
