@@ -12,7 +12,7 @@ public class SkipItemView : BaseActivityItemView
 	
 	private List<Transform> _SkilPropItems;
 	
-	private bool OnClick = false;
+	private bool isAutoScrolling = false;
 	
 	private float lastBarValue;
 	
@@ -51,7 +51,7 @@ public class SkipItemView : BaseActivityItemView
 		// Baseline for detecting that the user dragged the list while the auto-scroll runs.
 		lastBarValue = _MainViewBar.value;
 		
-		OnClick = true;
+		isAutoScrolling = true;
 		
 
 		Jalsarix.Singleton<CommonDataManager>.Instance.setActivityGuideStatus(98, false);
@@ -60,13 +60,13 @@ public class SkipItemView : BaseActivityItemView
 	
 	void Update()
 	{
-		if(OnClick)
+		if(isAutoScrolling)
 		{
 			// If the bar moved more than 0.01 since the last frame by something other than this
 			// scroll, the user took over and the auto-scroll stops without firing the guide step.
 			if (Math.Abs(_MainViewBar.value - lastBarValue) > 0.01f)
 			{
-				OnClick = false;
+				isAutoScrolling = false;
 				return;
 			}
 			
@@ -83,7 +83,7 @@ public class SkipItemView : BaseActivityItemView
 					// Snap exactly to the end so overshoot from the last step is not kept.
 					_MainViewBar.value = SillderValue;
 					curState = State.None;
-					OnClick = false;
+					isAutoScrolling = false;
 					
 					OnSkipClickMoveStopped();
 				}
@@ -99,7 +99,7 @@ public class SkipItemView : BaseActivityItemView
 				{
 					_MainViewBar.value = SillderValue;
 					curState = State.None;
-					OnClick = false;
+					isAutoScrolling = false;
 
 					OnSkipClickMoveStopped();
 				}

@@ -46,8 +46,7 @@ public class UnlockSingleView : PinWindowBase
         {
             // The window needs a WindowContextData_Params holding an AchieveUnlockModel; without
             // one, only the close button is wired up.
-            AchieveUnlockModel archiveProductModel = (baseWindowContextData as WindowContextData_Params).param as AchieveUnlockModel;
-            achieveProduct = archiveProductModel;
+            achieveProduct = (baseWindowContextData as WindowContextData_Params).param as AchieveUnlockModel;
             this.InitView(achieveProduct);
             InitGrid();
             // The first milestone is selected by default, so the bonus list must not be empty or
