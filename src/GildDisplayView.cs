@@ -76,9 +76,9 @@ public class GildDisplayView : PinItemViewBase
                 break;
             //Mgild数量发生变化的动画
             case Notify.OnCoinConsume:
-                ManyMoneyType type1 = (ManyMoneyType)notification.param[0];
+                ManyMoneyType moneyType = (ManyMoneyType)notification.param[0];
                 ManyMoneyMoveType moveType = (ManyMoneyMoveType)notification.param[3];
-                if (type1 == ManyMoneyType.Gild)
+                if (moneyType == ManyMoneyType.Gild)
                 {
                     // Spending plays the icon tween and counts the number toward the new value.
                     ResetTweenScale(GildIconTween, true);
