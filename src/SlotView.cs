@@ -499,8 +499,7 @@ public class SlotView : PinWindowBase
 		{
 			currentGoldBonusId = randomId;
 		}
-		var calculateRotation = degreesPerSlot * (randomId - 1);
-		return calculateRotation;
+		return degreesPerSlot * (randomId - 1);
 	}
 
 	/// <summary>
