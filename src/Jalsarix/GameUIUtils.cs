@@ -82,12 +82,12 @@ namespace Jalsarix
 			{
 				windowID
 			});
-			bool flag = false;
-			GameUIUtils.OnOpenWindow(windowID, out flag);
+			bool isFirstOpen = false;
+			GameUIUtils.OnOpenWindow(windowID, out isFirstOpen);
 			NotificationManager.Instance.SendNotification(57u, new object[]
 			{
 				windowID,
-				flag
+				isFirstOpen
 			});
 		}
 
@@ -222,13 +222,12 @@ namespace Jalsarix
 		/// </summary>
 		public static GameObject LoadPrefab(string prefabName)
 		{
-			string text = "Prefabs/" + prefabName;
-			GameObject gameObject = Resources.Load<GameObject>(text);
-			if (gameObject == null)
+			GameObject prefab = Resources.Load<GameObject>("Prefabs/" + prefabName);
+			if (prefab == null)
 			{
 				Debugger.LogError(prefabName + " this prefab doesn't exit");
 			}
-			return gameObject;
+			return prefab;
 		}
 
 		/// <summary>
@@ -252,24 +251,24 @@ namespace Jalsarix
 			}
 			if (GameUIUtils.viewQueue.Contains(windowID))
 			{
-				WindowID[] array = GameUIUtils.viewQueue.ToArray();
-				ShowWindowData[] array2 = GameUIUtils.windowDataQueue.ToArray();
-				int num = -1;
-				for (int i = 0; i < array.Length; i++)
+				WindowID[] queuedIDs = GameUIUtils.viewQueue.ToArray();
+				ShowWindowData[] queuedData = GameUIUtils.windowDataQueue.ToArray();
+				int index = -1;
+				for (int i = 0; i < queuedIDs.Length; i++)
 				{
-					if (array[i] == windowID)
+					if (queuedIDs[i] == windowID)
 					{
-						num = i;
+						index = i;
 						break;
 					}
 				}
-				if (num != -1 && num >= 0 && num < array2.Length)
+				if (index != -1 && index >= 0 && index < queuedData.Length)
 				{
-					array2[num] = showWindowData;
+					queuedData[index] = showWindowData;
 					GameUIUtils.windowDataQueue.Clear();
-					for (int j = 0; j < array2.Length; j++)
+					for (int j = 0; j < queuedData.Length; j++)
 					{
-						GameUIUtils.windowDataQueue.Enqueue(array2[j]);
+						GameUIUtils.windowDataQueue.Enqueue(queuedData[j]);
 					}
 				}
 			}
@@ -317,11 +316,11 @@ namespace Jalsarix
 				}
 				else
 				{
-					WindowID windowID2 = GameUIUtils.viewQueue.Peek();
-					GameUIUtils.OnShowWindow(windowID2, GameUIUtils.windowDataQueue.Peek());
-					GameUIUtils.currentQueueViewID = windowID2;
-					if (!GameUIUtils.IsShowWindow(windowID2))
-						GameUIUtils.CheckViewQueue(windowID2);
+					WindowID nextWindowID = GameUIUtils.viewQueue.Peek();
+					GameUIUtils.OnShowWindow(nextWindowID, GameUIUtils.windowDataQueue.Peek());
+					GameUIUtils.currentQueueViewID = nextWindowID;
+					if (!GameUIUtils.IsShowWindow(nextWindowID))
+						GameUIUtils.CheckViewQueue(nextWindowID);
 				}
 			}
 		}
@@ -335,9 +334,9 @@ namespace Jalsarix
 			if (GameUIUtils.screenRatio < 0f)
 			{
 				ScreenModel screenModel = Resources.Load<ScreenModel>("Config/AndroidScreenConfig");
-				float num = (float)screenModel.ScreenHeight * 1f / (float)screenModel.ScreenWidth;
-				float num2 = (float)Screen.height * 1f / (float)Screen.width;
-				GameUIUtils.screenRatio = num2 / num;
+				float configRatio = (float)screenModel.ScreenHeight * 1f / (float)screenModel.ScreenWidth;
+				float deviceRatio = (float)Screen.height * 1f / (float)Screen.width;
+				GameUIUtils.screenRatio = deviceRatio / configRatio;
 			}
 			return GameUIUtils.screenRatio;
 		}
