@@ -88,14 +88,14 @@ namespace Jalsarix
 
 		protected void ApplyLocalization()
 		{
-			List<UILabel> list = new List<UILabel>();
+			List<UILabel> labels = new List<UILabel>();
 			// Passes true so inactive labels are localized as well.
-			base.GetComponentsInChildren<UILabel>(true, list);
-			if (list.Count > 0)
+			base.GetComponentsInChildren<UILabel>(true, labels);
+			if (labels.Count > 0)
 			{
-				for (int i = 0; i < list.Count; i++)
+				for (int i = 0; i < labels.Count; i++)
 				{
-					LocalizationUtil.ApplyLocalization(list[i]);
+					LocalizationUtil.ApplyLocalization(labels[i]);
 				}
 			}
 		}
