@@ -320,7 +320,7 @@ public class ProductItemView : PinItemViewBase
 		//原料部临时产品解锁特殊通知
 		if(this.data.DataConfig.id == "2")
 		{
-			NotificationManager.Instance.SendNotification(82u, this.data.SaveData.locked);
+			NotificationManager.Instance.SendNotification(NotificationDefine.POULTRY_FARMING_LOCK_STATE_CHANGED, this.data.SaveData.locked);
 		}
 
 		this.InitProductProcessSpeed();
@@ -586,17 +586,17 @@ public class ProductItemView : PinItemViewBase
 	protected override List<uint> AddNotify()
 	{
 		notifyList.Add(2u);
-		notifyList.Add(3u);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.SPEED_BONUS_CHANGED);
 		notifyList.Add(4u);
-		notifyList.Add(5u);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED);
 		notifyList.Add(11u);
-		notifyList.Add(9u);
+		notifyList.Add(NotificationName.MANAGER_BUSINESS_DIRECTOR);
 		notifyList.Add(12u);
 		notifyList.Add(17u);
-		notifyList.Add(41u);
-		notifyList.Add(62u);
-		notifyList.Add(63u);
-		notifyList.Add(64u);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.DOUBLE_TIME_CHANGED);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.PROP_AD_COST);
+		notifyList.Add(UINotifyCenter.UIMessageIdConstants.PROP_AD_COST_FINISH);
+		notifyList.Add(NotificationDefine.kSpecialGuideSendClickMsg);
 		notifyList.Add(114u);
 		notifyList.Add(115u);
 		notifyList.Add(117u);
@@ -710,11 +710,11 @@ public class ProductItemView : PinItemViewBase
 					//原料车间解锁情况下给曲奇车间发通知通知调整skin类型
 					if(this.data.DataConfig.id == "2")
 					{
-						NotificationManager.Instance.SendNotification(82u, this.data.SaveData.locked);
+						NotificationManager.Instance.SendNotification(NotificationDefine.POULTRY_FARMING_LOCK_STATE_CHANGED, this.data.SaveData.locked);
 					}
 				}
 				break;
-			case 3:
+			case UINotifyCenter.UIMessageIdConstants.SPEED_BONUS_CHANGED:
 				id = notification.param[0] as string;
 				bool isTargetProduct = id != null && data != null && data.SaveData.id == id;
 				//"99" means all products
@@ -732,14 +732,14 @@ public class ProductItemView : PinItemViewBase
                     UpdateClickState();
                 }
 				break;
-			case 5:
+			case UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED:
 				UpdateCostAndReven();
 				break;
-			case 63:
+			case UINotifyCenter.UIMessageIdConstants.PROP_AD_COST_FINISH:
                 isCostoff = false;
                 UpdateCostAndReven(true);
 				break;
-			case 62:
+			case UINotifyCenter.UIMessageIdConstants.PROP_AD_COST:
 				isCostoff = true;
 				UpdateCostOffStart();
 				break;
@@ -761,7 +761,7 @@ public class ProductItemView : PinItemViewBase
 					}
 				}
 				break;
-			case 9:
+			case NotificationName.MANAGER_BUSINESS_DIRECTOR:
 				id = notification.param[0] as string;
 				if(id != null && id == data.SaveData.id)
 				{
@@ -784,16 +784,16 @@ public class ProductItemView : PinItemViewBase
 			case 12:
 				Reset();
 				break;
-			case 41:
+			case UINotifyCenter.UIMessageIdConstants.DOUBLE_TIME_CHANGED:
 				UpdateDoubleState();
 				break;
-			case 64:
-				int manager_id = (int)notification.param[0];
-				// Only manager 102006 triggers notification 67, which passes along this row's
-				// manager icon transform.
-				if (manager_id == 102006)
+			case NotificationDefine.kSpecialGuideSendClickMsg:
+				int guideStepId = (int)notification.param[0];
+				// Only the manager guide step triggers kSendItemViewTweenTarget, which passes along
+				// this row's manager icon transform.
+				if (guideStepId == GameConst.GUIDE_MANAGER)
 				{
-					NotificationManager.Instance.SendNotification(67u, this._ManagerIcon.transform, this.data.DataConfig.id);
+					NotificationManager.Instance.SendNotification(NotificationDefine.kSendItemViewTweenTarget, this._ManagerIcon.transform, this.data.DataConfig.id);
 				}
 				break;
 			case 114:
