@@ -374,13 +374,13 @@ public class MainTopView : PinItemViewBase
     {
         // Message ids this view listens to; each must have a matching case in HandleNoti, or it is
         // ignored.
-        notifyList.Add(14);
+        notifyList.Add(NotificationID.NOTIFY_DIAMOND_CHANGE);
         notifyList.Add(21);
         notifyList.Add(12);
-        notifyList.Add(26);
-        notifyList.Add(33);
+        notifyList.Add(NotificationName.MANYMONEY_ADDMONEY_FINISH);
+        notifyList.Add(UINotifyCenter.UIMessageIdConstants.TEMPORARY_BONUS_TIME_CHANGED);
         notifyList.Add(37);
-        notifyList.Add(38);
+        notifyList.Add(NotificationName.MANYMONEY_ADD_TOTALMONEY);
         notifyList.Add(50);
         notifyList.Add(54);
         notifyList.Add(55);
@@ -392,8 +392,8 @@ public class MainTopView : PinItemViewBase
         notifyList.Add(56);
         notifyList.Add(66);
         notifyList.Add(138);
-        notifyList.Add(133);
-        notifyList.Add(139);
+        notifyList.Add(NotificationName.EQUIP_STATU_CHANGE);
+        notifyList.Add(NotificationName.SWITCH_CAREER_PANEL_TO);
 
         return notifyList;
     }
@@ -410,7 +410,7 @@ public class MainTopView : PinItemViewBase
                         UpdateDiamond(curOwnDiamondNum >= MonoSingleton<CurrencyManager>.Instance.DiamondCount);
                 }
                 break;
-            case 14:
+            case NotificationID.NOTIFY_DIAMOND_CHANGE:
                 {
                     // Only a negative change in the first parameter refreshes here; gains come
                     // through the animated path of message 38.
@@ -421,7 +421,7 @@ public class MainTopView : PinItemViewBase
             case 12:
                 Reset();
                 break;
-            case 26:
+            case NotificationName.MANYMONEY_ADDMONEY_FINISH:
                 {
                     // The payload must have exactly three entries, or the message is ignored.
                     if (notification.param != null && notification.param.Length == 3)
@@ -447,7 +447,7 @@ public class MainTopView : PinItemViewBase
                     }
                 }
                 break;
-            case 38:
+            case NotificationName.MANYMONEY_ADD_TOTALMONEY:
                 {
                     // The payload must have exactly four entries: type, amount, reason and move
                     // target.
@@ -478,7 +478,7 @@ public class MainTopView : PinItemViewBase
                     }
                 }
                 break;
-            case 33:
+            case UINotifyCenter.UIMessageIdConstants.TEMPORARY_BONUS_TIME_CHANGED:
                 {
                     if (notification.param != null && notification.param.Length == 1)
                     {
@@ -538,7 +538,7 @@ public class MainTopView : PinItemViewBase
                 Debugger.Log("buy new suit");
             }
             break;
-            case 139:
+            case NotificationName.SWITCH_CAREER_PANEL_TO:
             {
                 if (notification.param != null && notification.param.Length > 0)
                 {
@@ -570,7 +570,7 @@ public class MainTopView : PinItemViewBase
             }
             break;
             case 138:
-            case 133:
+            case NotificationName.EQUIP_STATU_CHANGE:
                 RefreshUserSkeleton();
                 break;
                 
