@@ -612,18 +612,18 @@ public class MainTopView : PinItemViewBase
         Cost_Off.SetActive(false);
     }
 
-    Coroutine Coroutine = null;
+    Coroutine syncDiamondCoroutine = null;
     private void UpdateDiamond(bool force=false)
     {
         curOwnDiamondNum = MonoSingleton<CurrencyManager>.Instance.DiamondCount;
-        if (null != Coroutine)
+        if (null != syncDiamondCoroutine)
         {
-            StopCoroutine(Coroutine);
+            StopCoroutine(syncDiamondCoroutine);
         }
         // Restarting the coroutine means only the newest request writes the label. A forced update
         // writes after a zero-second wait; the others wait three seconds so a fly-in animation can
         // finish first.
-        Coroutine = StartCoroutine(DelaySynchronizeDiamond(force ? 0 : SYNCHRONIZE_DIAMONDDELAY_TIME));
+        syncDiamondCoroutine = StartCoroutine(DelaySynchronizeDiamond(force ? 0 : SYNCHRONIZE_DIAMONDDELAY_TIME));
     }
 
     IEnumerator DelaySynchronizeDiamond(float delayTime)

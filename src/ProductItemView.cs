@@ -1259,7 +1259,7 @@ public class ProductItemView : PinItemViewBase
 		}
 	}
 
-    private Coroutine Coroutine;
+    private Coroutine levelUpEffectCoroutine;
 
     //播放产品升级时的特效
     private void PlayProductLevelUpEffect()
@@ -1271,9 +1271,9 @@ public class ProductItemView : PinItemViewBase
             // On a repeated level-up the running fade is stopped partway, so the colours are
             // restored before the fade starts again; otherwise the alpha would keep shrinking from
             // an already faded value.
-            if (Coroutine != null)
+            if (levelUpEffectCoroutine != null)
             {
-                StopCoroutine(Coroutine);
+                StopCoroutine(levelUpEffectCoroutine);
                 for (int i = 0; i < productLevelUpEffectPss.Length; i++)
                 {
                     var m = productLevelUpEffectPss[i].main;
@@ -1281,7 +1281,7 @@ public class ProductItemView : PinItemViewBase
                 }
             }
 
-            Coroutine = StartCoroutine(DelayDisactiveLevelUpEffect());
+            levelUpEffectCoroutine = StartCoroutine(DelayDisactiveLevelUpEffect());
         }
     }
 
