@@ -31,20 +31,20 @@ public class BottomMenuView : PinWindowBase
 
     private void InitView()
     {
-        // Iterates the 8 BottomMenuType values by their integer value. 0 is mails, shown only if
-        // there are bonus mails. 5 is always skipped. 3 needs ClaimUnlocked.
+        // Iterates the 8 BottomMenuType values by their integer value. Mails shows only if there
+        // are bonus mails, Explore is always skipped, and Angels needs ClaimUnlocked.
         for (int i = 0; i < 8; i++)
         {
-            if (i == 0 && DataBase.DataManager.RewardMailManager.Instance.BonusFeedItems.Count <= 0)
+            if (i == (int)BottomMenuType.Mails && DataBase.DataManager.RewardMailManager.Instance.BonusFeedItems.Count <= 0)
             {
                 continue;
             }
 
-            if (i == 5)
+            if (i == (int)BottomMenuType.Explore)
             {
                 continue;
             }
-            if (i == 3 && !CommonDataManager.Instance.ClaimUnlocked)
+            if (i == (int)BottomMenuType.Angels && !CommonDataManager.Instance.ClaimUnlocked)
             {
                 continue;
             }
