@@ -2,7 +2,7 @@ namespace Jalsarix
 {
     /// <summary>
     /// Notification ids for the main view activities, map stars and the guide. A value below 200
-    /// is the number that the other end of the same message uses as a literal.
+    /// is the message's own number, which code elsewhere may also write as a literal.
     /// </summary>
     public static class NotificationDefine
     {

@@ -6,7 +6,7 @@ namespace Jalsarix
     public static class UINotifyCenter
     {
         /// <summary>
-        /// A value below 200 is the number that the listeners use as a literal.
+        /// A value below 200 is the message's own number, which listeners may also write as a literal.
         /// </summary>
         public static class UIMessageIdConstants
         {
