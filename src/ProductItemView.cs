@@ -318,7 +318,7 @@ public class ProductItemView : PinItemViewBase
 		}
 
 		//原料部临时产品解锁特殊通知
-		if(this.data.DataConfig.id == "2")
+		if(this.data.DataConfig.id == GameConst.POULTRY_FARMING)
 		{
 			NotificationManager.Instance.SendNotification(NotificationDefine.POULTRY_FARMING_LOCK_STATE_CHANGED, this.data.SaveData.locked);
 		}
@@ -708,7 +708,7 @@ public class ProductItemView : PinItemViewBase
 					Singleton<SoundManager>.Instance.playUnlock();
 
 					//原料车间解锁情况下给曲奇车间发通知通知调整skin类型
-					if(this.data.DataConfig.id == "2")
+					if(this.data.DataConfig.id == GameConst.POULTRY_FARMING)
 					{
 						NotificationManager.Instance.SendNotification(NotificationDefine.POULTRY_FARMING_LOCK_STATE_CHANGED, this.data.SaveData.locked);
 					}
@@ -718,7 +718,7 @@ public class ProductItemView : PinItemViewBase
 				id = notification.param[0] as string;
 				bool isTargetProduct = id != null && data != null && data.SaveData.id == id;
 				//"99" means all products
-				bool isAllProduct = id != null && id == "99";
+				bool isAllProduct = id != null && id == GameConst.ALL_INDUSTRIES;
 				if (isTargetProduct || isAllProduct)
 				{
 					UpdateRefreshController();
