@@ -1017,26 +1017,26 @@ public class ProductItemView : PinItemViewBase
         }
     }
 
-	private float _MaxSpeedWithAd = 2f;
-    private float _MinSpeedWithAd = (1.0f / 6.0f);
-    private float _MaxSpeedWithoutAd = 1.6f;
-    private float _MinSpeedWithoutAd = (1.0f / 12.0f);
+	private float _MaxSpeedWithAd = GameConst._MaxSpeedWithAd;
+    private float _MinSpeedWithAd = GameConst._MinSpeedWithAd;
+    private float _MaxSpeedWithoutAd = GameConst._MaxSpeedWithoutAd;
+    private float _MinSpeedWithoutAd = GameConst._MinSpeedWithoutAd;
 
 	private void InitProductProcessSpeed()
 	{
 		if (MonoSingleton<LevelManager>.Instance.IsMapLevel)
 		{
-			_MaxSpeedWithAd = 1.08f;
-    		_MinSpeedWithAd = (1.0f / 6.0f);
-    		_MaxSpeedWithoutAd = 0.864f;
-    		_MinSpeedWithoutAd = (1.0f / 12.0f);
+			_MaxSpeedWithAd = GameConst._EventMaxSpeedWithAd;
+    		_MinSpeedWithAd = GameConst._MinSpeedWithAd;
+    		_MaxSpeedWithoutAd = GameConst._EventMaxSpeedWithoutAd;
+    		_MinSpeedWithoutAd = GameConst._MinSpeedWithoutAd;
 		}
 		else
 		{
-			_MaxSpeedWithAd = 2f;
-    		_MinSpeedWithAd = (1.0f / 6.0f);
-    		_MaxSpeedWithoutAd = 1.6f;
-    		_MinSpeedWithoutAd = (1.0f / 12.0f);
+			_MaxSpeedWithAd = GameConst._MaxSpeedWithAd;
+    		_MinSpeedWithAd = GameConst._MinSpeedWithAd;
+    		_MaxSpeedWithoutAd = GameConst._MaxSpeedWithoutAd;
+    		_MinSpeedWithoutAd = GameConst._MinSpeedWithoutAd;
 		}
 	}
 
