@@ -433,7 +433,7 @@ public class MainBottomView : Jalsarix.PinItemViewBase
             _EmptyBattery.SetActive(false);
             // The battery fill is the remaining boost time over 86399 seconds, one second short of
             // a day. For example, 43200 s of boost left fills it to about 0.5.
-            _BatteryController.SetPercent(time * 1f / 86399f);
+            _BatteryController.SetPercent(time * 1f / GameConst.Doubel_Cash_Left_Time);
         }
         else
         {
