@@ -627,12 +627,12 @@ public class MainTopStars : PinItemViewBase
 
         // The star row always holds exactly 10 slots. StarsRoot needs at least 10 children, and
         // each child needs a child of its own to serve as its effect.
-        int count = 10;
+        int count = GameConst.MAX_MAP_LEVEL;
 
         if (stars == null || stars.Length != count)
         {
-            stars = new UISprite[10];
-            starsEffect = new Transform[10];
+            stars = new UISprite[GameConst.MAX_MAP_LEVEL];
+            starsEffect = new Transform[GameConst.MAX_MAP_LEVEL];
             for (int i = 0; i < count; i++)
             {
                 stars[i] = StarsRoot.transform.GetChild(i).GetComponent<UISprite>();
