@@ -361,7 +361,7 @@ public class MainTopView : PinItemViewBase
         UpdateAngelIcon();
 
         // The buy-rate toggle stays hidden until the player has claimed at least once; message 60
-        // with scene "2" shows it again.
+        // with product "2" (the poultry farm, once unlocked) shows it again.
         if (Singleton<LevelDataManager>.Instance.ClaimTimes < 1)
         {
             RefreshExpandActive(false);
@@ -517,10 +517,10 @@ public class MainTopView : PinItemViewBase
                 {
                     if (notification.param != null && notification.param.Length == 1)
                     {
-                        string scene = notification.param[0].ToString();
+                        string productId = notification.param[0].ToString();
                         // Compared as a string, so the parameter may be a number or text that
                         // prints as "2".
-                        if (scene == "2")
+                        if (productId == GameConst.POULTRY_FARMING)
                         {
                             RefreshExpandActive(true);
                         }
