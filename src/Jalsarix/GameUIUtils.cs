@@ -38,9 +38,9 @@ namespace Jalsarix
 
 		public static Dictionary<string, GameObject> CollectAllGameObjects(GameObject rootGameObject)
 		{
-			Dictionary<string, GameObject> dictionary = new Dictionary<string, GameObject>();
-			GameUIUtils.CollectAllGameObject(dictionary, rootGameObject);
-			return dictionary;
+			Dictionary<string, GameObject> objectMap = new Dictionary<string, GameObject>();
+			GameUIUtils.CollectAllGameObject(objectMap, rootGameObject);
+			return objectMap;
 		}
 
 		/// <summary>
