@@ -433,7 +433,7 @@ public class MainBottomView : Jalsarix.PinItemViewBase
             _EmptyBattery.SetActive(false);
             // The battery fill is the remaining boost time over 86399 seconds, one second short of
             // a day. For example, 43200 s of boost left fills it to about 0.5.
-            _BatteryController.SetPercent(time * 1f / 86399f);
+            _BatteryController.SetPercent(time * 1f / GameConst.Doubel_Cash_Left_Time);
         }
         else
         {
@@ -627,12 +627,12 @@ public class MainTopStars : PinItemViewBase
 
         // The star row always holds exactly 10 slots. StarsRoot needs at least 10 children, and
         // each child needs a child of its own to serve as its effect.
-        int count = 10;
+        int count = GameConst.MAX_MAP_LEVEL;
 
         if (stars == null || stars.Length != count)
         {
-            stars = new UISprite[10];
-            starsEffect = new Transform[10];
+            stars = new UISprite[GameConst.MAX_MAP_LEVEL];
+            starsEffect = new Transform[GameConst.MAX_MAP_LEVEL];
             for (int i = 0; i < count; i++)
             {
                 stars[i] = StarsRoot.transform.GetChild(i).GetComponent<UISprite>();
