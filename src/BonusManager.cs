@@ -71,7 +71,7 @@ public class BonusManager
             }
 			// Each Apply method sets isDirty instead of recomputing, so the cached totals refresh
 			// on the next read of a Global* property.
-			NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, "99");
+			NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
 			isDirty = true;
         }
 
@@ -87,7 +87,7 @@ public class BonusManager
                 INumberBonus b = new SuitSpeedGlobalBonus(bonus);
                 speedBonuses[SUIT_BONUS_SPEED] = b;
             }
-			NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.SPEED_BONUS_CHANGED, "99");
+			NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.SPEED_BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
 			isDirty = true;
         }
 
@@ -107,7 +107,7 @@ public class BonusManager
                     b.UpdateMarkup(bonus);
 				}
             }
-			NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, "99");
+			NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
 			isDirty = true;
         }
 		
@@ -261,15 +261,15 @@ public class BonusManager
             {
                 b = globalTemporaryBonus.Find(a => a.id == BONUSID_DOUBLE_CASH);
                 b.bonusRate = LevelDataManager.Instance.DoubleCashTimes + times;
-                b.lastTime = Math.Min(86399, b.lastTime + timeLeftLength);
+                b.lastTime = Math.Min(GameConst.Doubel_Cash_Left_Time, b.lastTime + timeLeftLength);
 
             }else{
                 b = new TemporaryBonusData();
                 b.bonusRate =LevelDataManager.Instance.DoubleCashTimes + times;
                 b.bonusType = 1;
                 b.id = BONUSID_DOUBLE_CASH;
-                b.lastTime = Math.Min(86399, timeLeftLength);
-				AddTemporaryBonusData(b,(int)(86399));
+                b.lastTime = Math.Min(GameConst.Doubel_Cash_Left_Time, timeLeftLength);
+				AddTemporaryBonusData(b,GameConst.Doubel_Cash_Left_Time);
             }
             LevelDataManager.Instance.DoubleCashTimes = (int)b.bonusRate;
 			OnAddTemporaryBonus(BONUSID_DOUBLE_CASH);
@@ -282,11 +282,11 @@ public class BonusManager
 		public void UpdateSpeedUpBonus(int addTime)
 		{
 			TemporaryBonusData b = new TemporaryBonusData();
-			b.bonusRate = 2;
+			b.bonusRate = GameConst.SpeedUP_Bonus_Time;
 			b.bonusType = 0;
 			b.id = BONUSID_SPEED_UP;
 			b.lastTime = addTime;
-			AddTemporaryBonusData(b,(int)(60 * 60 * 12));
+			AddTemporaryBonusData(b,GameConst.SpeedUP_Total_Time);
             isDirty = true;
 
         }
@@ -324,8 +324,8 @@ public class BonusManager
 			time_Interval += Time.deltaTime;
             if (time_Interval >= TIME_UPDATE_INTERVAL)
             {
-				time_Interval -= 1.0f;
-                UpdateGlobalBonus(1f);
+				time_Interval -= TIME_UPDATE_INTERVAL;
+                UpdateGlobalBonus(TIME_UPDATE_INTERVAL);
             }
         }
 
@@ -598,7 +598,7 @@ public class BonusManager
 				{
 					revenueBonuses[BONUSID_ALLPRODUCT] = new ProductRevenueGlobalBonus(bonus);
 				}
-                NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, "99");
+                NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
             }
 			else if (type == BonusType.Speed)
 			{
@@ -610,7 +610,7 @@ public class BonusManager
 				{
 					speedBonuses[BONUSID_ALLPRODUCT] = new ProductSpeedGlobalBonus(bonus);
 				}
-                NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.SPEED_BONUS_CHANGED, "99");
+                NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.SPEED_BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
 			}
 			else
 			{
@@ -633,15 +633,15 @@ public class BonusManager
 				AngelRevenueGlobalBonus bonus = new AngelRevenueGlobalBonus(angelNumber);
 				if (LevelDataManager.Instance.HasGoldAngel)
 				{
-					bonus.UpdateMarkup(0.02f+ShopManager.Instance.GoldenAngelBonus);
+					bonus.UpdateMarkup(GameConst.ANGEL_BONUS_ADD_RATE+ShopManager.Instance.GoldenAngelBonus);
 				}
 				else
 				{
-					bonus.UpdateMarkup(0.02f);
+					bonus.UpdateMarkup(GameConst.ANGEL_BONUS_ADD_RATE);
 				}
 				revenueBonuses[BONUSID_ANGEL] = bonus;
 			}
-		    NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, "99");
+		    NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
 			isDirty = true;
         }
 		/// <summary>
@@ -658,7 +658,7 @@ public class BonusManager
 					bonus.UpdateMarkup(markup);
 				}
 			}
-            NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, "99");
+            NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
 			isDirty = true;
         }
         #region Bonus By Ad or IAP
@@ -703,7 +703,7 @@ public class BonusManager
                     revenueBonuses[PROP_ITEM] = b;
                 }
             }
-            NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, "99");
+            NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.BONUS_CHANGED, GameConst.ALL_INDUSTRIES);
             NotificationManager.Instance.SendNotification(UINotifyCenter.UIMessageIdConstants.PROPCOUNT_CHANGED);
             isDirty = true;
         }
