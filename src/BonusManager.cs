@@ -361,10 +361,10 @@ public class BonusManager
 		/// </summary>
 		private void InitTempraryBonus()
         {
-            string TTEMORARYBONUS = LevelDataManager.Instance.GolbalTempBonus;
-            if (!string.IsNullOrEmpty(TTEMORARYBONUS))
+            string savedTemporaryBonus = LevelDataManager.Instance.GolbalTempBonus;
+            if (!string.IsNullOrEmpty(savedTemporaryBonus))
             {
-				globalTemporaryBonus = JsonMapper.ToObject<List<TemporaryBonusData>>(TTEMORARYBONUS);
+				globalTemporaryBonus = JsonMapper.ToObject<List<TemporaryBonusData>>(savedTemporaryBonus);
             }
 			else
 			{
@@ -386,17 +386,17 @@ public class BonusManager
 			revenueBonuses = new Dictionary<string, IBignumberBonus>();
 			costBonuses = new Dictionary<string, INumberBonus>();
 			speedBonuses = new Dictionary<string, INumberBonus>();
-            string intr = LevelDataManager.Instance.IncomeBoostMultiplier;
-            if (!string.IsNullOrEmpty(intr))
+            string savedIncomeBoost = LevelDataManager.Instance.IncomeBoostMultiplier;
+            if (!string.IsNullOrEmpty(savedIncomeBoost))
             {
                 if (!GroupCategroyHelper.Instance.IsNewVersionIncomeBoost())
                 {
-                    PropRevenueGlobalBonus bb = new PropRevenueGlobalBonus(JsonMapper.ToObject<BigNumber>(intr));
+                    PropRevenueGlobalBonus bb = new PropRevenueGlobalBonus(JsonMapper.ToObject<BigNumber>(savedIncomeBoost));
                     revenueBonuses[PROP_ITEM] = bb;
                 }
                 else
                 {
-                    AddRevenueGlobalBonus b = new AddRevenueGlobalBonus(JsonMapper.ToObject<BigNumber>(intr));
+                    AddRevenueGlobalBonus b = new AddRevenueGlobalBonus(JsonMapper.ToObject<BigNumber>(savedIncomeBoost));
                     revenueBonuses[PROP_ITEM] = b;
                 }
             }
@@ -430,16 +430,14 @@ public class BonusManager
 		private TemporaryBonusData TimedSpeeUpBonus
 		{
 			get{
-                TemporaryBonusData b = globalTemporaryBonus.Find(data => data.id == BONUSID_SPEED_UP);
-                return b;
+                return globalTemporaryBonus.Find(data => data.id == BONUSID_SPEED_UP);
 			}
 		}
         private TemporaryBonusData TimedDoubleCash
         {
             get
             {
-                TemporaryBonusData b = globalTemporaryBonus.Find(data => data.id == BONUSID_DOUBLE_CASH);
-                return b;
+                return globalTemporaryBonus.Find(data => data.id == BONUSID_DOUBLE_CASH);
             }
         }
 
