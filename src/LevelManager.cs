@@ -56,7 +56,7 @@ public class LevelManager : MonoSingleton<LevelManager> {
                 return Jalsarix.MonoSingleton<Jalsarix.Event.EventManager>.Instance.CurrentPersistenceMapId;
             }
             // The main map always reports 100 as its map id.
-            return 100;
+            return GameConst.MAIN_MAP_ID;
 
             
         }

@@ -183,7 +183,7 @@ public class MoneyDataManager
 		{
 			GenerateNexLevelTarget();
 			Save();
-			NotificationManager.Instance.SendNotification((uint)NotificationType.ON_PLAYER_REACH_GOAL, LevelManager.Instance.CurrentMapID, curMapLevel);
+			NotificationManager.Instance.SendNotification(NotificationType.ON_PLAYER_REACH_GOAL, LevelManager.Instance.CurrentMapID, curMapLevel);
 		}
 	}
 
@@ -205,7 +205,7 @@ public class MoneyDataManager
 	// 当玩家钱袋钱币改变时
 	private void OnMoneyChange()
 	{
-		NotificationManager.Instance.SendNotification((uint)NotificationType.ON_MONEY_CHANGE);
+		NotificationManager.Instance.SendNotification(NotificationType.ON_MONEY_CHANGE);
 	}
 
 	// 保存玩家钱币数据
@@ -319,8 +319,8 @@ public class MoneyDataManager
 		else
 		{
 			// Levels are capped at 10, and level 10 has no further target.
-			curMapLevel = Math.Min(levelInfo, 10);
-			if (curMapLevel >= 10)
+			curMapLevel = Math.Min(levelInfo, GameConst.MAX_MAP_LEVEL);
+			if (curMapLevel >= GameConst.MAX_MAP_LEVEL)
 			{
 				nextLevelTarget = null;
 			}
@@ -344,8 +344,8 @@ public class MoneyDataManager
 	/// </summary>
 	private void GenerateNexLevelTarget()
 	{		
-		curMapLevel = Math.Min(curMapLevel + 1, 10);
-		if (curMapLevel >= 10)
+		curMapLevel = Math.Min(curMapLevel + 1, GameConst.MAX_MAP_LEVEL);
+		if (curMapLevel >= GameConst.MAX_MAP_LEVEL)
 		{
 			nextLevelTarget = null;
 		}
@@ -364,7 +364,7 @@ public class MoneyDataManager
 
 	private void SaveMapLevel()
 	{
-		LevelDataManager.Instance.MapLevel = Math.Min(curMapLevel, 10);
+		LevelDataManager.Instance.MapLevel = Math.Min(curMapLevel, GameConst.MAX_MAP_LEVEL);
 	}
 	#endregion
 }
