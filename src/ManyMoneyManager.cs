@@ -238,15 +238,15 @@ public class ManyMoneyManager : Singleton<ManyMoneyManager>
     {
         // The thresholds go from high to low, so each branch covers a half-open range. For
         // example, 999 gives ParticleMid and 1000 gives ParticleMax.
-        if (addDiamondNum >= 3000)
+        if (addDiamondNum >= GameConst.Diamond_Num_Step_Big)
         {
             return ParticleSysType.ParticleBig;
         }
-        else if (addDiamondNum >= 1000)
+        else if (addDiamondNum >= GameConst.Diamond_Num_Step_Max)
         {
             return ParticleSysType.ParticleMax;
         }
-        else if (addDiamondNum >= 300)
+        else if (addDiamondNum >= GameConst.Diamond_Num_Step_Mid)
         {
             return ParticleSysType.ParticleMid;
         }
@@ -255,20 +255,20 @@ public class ManyMoneyManager : Singleton<ManyMoneyManager>
     }
 
     /// <summary>
-    /// Given the 24, 7 * 24 and 14 * 24 thresholds, time appears to be in hours: 24 or more gives
-    /// ParticleMid, 168 or more gives ParticleMax, and 336 or more gives ParticleBig.
+    /// time is in hours: a day (24) or more gives ParticleMid, a week (168) or more gives
+    /// ParticleMax, and two weeks (336) or more gives ParticleBig.
     /// </summary>
     public static ParticleSysType GetParticleSysTypeByMoneyTime(double time)
     {
-        if (time >= 14 * 24)
+        if (time >= GameConst.FOURTEEN_DAY_HOURS)
         {
             return ParticleSysType.ParticleBig;
         }
-        else if (time >= 7 * 24)
+        else if (time >= GameConst.SEVEN_DAY_HOURS)
         {
             return ParticleSysType.ParticleMax;
         }
-        else if (time >= 24)
+        else if (time >= GameConst.ONE_DAY_HOURS)
         {
             return ParticleSysType.ParticleMid;
         }
