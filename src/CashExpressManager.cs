@@ -105,7 +105,7 @@ public class CashExpressManager : Singleton<CashExpressManager>
             BigNumber moneyNum = new BigNumber();
             moneyNum.SetNumber(CalculateMoneyUtil.GetEarnedNumberByHours(CashExpressModel.time_hours));
             Singleton<InstanceManager>.Instance.MoneyManager.AddUserMoney(moneyNum);
-            NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_CASH_EXPRESS_NUM_CHANGED, moneyNum);
+            NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_CASH_EXPRESS_NUM_CHANGED, moneyNum);
             // Consumes the charge after the money is added, and that also persists the new count.
             this.MinusFrequency();
             Singleton<EventLogger>.Instance.LogEventTotal("use_cash","action","use");
@@ -115,7 +115,7 @@ public class CashExpressManager : Singleton<CashExpressManager>
     public void MinusFrequency()
     {
         this.rewardCashTimes--;
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_UPGRADE_CASH_EXPRESS_DIAMOND_TIMES_UPGRADE);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_UPGRADE_CASH_EXPRESS_DIAMOND_TIMES_UPGRADE);
         Save();
     }
 
@@ -125,7 +125,7 @@ public class CashExpressManager : Singleton<CashExpressManager>
         if (times >= 0)
         {
             this.rewardCashTimes += times;
-            NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_UPGRADE_CASH_EXPRESS_DIAMOND_TIMES_UPGRADE);
+            NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_UPGRADE_CASH_EXPRESS_DIAMOND_TIMES_UPGRADE);
             Save();
         }
         else
@@ -155,7 +155,7 @@ public class CashExpressManager : Singleton<CashExpressManager>
                     this.AddFrequency(CashExpressModel.frequency);
                     Singleton<EventLogger>.Instance.LogEventTotal("buy_props", "action", string.Format("cash_express_{0}",
                          CashExpressModel.diamond));
-                    NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_CASH_EXPRESS_BUY_SUCCEED);
+                    NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_CASH_EXPRESS_BUY_SUCCEED);
                     if (actionDone != null)
                     {
                         actionDone();
@@ -179,7 +179,7 @@ public class CashExpressManager : Singleton<CashExpressManager>
         {
             SoundManager.Instance.playShopClip();
             // Grants two charges without spending gems.
-            this.AddFrequency(2);
+            this.AddFrequency(CASH_EXPRESS_FREE_GUIDE_NUM);
         }
     }
 

@@ -79,8 +79,8 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
         // sequence.
         AddDiamondChangeRecordToCache(reason, change, originDiamond, resultDiamond);
 
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_DIAMOND_CHANGE, change);
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_CHECK_CASH_PAY_LABEL);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_DIAMOND_CHANGE, change);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_CHECK_CASH_PAY_LABEL);
     }
 
     void AddDiamondChangeRecordToCache(string reason, int change, int originDiamond, int resultDiamond)
@@ -210,6 +210,6 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
         // The total used is raised before the balance drops.
         CommonDataManager.Instance.DiamondTotalUsedCount += diamond;
         ChangeUserDiamond(reason, -diamond);
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_USER_USE_DIAMOND, diamond);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_USER_USE_DIAMOND, diamond);
     }
 }

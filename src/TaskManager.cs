@@ -595,14 +595,14 @@ public class TaskManager
             if (task.needAutoRefresh)
             {
                 TaskBase disptchTask = InitRandomTask(task.curConfig.taskIndex);
-                NotificationManager.Instance.SendNotification((uint)NotificationEnum.ON_BIGTASK_REFRESH, disptchTask, task);
+                NotificationManager.Instance.SendNotification(NotificationEnum.ON_BIGTASK_REFRESH, disptchTask, task);
             }
             else if (task.nextTask)
             {
                 TaskBase nextDailyTask = GetNextDailyTask(task);
                 if (nextDailyTask != null)
                 {
-                    NotificationManager.Instance.SendNotification((uint)NotificationEnum.ON_BIGTASK_REFRESH, nextDailyTask, task);
+                    NotificationManager.Instance.SendNotification(NotificationEnum.ON_BIGTASK_REFRESH, nextDailyTask, task);
                 }
             }
         }
@@ -924,7 +924,7 @@ public class TaskManager
         {
             CurrentMainTask.SaveModel.isActive = true;
         }
-        NotificationManager.Instance.SendNotification((uint)NotificationEnum.ON_MAINTASK_REFRESH);
+        NotificationManager.Instance.SendNotification(NotificationEnum.ON_MAINTASK_REFRESH);
     }
 
     public void OnClickMainTaskReward()
