@@ -34,7 +34,7 @@ public class MainTask : TaskBase
 	public void Refresh()
 	{
 		// Only type 1 is refreshed. Other types keep their current progress.
-		if (mainTaskConfig.type == 1)
+		if (mainTaskConfig.type == TYPE_ACHICHEVE)
 		{
 			int maxProductNumber = LevelDataManager.Instance.GetMaxProductNumber(mainTaskConfig.needProductId);
 			curProgress = maxProductNumber;
@@ -130,7 +130,7 @@ public class MainTask : TaskBase
 			return;
 		}
 		// 高级地图数据改变
-		if(notification.name == 79u && mainTaskConfig.type == 1)
+		if(notification.name == 79u && mainTaskConfig.type == TYPE_ACHICHEVE)
 		{
 			if(notification.param[0].ToString() == curConfig.needProductId)
 			{

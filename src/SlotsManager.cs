@@ -110,7 +110,7 @@ public class SlotsManager : Singleton<SlotsManager>
     /// </summary>
     public void OnSuccClosedSlotView(SlotView.SlotsType slotsType, int num, int awardType, string spinProductId)
     {
-        string location = SlotView.SlotsType.FreeType == slotsType ? "free_slot_reward" : "gold_slot_reward";
+        string location = SlotView.SlotsType.FreeType == slotsType ? GameConst.DiamondReason_FREE_SLOT : GameConst.DiamondReason_GOLD_SLOT;
         switch (awardType)
         {
             case 1:

@@ -91,19 +91,19 @@ public abstract class TaskBase
 
             switch (rewardType)
             {
-                case 1: //Diamond
+                case TaskManager.TYPE_GOLD: //Diamond
                     CurrencyManager.Instance.AddUserDiamond("task Finished", (int)number);
                     break;
-                case 2: //gold
+                case TaskManager.TYPE_CASH_EXPRESS: //gold
                     Singleton<CashExpressManager>.Instance.AddFrequency((int)number);
                     break;
-                case 3: //BottomProps
+                case TaskManager.TYPE_INSTANT_MONEY_: //BottomProps
                     InstanceManager.Instance.BottomPropsManager.AddBottomProp((int)number, 1);
                     break;
-                case 4: //Gild
+                case TaskManager.TYPE_GILD_CURRENY: //Gild
                     InstanceManager.Instance.GildManager.AddGildNumber((int)number);
                     break;
-                case 5: // 礼物能量
+                case TaskManager.TYPE_BOX_ACHIEMENT: // 礼物能量
                     InstanceManager.Instance.GiftBoxManager.ChangeAchieventPoint((int)number);
 				    NotificationManager.Instance.SendNotification(127u, (int)number);
 

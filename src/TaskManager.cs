@@ -533,11 +533,11 @@ public class TaskManager
         {
             for (int r = 0; r < rewards.Length; r++)
             {
-                if (rewards[r].type == 1)
+                if (rewards[r].type == TYPE_GOLD)
                 {
                     rewards[r].number *= 3;
                 }
-                else if (rewards[r].type == 2)
+                else if (rewards[r].type == TYPE_CASH_EXPRESS)
                 {
                     rewards[r].number *= 2;
                 }
