@@ -298,7 +298,7 @@ public class TaskManager
     {
         taskList.ForEach(task => task.RemoveNotify());
         taskList.Clear();
-        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
+        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay = TimeUtils.CurrentUTCDay().ToString();
 
         // Only saved tasks that were achieved but not yet claimed carry over, so an unclaimed
         // reward is kept across the refresh.
@@ -390,7 +390,7 @@ public class TaskManager
     {
         taskList.ForEach(task => task.RemoveNotify());
         taskList.Clear();
-        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
+        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay = TimeUtils.CurrentUTCDay().ToString();
 
         for (int i = 0; i < saveData.Count; i++)
         {
@@ -422,7 +422,7 @@ public class TaskManager
     {
         bool isTheSameDay = false;
         long lastRefreshTime = 0;
-        long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime, out lastRefreshTime);
+        long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay, out lastRefreshTime);
         // The stored value is a UTC day stamp kept as a string; when it is missing or can't be
         // parsed it reads as 0 and is compared like any other value.
         isTheSameDay = TimeUtils.isSameDay(lastRefreshTime, TimeUtils.CurrentUTCDay());

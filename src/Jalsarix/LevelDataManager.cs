@@ -179,7 +179,8 @@ namespace Jalsarix
 			set { PlayerPrefs.SetInt(Key("TaskRefreshTime"), value); }
 		}
 
-		public string TaskRefeshTime
+		/// <summary>The UTC day number the daily tasks were last refreshed on, as text.</summary>
+		public string TaskRefreshDay
 		{
 			get { return PlayerPrefs.GetString(Key("TaskRefeshTime"), ""); }
 			set { PlayerPrefs.SetString(Key("TaskRefeshTime"), value); }

@@ -183,7 +183,7 @@ namespace Game.Tests
 			string id = Tasks.TaskList[0].curConfig.needProductId;
 			Buy(game, id, 3);
 			game.Click(View + "CloseBtn", 1f);
-			LevelDataManager.Instance.TaskRefeshTime = (TimeUtils.CurrentUTCDay() - 1).ToString();
+			LevelDataManager.Instance.TaskRefreshDay = (TimeUtils.CurrentUTCDay() - 1).ToString();
 			game.Click(Entry, 1f);
 			Assert.Equal("0/10", TestGame.Label(Daily + "ProgressBar/Label"));
 			// Ten more of the former task's business and ten of the new one's: one task done.

@@ -58,7 +58,7 @@ namespace Game.Tests
 			{
 				CommonDataManager.Instance.CareerUnlocked = true;
 				CommonDataManager.Instance.DailyTaskSaveData = LitJson.JsonMapper.ToJson(new[] { new TaskSaveModel { id = 3 } });
-				LevelDataManager.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
+				LevelDataManager.Instance.TaskRefreshDay = TimeUtils.CurrentUTCDay().ToString();
 			});
 			long away = ShownSecondsAway(3600);
 			// One lemon juice earns 1 a second.
