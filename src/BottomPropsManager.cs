@@ -129,10 +129,10 @@ public class BottomPropsManager
     private void Init()
     {
         //初始化本地道具存储
-        string t = LevelDataManager.Instance.BottomPropSaveData;
-        if(!string.IsNullOrEmpty(t))
+        string savedProps = LevelDataManager.Instance.BottomPropSaveData;
+        if(!string.IsNullOrEmpty(savedProps))
         {
-            propSaveModelList = JsonMapper.ToObject<List<BottomPropSaveModel>>(t);
+            propSaveModelList = JsonMapper.ToObject<List<BottomPropSaveModel>>(savedProps);
         } else
         {
             propSaveModelList = new List<BottomPropSaveModel>();
@@ -175,8 +175,7 @@ public class BottomPropsManager
         {
             return null;
         }        
-        List<BottomPropModel> propModelList = new List<BottomPropModel>(Singleton<RemoteDataManager>.Instance.BottomProps);
-        return  propModelList;
+        return new List<BottomPropModel>(Singleton<RemoteDataManager>.Instance.BottomProps);
     }
 
     public List<BottomPropsViewModel> GetBottomPropsList()
@@ -423,13 +422,11 @@ public class BottomPropsManager
     /* bottom props每日次数相关计算 */
     public bool CheckTheSameDay()
     {
-        bool temp = false;
         long time = 0;
         // If the stored value fails to parse, time stays 0 and is compared as a day value, which
         // triggers the reset on first run.
         long.TryParse( LevelDataManager.Instance.BottomPropTimeRefeshTime,out time);
-        temp = TimeUtils.isSameDay(time, TimeUtils.CurrentUTCDay());
-        return temp;
+        return TimeUtils.isSameDay(time, TimeUtils.CurrentUTCDay());
     }
 
     private void InitDailyPropConfig()
@@ -437,8 +434,8 @@ public class BottomPropsManager
         // Runs only from the constructor, so the counters reset only when the manager is created
         // on a new UTC day. The limits come from the config, which may still be defaults if the
         // remote data has not arrived.
-        bool temp = CheckTheSameDay();
-        if (!temp)//如果当前时间不属于同一天
+        bool isSameDay = CheckTheSameDay();
+        if (!isSameDay)//如果当前时间不属于同一天
         {          
             //重置每日可以领取道具次数
             LevelDataManager.Instance.SkipTime = SkipLimit;
