@@ -115,9 +115,6 @@ public class ProductUpgradeManager
 		NotificationManager.Instance.SendNotification(NOTIFY_ANGEL_UPGRADE_SHOW_ANIM_END);
 	}
 
-	/// <summary>
-	/// The revenue multiplier of the bought profit upgrades of the product (1 with none).
-	/// </summary>
 	/// <summary>Buys one upgrade when it is still for sale and paid for; whether it was bought.</summary>
 	public bool BuyUpgrade(int id)
 	{
@@ -130,6 +127,9 @@ public class ProductUpgradeManager
 		return true;
 	}
 
+	/// <summary>
+	/// The revenue multiplier of the bought profit upgrades of the product (1 with none).
+	/// </summary>
 	public double GetProductProfit(string productId)
 	{
 		return ProductMultiplier(productId, GameConst.UPGRADE_PROFIT, GameConst.UPGRADE_ANGEL_PROFIT);
