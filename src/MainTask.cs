@@ -36,8 +36,7 @@ public class MainTask : TaskBase
 		// Only type 1 is refreshed. Other types keep their current progress.
 		if (mainTaskConfig.type == TYPE_ACHICHEVE)
 		{
-			int maxProductNumber = LevelDataManager.Instance.GetMaxProductNumber(mainTaskConfig.needProductId);
-			curProgress = maxProductNumber;
+			curProgress = LevelDataManager.Instance.GetMaxProductNumber(mainTaskConfig.needProductId);
 			if(curProgress >= mainTaskConfig.needNumber)
 			{
 				isAchieve = true;
@@ -71,8 +70,7 @@ public class MainTask : TaskBase
 
 	void InitRecordTypeTask()
 	{
-		int maxProductNumber = LevelDataManager.Instance.GetMaxProductNumber(mainTaskConfig.needProductId);
-		curProgress = maxProductNumber;
+		curProgress = LevelDataManager.Instance.GetMaxProductNumber(mainTaskConfig.needProductId);
 		if(curProgress >= mainTaskConfig.needNumber)
 		{
 			isAchieve = true;

@@ -136,8 +136,7 @@ public class TaskDailyItem : PinItemViewBase
         progressLabel.text = string.Format("{0}/{1}", _curTask.curProgress, _curTask.curConfig.needNumber);
         // The division happens before the cast, so if both values are integers the fill stays at 0
         // until the task is finished, e.g. 3/5 gives 0.
-        float val = (float)(_curTask.curProgress / _curTask.curConfig.needNumber);
-        progressSprite.fillAmount = val;
+        progressSprite.fillAmount = (float)(_curTask.curProgress / _curTask.curConfig.needNumber);
 
         //任务描述
         desLabel.text = _curTask.describe;

@@ -420,14 +420,11 @@ public class TaskManager
 
     public bool CheckTheSameDay()
     {
-        bool isTheSameDay = false;
         long lastRefreshTime = 0;
         long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay, out lastRefreshTime);
         // The stored value is a UTC day stamp kept as a string; when it is missing or can't be
         // parsed it reads as 0 and is compared like any other value.
-        isTheSameDay = TimeUtils.isSameDay(lastRefreshTime, TimeUtils.CurrentUTCDay());
-
-        return isTheSameDay;
+        return TimeUtils.isSameDay(lastRefreshTime, TimeUtils.CurrentUTCDay());
     }
 
     public void Update()
@@ -904,8 +901,7 @@ public class TaskManager
             {
                 if (item != null && item.SaveModel != null)
                 {
-                    MainTaskSaveModel tempData = item.SaveModel;
-                    tempMainSaveData.Add(tempData);
+                    tempMainSaveData.Add(item.SaveModel);
                 }
             }
             Jalsarix.Singleton<LevelDataManager>.Instance.MainTaskSaveData = JsonMapper.ToJson(tempMainSaveData);

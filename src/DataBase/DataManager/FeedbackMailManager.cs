@@ -191,8 +191,7 @@ namespace DataBase.DataManager
 
         private void SaveFeedbackMails()
         {
-            string feedbackMails = LitJson.JsonMapper.ToJson(_feedbackRecords);
-            CommonDataManager.Instance.FeedbackMailRecords = feedbackMails;
+            CommonDataManager.Instance.FeedbackMailRecords = LitJson.JsonMapper.ToJson(_feedbackRecords);
         }
 
         private bool IsCachedReplyRecord(FeedbackRecord feedbackRecord)

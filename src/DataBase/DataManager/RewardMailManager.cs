@@ -52,8 +52,7 @@ namespace DataBase.DataManager
 
         private void SaveMailBonus()
         {
-            var str = JsonMapper.ToJson(_bonusFeedItems);
-            CommonDataManager.Instance.MailBonus = str;
+            CommonDataManager.Instance.MailBonus = JsonMapper.ToJson(_bonusFeedItems);
         }
 
         public void Claim(BonusFeedItem bonusFeedItem)
