@@ -18,7 +18,7 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
     WaitForSeconds UploadInterval = new WaitForSeconds(UploadDiamondRecordInterval);
     DiamondChangeActionList diamondChangeActionsCache;
     List<DiamondChangeAction> uploadDiamondCacheList;
-    Coroutine Coroutine;
+    Coroutine uploadCoroutine;
     bool inited;
     bool syncingDiamond = false;
 
@@ -131,12 +131,12 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
     public void UploadDiamond()
     {
         // Restarting stops any earlier timer so only one upload loop runs.
-        if (Coroutine != null)
+        if (uploadCoroutine != null)
         {
-            StopCoroutine(Coroutine);
+            StopCoroutine(uploadCoroutine);
         }
 
-        Coroutine = StartCoroutine(UploadDiamondRecordTimer());
+        uploadCoroutine = StartCoroutine(UploadDiamondRecordTimer());
     }
 
     void UpdateDiamondFail(NetworkError error)
