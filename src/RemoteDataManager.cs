@@ -117,8 +117,8 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
         {
             // Indexing a missing remote_config key throws here, which lands in the catch and skips
             // all parsing.
-            JsonData ht = JsonMapper.ToObject(fromJson);
-            JsonData remd = ht[REMOTE_CONFIG];
+            JsonData payload = JsonMapper.ToObject(fromJson);
+            JsonData remd = payload[REMOTE_CONFIG];
 
             if (remd.ContainsKey(MISC_CONFIG))
             {
@@ -156,8 +156,7 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
                 // 解析explorer配置项
                 if (bonusRemd.ContainsKey("explorer_config"))
                 {
-                    string config = bonusRemd["explorer_config"].ToJson();
-                    CommonDataManager.Instance.ExploreConfig = config;
+                    CommonDataManager.Instance.ExploreConfig = bonusRemd["explorer_config"].ToJson();
                 }
                 if (bonusRemd.ContainsKey("bottom_props_new_r1"))
                 {
@@ -175,19 +174,16 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
                 if (bonusRemd.ContainsKey("free_turntable"))
                 {
                     string freeturn = bonusRemd["free_turntable"].ToJson();
-                    SlotsModel[] freeModels = JsonMapper.ToObject<SlotsModel[]>(freeturn);
-                    mFreeTurnTable = freeModels;
+                    mFreeTurnTable = JsonMapper.ToObject<SlotsModel[]>(freeturn);
                 }
                 if (bonusRemd.ContainsKey("money_turntable"))
                 {
                     string moneyturn = bonusRemd["money_turntable"].ToJson();
-                    SlotsModel[] moneyModels = JsonMapper.ToObject<SlotsModel[]>(moneyturn);
-                    mMoneyTurnTable = moneyModels;
+                    mMoneyTurnTable = JsonMapper.ToObject<SlotsModel[]>(moneyturn);
                 }
                 if (bonusRemd.ContainsKey("money_turntable_days"))
                 {
-                    string moneyTurnTableDaysStr = bonusRemd["money_turntable_days"].ToJson();
-                    CommonDataManager.Instance.MoneyTurnDaysRemoteConfig = moneyTurnTableDaysStr;
+                    CommonDataManager.Instance.MoneyTurnDaysRemoteConfig = bonusRemd["money_turntable_days"].ToJson();
                 }
                 if (bonusRemd.ContainsKey("cash_express"))
                 {
@@ -198,24 +194,20 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
                 if (bonusRemd.ContainsKey("free_bonus"))
                 {
                     string freebonus = bonusRemd["free_bonus"].ToJson();
-                    FreeBonusModel[] freeBonusModels = JsonMapper.ToObject<FreeBonusModel[]>(freebonus);
-                    mFreeBonus = freeBonusModels;
+                    mFreeBonus = JsonMapper.ToObject<FreeBonusModel[]>(freebonus);
                 }
                 if (bonusRemd.ContainsKey("free_bonus_new"))
                 {
-                    string freebonusNew = bonusRemd["free_bonus_new"].ToJson();
-                    CommonDataManager.Instance.FreeBonusNew = freebonusNew;
+                    CommonDataManager.Instance.FreeBonusNew = bonusRemd["free_bonus_new"].ToJson();
                 }
                 if (bonusRemd.ContainsKey("free_bonus_config"))
                 {
-                    string freebonusStr = bonusRemd["free_bonus_config"].ToJson();
-                    FreeBonusConfigMultStr = freebonusStr;
+                    FreeBonusConfigMultStr = bonusRemd["free_bonus_config"].ToJson();
                 }
                 // The key spelling "singel" must match the server payload exactly.
                 if (bonusRemd.ContainsKey("singel_free_bonus_config"))
                 {
-                    string freebonusStr = bonusRemd["singel_free_bonus_config"].ToJson();
-                    FreeBonusConfigSingleStr = freebonusStr;
+                    FreeBonusConfigSingleStr = bonusRemd["singel_free_bonus_config"].ToJson();
                 }
                 
                 if (bonusRemd.ContainsKey("prop_buy"))
@@ -236,8 +228,7 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
                 }
                 if (bonusRemd.ContainsKey("fly_free_bonus"))
                 {
-                    string flyFreeBonus = bonusRemd["fly_free_bonus"].ToJson();
-                    FreeBonusConfigFlyStr = flyFreeBonus;
+                    FreeBonusConfigFlyStr = bonusRemd["fly_free_bonus"].ToJson();
                 }
             }
             if (remd.ContainsKey(SWITCH_CONFIG))
@@ -266,16 +257,14 @@ public class RemoteDataManager : Singleton<RemoteDataManager>
             }
             if(remd.ContainsKey(VIDEO_CONFIG))
             {
-                string videoConfig = remd[VIDEO_CONFIG].ToJson();
-                CommonDataManager.Instance.VideoConfig = videoConfig;
+                CommonDataManager.Instance.VideoConfig = remd[VIDEO_CONFIG].ToJson();
             }
             if(remd.ContainsKey(INTERSTITIAL_CONFIG))
             {
-                string interstitlalConfig = remd[INTERSTITIAL_CONFIG].ToJson();
-                CommonDataManager.Instance.InterstitlalConfig = interstitlalConfig;
+                CommonDataManager.Instance.InterstitlalConfig = remd[INTERSTITIAL_CONFIG].ToJson();
             }
             // User info sits at the top level of the payload, beside remote_config, not inside it.
-            InitUserInfo(ht);
+            InitUserInfo(payload);
             // Runs last so the free-bonus strings parsed above are already set.
             MonoSingleton<FreeBonusManager>.Instance.Init();
         }
