@@ -63,8 +63,8 @@ public class ShopManager : Singleton<ShopManager>
     public List<PropViewModel> GenaratePropViewModels()
     {
         List<PropViewModel> propViewModels = new List<PropViewModel>();
-        List<PropModel> temps = InstanceManager.Instance.CSVModelManager.PropModels;
-        foreach (PropModel model in temps)
+        List<PropModel> propModels = InstanceManager.Instance.CSVModelManager.PropModels;
+        foreach (PropModel model in propModels)
         {
             PropViewModel viewModel = new PropViewModel();
             viewModel.SplitTime(model.time);
@@ -94,10 +94,10 @@ public class ShopManager : Singleton<ShopManager>
     private int GetPropNumByType(int type)
     {
         int count = 0;
-        List<PropModel> temps = InstanceManager.Instance.CSVModelManager.PropModels;
-        for (int i = 0; i < temps.Count; i++)
+        List<PropModel> propModels = InstanceManager.Instance.CSVModelManager.PropModels;
+        for (int i = 0; i < propModels.Count; i++)
         {
-            if (temps[i] != null && temps[i].type == type)
+            if (propModels[i] != null && propModels[i].type == type)
             {
                 count ++;
             }

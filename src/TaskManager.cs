@@ -361,7 +361,7 @@ public class TaskManager
             return;
         }
 
-        var tempArr = rewardsStr.Split('-');
+        var tempArr = rewardsStr.Split(GameConst.SPLIT_CHAR_1);
         if (tempArr == null || tempArr.Length <= 0)
         {
             return;
@@ -434,7 +434,7 @@ public class TaskManager
         {
             // Subtracting one interval keeps the remainder, so a long frame spreads its extra
             // ticks over the following frames instead of losing them.
-            time_Interval--;
+            time_Interval -= TIME_UPDATE_INTERVAL;
             UpdateRefreshTime(TIME_UPDATE_INTERVAL);
         }
     }
