@@ -5,7 +5,7 @@ public enum RewardType
 {
     INCOME = TaskManager.TYPE_GOLD,               //收益
     EXPRESS = TaskManager.TYPE_CASH_EXPRESS,      //快递
-    PROP = TaskManager.TYPE_INSTANT_MONEY_,       //道具
+    PROP = TaskManager.TYPE_INSTANT_MONEY,        //道具
     GILD = TaskManager.TYPE_GILD_CURRENY,         //金箔
     ACHIEVEMENT = TaskManager.TYPE_BOX_ACHIEMENT, //成就
     EQUIPMENT = TaskManager.TYPE_SUIT,            //装备礼包

@@ -97,7 +97,7 @@ public abstract class TaskBase
                 case TaskManager.TYPE_CASH_EXPRESS: //gold
                     Singleton<CashExpressManager>.Instance.AddFrequency((int)number);
                     break;
-                case TaskManager.TYPE_INSTANT_MONEY_: //BottomProps
+                case TaskManager.TYPE_INSTANT_MONEY: //BottomProps
                     InstanceManager.Instance.BottomPropsManager.AddBottomProp((int)number, 1);
                     break;
                 case TaskManager.TYPE_GILD_CURRENY: //Gild

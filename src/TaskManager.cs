@@ -13,7 +13,7 @@ public class TaskManager
     #region TaskReward
     public const int TYPE_GOLD = 1;      //金币
     public const int TYPE_CASH_EXPRESS = 2;  //现金红包
-    public const int TYPE_INSTANT_MONEY_ = 3;   //随机时间红包
+    public const int TYPE_INSTANT_MONEY = 3;   //随机时间红包
     public const int TYPE_GILD_CURRENY = 4;//插转币
 
     public const int TYPE_BOX_ACHIEMENT = 5; //宝箱进度
@@ -741,7 +741,7 @@ public class TaskManager
             case TYPE_CASH_EXPRESS:
                 prizeSprite.spriteName = "Home_Cash_Icon";
                 break;
-            case TYPE_INSTANT_MONEY_:
+            case TYPE_INSTANT_MONEY:
                 prizeContent.text = "X1";
                 int paramValue = (int)rewardNumModel.number;
                 switch (paramValue)
