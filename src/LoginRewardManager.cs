@@ -92,7 +92,7 @@ public class LoginRewardManager : Singleton<LoginRewardManager>
             _dayLoginModel.Clear();
         }
 
-        DayLoginModel tempDayLoginModel = null;
+        DayLoginModel previousDayModel = null;
         for (int i = 0; i < LOGIN_DAY_NUM; i++)
         {
             DayLoginModel dayModel = new DayLoginModel();
@@ -115,9 +115,9 @@ public class LoginRewardManager : Singleton<LoginRewardManager>
                 {
                     if (todayCanReceived)
                     {
-                        // tempDayLoginModel holds the previous day's model. It is never null here,
-                        // because i > 0 means the loop already ran at least once.
-                        dayModel.ReceivedState = (tempDayLoginModel.ReceivedState == LoginRewardReceivedState.AlreadyReceived) ? LoginRewardReceivedState.CanReceived : LoginRewardReceivedState.CurrentShouldReceived;
+                        // previousDayModel is never null here, because i > 0 means the loop
+                        // already ran at least once.
+                        dayModel.ReceivedState = (previousDayModel.ReceivedState == LoginRewardReceivedState.AlreadyReceived) ? LoginRewardReceivedState.CanReceived : LoginRewardReceivedState.CurrentShouldReceived;
                     }
                     else
                     {
@@ -125,7 +125,7 @@ public class LoginRewardManager : Singleton<LoginRewardManager>
                     }
                 }
             }
-            tempDayLoginModel = dayModel;
+            previousDayModel = dayModel;
             _dayLoginModel.Add(dayModel);
         }
     }
