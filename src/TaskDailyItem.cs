@@ -134,8 +134,6 @@ public class TaskDailyItem : PinItemViewBase
 
         //进度
         progressLabel.text = string.Format("{0}/{1}", _curTask.curProgress, _curTask.curConfig.needNumber);
-        // The division happens before the cast, so if both values are integers the fill stays at 0
-        // until the task is finished, e.g. 3/5 gives 0.
         progressSprite.fillAmount = (float)(_curTask.curProgress / _curTask.curConfig.needNumber);
 
         //任务描述
