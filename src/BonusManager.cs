@@ -676,12 +676,12 @@ public class BonusManager
                     AddRevenueGlobalBonus bounus = revenueBonuses[PROP_ITEM] as AddRevenueGlobalBonus;
                     if (bounus != null)
                     {
-                        bounus.UpdateBonus((long)rate);
+                        bounus.UpdateBonus(rate);
                     }
                 }
                 else
                 {
-                    AddRevenueGlobalBonus bounus = new AddRevenueGlobalBonus((float)(rate+1));
+                    AddRevenueGlobalBonus bounus = new AddRevenueGlobalBonus(rate+1);
                     revenueBonuses[PROP_ITEM] = bounus;
                 }
             }
@@ -697,7 +697,7 @@ public class BonusManager
                 }
                 else
                 {
-                    PropRevenueGlobalBonus b = new PropRevenueGlobalBonus((float)rate);
+                    PropRevenueGlobalBonus b = new PropRevenueGlobalBonus(rate);
                     revenueBonuses[PROP_ITEM] = b;
                 }
             }

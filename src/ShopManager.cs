@@ -74,7 +74,7 @@ public class ShopManager : Singleton<ShopManager>
             viewModel.rate = model.rate;
             viewModel.price = model.price;
             // angelBonus is stored as a percentage in the table, so 150 becomes 1.5.
-            viewModel.angelBonus = (float)model.angelBonus / 100.0f;
+            viewModel.angelBonus = model.angelBonus / 100.0f;
             viewModel.dollar = model.dollar;
             propViewModels.Add(viewModel);
         }
