@@ -314,20 +314,20 @@ public class TaskManager
             }
         }
 
-        bool hasPoultryTask = false;
+        bool hasActiveTypeTask = false;
         for (int i = 0; i < taskList.Count; i++)
         {
             TaskBase task = taskList[i];
             if (task != null && task.curConfig != null && task.curConfig.taskIndex == ACTIVE_TASK_TYPE)
             {
-                hasPoultryTask = true;
+                hasActiveTypeTask = true;
                 break;
             }
         }
 
         // When no kept task has the active taskIndex, the first matching config row starts that
         // chain, and GetNextDailyTask then steps through it row by row.
-        if (!hasPoultryTask)
+        if (!hasActiveTypeTask)
         {
             for (int i = 0; i < alltaskConfig.Count; i++)
             {
