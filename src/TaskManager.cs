@@ -420,11 +420,11 @@ public class TaskManager
 
     public bool CheckTheSameDay()
     {
-        long lastRefreshTime = 0;
-        long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay, out lastRefreshTime);
+        long lastRefreshDay = 0;
+        long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay, out lastRefreshDay);
         // The stored value is a UTC day stamp kept as a string; when it is missing or can't be
         // parsed it reads as 0 and is compared like any other value.
-        return TimeUtils.isSameDay(lastRefreshTime, TimeUtils.CurrentUTCDay());
+        return TimeUtils.isSameDay(lastRefreshDay, TimeUtils.CurrentUTCDay());
     }
 
     public void Update()
