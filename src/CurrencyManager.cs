@@ -18,7 +18,7 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
     WaitForSeconds UploadInterval = new WaitForSeconds(UploadDiamondRecordInterval);
     DiamondChangeActionList diamondChangeActionsCache;
     List<DiamondChangeAction> uploadDiamondCacheList;
-    Coroutine Coroutine;
+    Coroutine uploadCoroutine;
     bool inited;
     bool syncingDiamond = false;
 
@@ -79,8 +79,8 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
         // sequence.
         AddDiamondChangeRecordToCache(reason, change, originDiamond, resultDiamond);
 
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_DIAMOND_CHANGE, change);
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_CHECK_CASH_PAY_LABEL);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_DIAMOND_CHANGE, change);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_CHECK_CASH_PAY_LABEL);
     }
 
     void AddDiamondChangeRecordToCache(string reason, int change, int originDiamond, int resultDiamond)
@@ -131,12 +131,12 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
     public void UploadDiamond()
     {
         // Restarting stops any earlier timer so only one upload loop runs.
-        if (Coroutine != null)
+        if (uploadCoroutine != null)
         {
-            StopCoroutine(Coroutine);
+            StopCoroutine(uploadCoroutine);
         }
 
-        Coroutine = StartCoroutine(UploadDiamondRecordTimer());
+        uploadCoroutine = StartCoroutine(UploadDiamondRecordTimer());
     }
 
     void UpdateDiamondFail(NetworkError error)
@@ -210,6 +210,6 @@ public class CurrencyManager : MonoSingleton<CurrencyManager>
         // The total used is raised before the balance drops.
         CommonDataManager.Instance.DiamondTotalUsedCount += diamond;
         ChangeUserDiamond(reason, -diamond);
-        NotificationManager.Instance.SendNotification((uint)NotificationID.NOTIFY_USER_USE_DIAMOND, diamond);
+        NotificationManager.Instance.SendNotification(NotificationID.NOTIFY_USER_USE_DIAMOND, diamond);
     }
 }

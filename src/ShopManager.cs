@@ -63,8 +63,8 @@ public class ShopManager : Singleton<ShopManager>
     public List<PropViewModel> GenaratePropViewModels()
     {
         List<PropViewModel> propViewModels = new List<PropViewModel>();
-        List<PropModel> temps = InstanceManager.Instance.CSVModelManager.PropModels;
-        foreach (PropModel model in temps)
+        List<PropModel> propModels = InstanceManager.Instance.CSVModelManager.PropModels;
+        foreach (PropModel model in propModels)
         {
             PropViewModel viewModel = new PropViewModel();
             viewModel.SplitTime(model.time);
@@ -74,7 +74,7 @@ public class ShopManager : Singleton<ShopManager>
             viewModel.rate = model.rate;
             viewModel.price = model.price;
             // angelBonus is stored as a percentage in the table, so 150 becomes 1.5.
-            viewModel.angelBonus = (float)model.angelBonus / 100.0f;
+            viewModel.angelBonus = model.angelBonus / 100.0f;
             viewModel.dollar = model.dollar;
             propViewModels.Add(viewModel);
         }
@@ -94,10 +94,10 @@ public class ShopManager : Singleton<ShopManager>
     private int GetPropNumByType(int type)
     {
         int count = 0;
-        List<PropModel> temps = InstanceManager.Instance.CSVModelManager.PropModels;
-        for (int i = 0; i < temps.Count; i++)
+        List<PropModel> propModels = InstanceManager.Instance.CSVModelManager.PropModels;
+        for (int i = 0; i < propModels.Count; i++)
         {
-            if (temps[i] != null && temps[i].type == type)
+            if (propModels[i] != null && propModels[i].type == type)
             {
                 count ++;
             }

@@ -13,7 +13,7 @@ public class TaskManager
     #region TaskReward
     public const int TYPE_GOLD = 1;      //金币
     public const int TYPE_CASH_EXPRESS = 2;  //现金红包
-    public const int TYPE_INSTANT_MONEY_ = 3;   //随机时间红包
+    public const int TYPE_INSTANT_MONEY = 3;   //随机时间红包
     public const int TYPE_GILD_CURRENY = 4;//插转币
 
     public const int TYPE_BOX_ACHIEMENT = 5; //宝箱进度
@@ -298,7 +298,7 @@ public class TaskManager
     {
         taskList.ForEach(task => task.RemoveNotify());
         taskList.Clear();
-        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
+        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay = TimeUtils.CurrentUTCDay().ToString();
 
         // Only saved tasks that were achieved but not yet claimed carry over, so an unclaimed
         // reward is kept across the refresh.
@@ -314,20 +314,20 @@ public class TaskManager
             }
         }
 
-        bool hasPoultryTask = false;
+        bool hasActiveTypeTask = false;
         for (int i = 0; i < taskList.Count; i++)
         {
             TaskBase task = taskList[i];
             if (task != null && task.curConfig != null && task.curConfig.taskIndex == ACTIVE_TASK_TYPE)
             {
-                hasPoultryTask = true;
+                hasActiveTypeTask = true;
                 break;
             }
         }
 
         // When no kept task has the active taskIndex, the first matching config row starts that
         // chain, and GetNextDailyTask then steps through it row by row.
-        if (!hasPoultryTask)
+        if (!hasActiveTypeTask)
         {
             for (int i = 0; i < alltaskConfig.Count; i++)
             {
@@ -361,7 +361,7 @@ public class TaskManager
             return;
         }
 
-        var tempArr = rewardsStr.Split('-');
+        var tempArr = rewardsStr.Split(GameConst.SPLIT_CHAR_1);
         if (tempArr == null || tempArr.Length <= 0)
         {
             return;
@@ -390,7 +390,7 @@ public class TaskManager
     {
         taskList.ForEach(task => task.RemoveNotify());
         taskList.Clear();
-        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime = TimeUtils.CurrentUTCDay().ToString();
+        Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay = TimeUtils.CurrentUTCDay().ToString();
 
         for (int i = 0; i < saveData.Count; i++)
         {
@@ -420,14 +420,11 @@ public class TaskManager
 
     public bool CheckTheSameDay()
     {
-        bool isTheSameDay = false;
-        long lastRefreshTime = 0;
-        long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefeshTime, out lastRefreshTime);
+        long lastRefreshDay = 0;
+        long.TryParse(Jalsarix.Singleton<LevelDataManager>.Instance.TaskRefreshDay, out lastRefreshDay);
         // The stored value is a UTC day stamp kept as a string; when it is missing or can't be
         // parsed it reads as 0 and is compared like any other value.
-        isTheSameDay = TimeUtils.isSameDay(lastRefreshTime, TimeUtils.CurrentUTCDay());
-
-        return isTheSameDay;
+        return TimeUtils.isSameDay(lastRefreshDay, TimeUtils.CurrentUTCDay());
     }
 
     public void Update()
@@ -437,7 +434,7 @@ public class TaskManager
         {
             // Subtracting one interval keeps the remainder, so a long frame spreads its extra
             // ticks over the following frames instead of losing them.
-            time_Interval--;
+            time_Interval -= TIME_UPDATE_INTERVAL;
             UpdateRefreshTime(TIME_UPDATE_INTERVAL);
         }
     }
@@ -533,11 +530,11 @@ public class TaskManager
         {
             for (int r = 0; r < rewards.Length; r++)
             {
-                if (rewards[r].type == 1)
+                if (rewards[r].type == TYPE_GOLD)
                 {
                     rewards[r].number *= 3;
                 }
-                else if (rewards[r].type == 2)
+                else if (rewards[r].type == TYPE_CASH_EXPRESS)
                 {
                     rewards[r].number *= 2;
                 }
@@ -595,14 +592,14 @@ public class TaskManager
             if (task.needAutoRefresh)
             {
                 TaskBase disptchTask = InitRandomTask(task.curConfig.taskIndex);
-                NotificationManager.Instance.SendNotification((uint)NotificationEnum.ON_BIGTASK_REFRESH, disptchTask, task);
+                NotificationManager.Instance.SendNotification(NotificationEnum.ON_BIGTASK_REFRESH, disptchTask, task);
             }
             else if (task.nextTask)
             {
                 TaskBase nextDailyTask = GetNextDailyTask(task);
                 if (nextDailyTask != null)
                 {
-                    NotificationManager.Instance.SendNotification((uint)NotificationEnum.ON_BIGTASK_REFRESH, nextDailyTask, task);
+                    NotificationManager.Instance.SendNotification(NotificationEnum.ON_BIGTASK_REFRESH, nextDailyTask, task);
                 }
             }
         }
@@ -744,7 +741,7 @@ public class TaskManager
             case TYPE_CASH_EXPRESS:
                 prizeSprite.spriteName = "Home_Cash_Icon";
                 break;
-            case TYPE_INSTANT_MONEY_:
+            case TYPE_INSTANT_MONEY:
                 prizeContent.text = "X1";
                 int paramValue = (int)rewardNumModel.number;
                 switch (paramValue)
@@ -904,8 +901,7 @@ public class TaskManager
             {
                 if (item != null && item.SaveModel != null)
                 {
-                    MainTaskSaveModel tempData = item.SaveModel;
-                    tempMainSaveData.Add(tempData);
+                    tempMainSaveData.Add(item.SaveModel);
                 }
             }
             Jalsarix.Singleton<LevelDataManager>.Instance.MainTaskSaveData = JsonMapper.ToJson(tempMainSaveData);
@@ -924,7 +920,7 @@ public class TaskManager
         {
             CurrentMainTask.SaveModel.isActive = true;
         }
-        NotificationManager.Instance.SendNotification((uint)NotificationEnum.ON_MAINTASK_REFRESH);
+        NotificationManager.Instance.SendNotification(NotificationEnum.ON_MAINTASK_REFRESH);
     }
 
     public void OnClickMainTaskReward()
